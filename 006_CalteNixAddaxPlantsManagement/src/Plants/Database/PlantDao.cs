@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CalteNix.Addax.Helpers;
+using CalteNix.Addax.PlantsManagement.Database;
+using CalteNix.Addax.PlantsManagement.Entities;
+using CalteNix.Addax.PlantsManagement.Enumerations;
+using CalteNix.Addax.PlantsManagement.Filtering;
+using CalteNix.Addax.PlantsManagement.Parameters;
+using NHibernate;
+using NHibernate.Criterion;
+using NHibernate.Linq;
+using NHibernate.Transform;
+using Exceptions = NHibernate.Exceptions;
+
+namespace CalteNix.Addax.PlantsManagement.Plants.Database
+{
+    internal class PlantDao : IPlantDao
+    {
+        private readonly NHibernate.ISessionFactory factory;
+
+        public PlantDao()
+        {
+            factory = DatabaseFunc.SessionFactory;
+        }
+
+        public Plant GetPlantById(ulong id, NHibernate.ISession session)
+        {
+            // Eager fetching of several collections joins them into one result set, which repeats
+            // the root row; DistinctRootEntity collapses those rows to one plant.
+            var plant = session.QueryOver<Plant>().Where(pl => pl.Id == id)
+                .Fetch(pl => pl.FlowerTimeList).Eager
+                .Fetch(o => o.FruitTimeList).Eager
+                .Fetch(pl => pl.PositionList).Eager
+                .Fetch(o => o.SoilTypeList).Eager
+                .Fetch(o => o.Pictures).Eager
+                .TransformUsing((IResultTransformer)Transformers.DistinctRootEntity)
+                .SingleOrDefault<Plant>();
+
+            // SingleOrDefault returns null when no plant has this id, and these calls would then
+            // throw.
+            plant.SortPictures();
+            removeRedundantObjects(plant);
+            return plant;
+        }
+
+        public void SavePlant(Plant plant, NHibernate.ISession session)
+        {
+            // Plants with an undefined type or shape are rejected before anything reaches the
+            // session.
+            if (plant.PlantType == PlantTypes.UndefinedValue)
+                throw new System.ArgumentException(PlantsStrings.WrongPlantTypeExceptionMessage);
+
+            if (plant.Shape == PlantShapes.UndefinedValue)
+                throw new System.ArgumentException(PlantsStrings.WrongPlantShapeExceptionMessage);
+
+            session.SaveOrUpdate(plant);
+        }
+
+        public IList<Plant> GetPlantList(NHibernate.ISession session)
+        {
+            Dictionary<ulong, Plant> result = new Dictionary<ulong, Plant>();
+
+            IList<Plant> resultTransformed =
+                session.QueryOver<Plant>()
+                    .Where(pl => pl.ActiveStatus > 0)
+                    .Fetch(p => p.PositionList).Eager
+                    .Fetch(p => p.FlowerTimeList).Eager
+                    .Fetch(p => p.FruitTimeList).Eager
+                    .Fetch(p => p.SoilTypeList).Eager
+                    .Fetch(p => p.Pictures).Eager
+                    .TransformUsing((IResultTransformer)Transformers.DistinctRootEntity)
+                    .List<Plant>();
+
+            foreach (var plant in resultTransformed)
+            {
+                // Second guard against repeated root entities, keyed by Id; a null Id maps to 0,
+                // so at most one unsaved plant is kept.
+                if (!result.ContainsKey(plant.Id.GetValueOrDefault()))
+                {
+                    removeRedundantObjects(plant);
+                    result.Add(plant.Id.GetValueOrDefault(), plant);
+                }
+            }
+
+            IList<Plant> output = result.Values.ToList();
+            return output;
+        }
+
+        public bool CodeExist(string code, NHibernate.ISession session)
+        {
+            // SingleOrDefault throws if more than one plant shares the code, so codes are expected
+            // to be unique.
+            return session.QueryOver<Plant>().Where(pl => pl.Code == code).SingleOrDefault<Plant>() != null;
+        }
+
+        public bool LatinNameExist(string latinName, NHibernate.ISession session)
+        {
+            return session.QueryOver<Plant>().Where(pl => pl.ProductName == latinName).SingleOrDefault<Plant>() != null;
+        }
+
+        public void DeletePlant(ulong id, NHibernate.ISession session)
+        {
+            Plant plant = session.Get<Plant>(id);
+            // Soft delete: the row stays, but is marked inactive and its code is blanked so the
+            // code can be reused.
+            plant.ActiveStatus = -1;
+            plant.Code = "";
+            session.SaveOrUpdate(plant);
+        }
+
+        public Plant GetPlantByCode(string code, NHibernate.ISession session)
+        {
+            // No DistinctRootEntity here, so the joined rows can repeat the plant and
+            // SingleOrDefault may throw for a plant with several related rows.
+            var plantList = session.QueryOver<Plant>().Where(pl => pl.Code == code)
+                .Fetch(pl => pl.FlowerTimeList).Eager
+                .Fetch(o => o.FruitTimeList).Eager
+                .Fetch(pl => pl.PositionList).Eager
+                .Fetch(o => o.SoilTypeList).Eager
+                .Fetch(o => o.Pictures).Eager
+                .SingleOrDefault();
+
+            removeRedundantObjects(plantList);
+            plantList.SortPictures();
+            return plantList;
+        }
+
+        public IList<Plant> GetRawPlantList(NHibernate.ISession session)
+        {
+            return session.QueryOver<Plant>().List();
+        }
+
+        private void removeRedundantObjects(Plant plant)
+        {
+            // Joined fetches can repeat child items inside each collection; Distinct removes those
+            // repeats after loading.
+            plant.FlowerTimeList = plant.FlowerTimeList.Distinct().ToList();
+            plant.FruitTimeList = plant.FruitTimeList.Distinct().ToList();
+            plant.PositionList = plant.PositionList.Distinct().ToList();
+            plant.SoilTypeList = plant.SoilTypeList.Distinct().ToList();
+            plant.Pictures = plant.Pictures.Distinct().ToList();
+        }
+    }
+}

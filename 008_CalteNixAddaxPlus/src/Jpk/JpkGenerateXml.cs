@@ -1,0 +1,258 @@
+namespace CalteNix.Addax.Plus.Jpk
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Globalization;
+    using System.Linq;
+    using System.Xml.Linq;
+    using Entities;
+    using Enumerations;
+    using Additional.PersonalData;
+
+    /// <summary>
+    /// Builds the JPK_VAT (3) file: header, company, one sale row per sales document, one purchase
+    /// row per purchase document, then the control sums.
+    /// </summary>
+    internal class JpkGenerateXml
+    {
+        private XNamespace etdNs = XNamespace.Get("http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2016/01/25/eD/DefinicjeTypy/");
+        private XNamespace basicNs = XNamespace.Get("http://jpk.mf.gov.pl/wzor/2017/11/13/1113/");
+        private static Dictionary<String, String> parameters = null;
+        private static XDocument document = null;
+        private static String configurationPath;
+
+        /// <summary>
+        /// The output file is overwritten. The rows use only the lists passed in; dateFrom and
+        /// dateTo are written to the header and are not used to filter documents.
+        /// </summary>
+        public void CreateXml(List<Document> salesDocuments, List<Document> purchaseDocuments, string filePath, DateTime dateFrom, DateTime dateTo)
+        {
+            configurationPath = filePath;
+
+            document = new XDocument(new XDeclaration("1.0", "UTF-8", "yes"));
+
+            XNamespace etdns = XNamespace.Get("http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2016/01/25/eD/DefinicjeTypy/");
+            // The etd prefix is declared on the root, even though no element in this variant is
+            // placed in that namespace.
+            XElement root = new XElement(
+                basicNs + "JPK",
+                new XAttribute(XNamespace.Xmlns + "etd", "http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2016/01/25/eD/DefinicjeTypy/"));
+            document.Add(root);
+
+            // Children are added in the order the schema expects: Naglowek, Podmiot1, the sale
+            // rows with SprzedazCtrl, then the purchase rows with ZakupCtrl. Reordering these
+            // calls changes the element order in the file.
+            XElement headerTag = CreateHeader(DateTime.Now, dateFrom, dateTo);
+            root.Add(headerTag);
+
+            root.Add(CreateMainContractor());
+            root.Add(CreateSellNodes(salesDocuments));
+            root.Add(CreatePurchaseNodes(purchaseDocuments));
+
+            // Only the root element is saved, so the XDeclaration held by document is not what
+            // sets the file's prolog.
+            root.Save(filePath);
+        }
+
+        /// <summary>
+        /// Dates use the invariant culture and fixed patterns, so the output does not depend on the
+        /// user's regional settings. For example, 5 March 2018 14:07 becomes 2018-03-05T14:07:00 as
+        /// the creation time and 2018-03-05 as a period bound.
+        /// </summary>
+        private XElement CreateHeader(DateTime creationDate, DateTime dateFrom, DateTime dateTo)
+        {
+            XElement headerTag = new XElement(basicNs + "Naglowek",
+                new XElement(basicNs + "KodFormularza",
+                    new XAttribute("kodSystemowy", "JPK_VAT (3)"),
+                    new XAttribute("wersjaSchemy", "1-1"),
+                    "JPK_VAT"
+                ),
+                new XElement(basicNs + "WariantFormularza", 3),
+                new XElement(basicNs + "CelZlozenia", 0),
+                new XElement(basicNs + "DataWytworzeniaJPK", creationDate.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)),
+                new XElement(basicNs + "DataOd", dateFrom.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)),
+                new XElement(basicNs + "DataDo", dateTo.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)),
+                new XElement(basicNs + "NazwaSystemu", "Addax")
+           );
+
+            return headerTag;
+        }
+
+        /// <summary>
+        /// Variant 3 needs only the NIP and full name of the company, taken from OwnerContractor.
+        /// </summary>
+        private XElement CreateMainContractor()
+        {
+            XElement contractorTag = new XElement(basicNs + "Podmiot1",
+                 new XElement(basicNs + "NIP", OwnerContractor.Nip),
+                 new XElement(basicNs + "PelnaNazwa", OwnerContractor.Name)
+             );
+
+            return contractorTag;
+        }
+
+        /// <summary>
+        /// Called with the sales documents. Rows are numbered from 1 in issue-date order, and the
+        /// counter doubles as LiczbaWierszySprzedazy.
+        /// </summary>
+        private XElement[] CreateSellNodes(List<Document> purchaseDocuments)
+        {
+            // The sort builds a new list, so the caller's list keeps its own order.
+            purchaseDocuments = purchaseDocuments.OrderBy(doc => doc.CreationTime).ToList();
+            int purchaseDocumentsCounter = 0;
+            decimal totalPurchaseVatValue = decimal.Zero;
+            var tagList = new List<XElement>();
+            foreach (Document doc in purchaseDocuments)
+            {
+                purchaseDocumentsCounter++;
+
+                decimal vatExempteNetValue = decimal.Zero;
+                decimal vatExempteValue = decimal.Zero;
+                decimal vatHigherNetValue = decimal.Zero;
+                decimal vatHigherValue = decimal.Zero;
+                decimal vatLowNetValue = decimal.Zero;
+                decimal vatLowValue = decimal.Zero;
+                decimal vatZeroNetValue = decimal.Zero;
+                
+                // Net amounts and tax are summed per rate across the document's positions. Tax for
+                // each position is gross minus net, so a position of 100.00 net and 123.00 gross
+                // adds 23.00 to its rate's tax.
+                foreach (var pos in doc.Positions)
+                {
+                    if (pos.VatRate == VatRateTypes.VatExempte)
+                    {
+                        vatExempteNetValue += pos.TotalNetValue;
+                        vatExempteValue += pos.TotalValue - pos.TotalNetValue;
+                    }
+                    else if (pos.VatRate == VatRateTypes.VatHigher)
+                    {
+                        vatHigherNetValue += pos.TotalNetValue;
+                        vatHigherValue += pos.TotalValue - pos.TotalNetValue;
+                    }
+                    else if (pos.VatRate == VatRateTypes.VatZero)
+                    {
+                        vatZeroNetValue += pos.TotalNetValue;
+                    }
+                    else if (pos.VatRate == VatRateTypes.VatLow)
+                    {
+                        vatLowNetValue += pos.TotalNetValue;
+                        vatLowValue += pos.TotalValue - pos.TotalNetValue;
+                    }
+                    else
+                    {
+                        // Any rate outside the four handled ones aborts the whole export, and no
+                        // file is written.
+                        throw new NotImplementedException("Stawka vat: " + pos.VatRateAsString + " Nie obsłużona");
+                    }
+                }
+
+                // A blank or whitespace NIP is written as "brak", so NrKontrahenta is never empty.
+                var tag = new XElement(
+                                        basicNs + "SprzedazWiersz",
+                                        new XElement(basicNs + "LpSprzedazy", purchaseDocumentsCounter),
+                    // dokumenty gotówkowe maja nip = "", aby tego uniknąć sprawdz i jeśli pusty to "brak"
+                                        new XElement(basicNs + "NrKontrahenta", string.IsNullOrWhiteSpace(doc.ReceiverContractor.Nip) ? "brak" : doc.ReceiverContractor.Nip),
+                                        new XElement(basicNs + "NazwaKontrahenta", doc.ReceiverContractor.Name),
+                                        new XElement(basicNs + "AdresKontrahenta", doc.ReceiverContractor.Address),
+                                        new XElement(basicNs + "DowodSprzedazy", doc.DocumentNumber),
+                                        new XElement(basicNs + "DataWystawienia", doc.CreationTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)),
+                                        new XElement(basicNs + "DataSprzedazy", doc.SaleTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture))
+                                    );
+
+                // A rate's fields are written only when its net sum is above zero. A document
+                // whose positions net to zero or below at that rate, such as one with negative
+                // amounts, gets no K_ field for it.
+                if (vatZeroNetValue > decimal.Zero)
+                {
+                    tag.Add(new XElement(basicNs + "K_10", vatZeroNetValue.ToString(CultureInfo.InvariantCulture)));
+                }
+
+                if (vatLowNetValue > decimal.Zero)
+                {
+                    tag.Add(new XElement(basicNs + "K_15", vatLowNetValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_16", vatLowValue.ToString(CultureInfo.InvariantCulture)));
+                }
+
+                if (vatHigherNetValue > decimal.Zero)
+                {
+                    tag.Add(new XElement(basicNs + "K_17", vatHigherNetValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_18", vatHigherValue.ToString(CultureInfo.InvariantCulture)));
+                }
+
+                // Exempt net and its gross-minus-net difference go to K_19 and K_20.
+                if (vatExempteNetValue > decimal.Zero)
+                {
+                    tag.Add(new XElement(basicNs + "K_19", vatExempteNetValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_20", vatExempteValue.ToString(CultureInfo.InvariantCulture)));
+                }
+
+                // The control sum uses the document totals, not the per-rate sums above. If
+                // position totals do not add up to the document totals, PodatekNalezny will not
+                // equal the sum of the row tax fields.
+                totalPurchaseVatValue += doc.TotalValue - doc.NetTotalValue;
+                tagList.Add(tag);
+            }
+
+            // SprzedazCtrl is always written, even with no sales rows; it then holds 0 and 0.
+            var tagSell = new XElement(
+                                    basicNs + "SprzedazCtrl",
+
+                                    new XElement(basicNs + "LiczbaWierszySprzedazy", purchaseDocumentsCounter),
+                                    new XElement(basicNs + "PodatekNalezny", totalPurchaseVatValue.ToString(CultureInfo.InvariantCulture))
+                                );
+            tagList.Add(tagSell);
+
+            return tagList.ToArray();
+        }
+
+        /// <summary>
+        /// Called with the purchase documents. Rows are numbered in issue-date order, and each row
+        /// takes its supplier data from ReceiverContractor.
+        /// </summary>
+        private XElement[] CreatePurchaseNodes(List<Document> saleDocuments)
+        {
+            saleDocuments = saleDocuments.OrderBy(doc => doc.CreationTime).ToList();
+            int doCounter = 0;
+            decimal doTotalVatValue = decimal.Zero;
+            var tagList = new List<XElement>();
+            foreach (Document doc in saleDocuments)
+            {
+                doCounter++;
+                var tag = new XElement(
+                                        basicNs + "ZakupWiersz",
+                                        new XElement(basicNs + "LpZakupu", doCounter),
+                                        new XElement(basicNs + "NrDostawcy", doc.ReceiverContractor.Nip),
+                                        new XElement(basicNs + "NazwaDostawcy", doc.ReceiverContractor.Name),
+                                        new XElement(basicNs + "AdresDostawcy", doc.ReceiverContractor.Address),
+                                        new XElement(basicNs + "DowodZakupu", doc.DocumentNumber),
+                                        new XElement(basicNs + "DataZakupu", doc.CreationTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)),
+                                        new XElement(basicNs + "DataWplywu", doc.SaleTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture))
+                                    );
+
+                // Purchases are not split by rate. The whole document's net goes to K_45, and
+                // gross minus net goes to K_46.
+                tag.Add(new XElement(basicNs + "K_45", doc.NetTotalValue.ToString(CultureInfo.InvariantCulture)));
+                tag.Add(new XElement(basicNs + "K_46", (doc.TotalValue - doc.NetTotalValue).ToString(CultureInfo.InvariantCulture)));
+
+                doTotalVatValue += doc.TotalValue - doc.NetTotalValue;
+
+                tagList.Add(tag);
+            }
+
+            // ZakupCtrl is left out when there are no purchase rows. This differs from
+            // SprzedazCtrl, which is always written.
+            if (doCounter > 0)
+            {
+                var summary = new XElement(
+                                        basicNs + "ZakupCtrl",
+
+                                        new XElement(basicNs + "LiczbaWierszyZakupow", doCounter),
+                                        new XElement(basicNs + "PodatekNaliczony", doTotalVatValue.ToString(CultureInfo.InvariantCulture))
+                                    );
+                tagList.Add(summary);
+            }
+
+            return tagList.ToArray();
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using System.Text;
+using CalteNix.Addax.Config;
+using CalteNix.Addax.Documents;
+using CalteNix.Addax.Enumerations;
+using CalteNix.Addax.Exports.Helpers;
+using CalteNix.Addax.Entities;
+using CalteNix.Addax.Helpers;
+using CalteNix.Addax.Printing;
+using CalteNix.Addax.Printing.Entities;
+using MigraDoc.DocumentObjectModel;
+using MigraDoc.DocumentObjectModel.Tables;
+using CalteNix.Addax.Service;
+using CalteNix.Addax.Users;
+using Document = MigraDoc.DocumentObjectModel.Document;
+
+namespace CalteNix.Addax.Plus.Purchases.PrintGenerators
+{
+    /// <summary>
+    /// Prints orders: purchase document type with subtype 1.
+    /// </summary>
+    class OrderPrintGenerator : BasePrintGenerator
+    {
+        public OrderPrintGenerator(IPaymentService paymentService)
+            : base(paymentService)
+        {
+        }
+        public override bool AddProductCodePossible
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        public override int HandledCounterNumber
+        {
+            get
+            {
+                return CalteNix.Addax.Helpers.DocumentHelpers.GetCounterNumber(CalteNix.Addax.Enumerations.DocumentTypes.Purchase, 0x1);
+            }
+        }
+
+        public override void CreateDocumentContent(Document document)
+        {
+            // The header shows the order title with the purchase document name beside it.
+            base.AddHeaderTable(document,
+                PurchaseStrings.ResourceManager.GetString("Order", ApplicationContext.CurrentCulture),
+                PurchaseStrings.ResourceManager.GetString("PurchaseDocument", ApplicationContext.CurrentCulture), true);
+            // Contractor headers are passed as customer then seller.
+            base.AddTopContractorsTables(document, DocumentStrings.ResourceManager.GetString("CustomerHeader", ApplicationContext.CurrentCulture),
+                DocumentStrings.ResourceManager.GetString("SellerHeader", ApplicationContext.CurrentCulture));
+            AddItemsTable(document, null, true, true);
+            base.AddSummaryTable(document, null, true);
+            base.AddPaymentTable(document, null);
+            base.AddVatSummaryTable(document, null, true);
+            base.AddSignatureTables(document, true);
+            // The configured invoice footer text is printed at the end of every order.
+            document.LastSection.AddParagraph(Configuration.Root["DocumentsSettings"]["InvoiceBottomText"].SimpleValue);
+        }
+    }
+}

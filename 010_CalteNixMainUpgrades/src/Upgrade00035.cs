@@ -1,0 +1,26 @@
+using CalteNix.MainUpgrades.Upgrades.Entities;
+using NHibernate;
+using CalteNix.Addax.Enumerations;
+namespace CalteNix.MainUpgrades
+{
+    /// <summary>
+    /// Sets the default VAT rate for new offer items.
+    /// </summary>
+    [UpgradeClass(Enabled = true , UpgradeNumber = 35 )]
+    public class Upgrade00035 : MainUpgradeBase 
+    {
+        public override void Execute(ISession session)
+        {
+            var root = Addax.Config.Configuration.Root;
+            // This node comes from OfferItems, not DocumentsSettings, even though the variable is
+            // named docSets.
+            var docSets = root[@"OfferItems"];
+            docSets.AddChild
+                (new Addax.Entities.ConfigNode 
+                    { Name = "DefaultProductVatRate" }.SetValue(VatRateTypes.VatRate22));
+            Addax.Config.Configuration.Save();
+        }
+
+
+    }
+}
