@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using CalteNix.Addax.Enumerations;
-using CalteNix.Addax.Exceptions;
 using NHibernate.Proxy;
 
 namespace CalteNix.Addax.Entities

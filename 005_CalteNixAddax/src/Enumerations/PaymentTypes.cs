@@ -21,6 +21,10 @@ namespace CalteNix.Addax.Enumerations
         [LocalizedDescription(typeof(EnumerationStrings), "PaymentTypes_None")]
         None,
         [LocalizedDescription(typeof(EnumerationStrings), "PaymentTypes_LeftToPay")]
-        LeftToPay
+        LeftToPay,
+        [LocalizedDescription(typeof(EnumerationStrings), "PaymentTypes_Internal")]
+        Internal,
+        [LocalizedDescription(typeof(EnumerationStrings), "PaymentTypes_CasualSell")]
+        CasualSell
     }
 }

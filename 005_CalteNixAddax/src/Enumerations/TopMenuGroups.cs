@@ -8,6 +8,16 @@ namespace CalteNix.Addax.Enumerations
         MainAddaxMenu,
         GroupActionsMenu,
         AdditionalActionsMenu,
-        HelpMenu=20
+        HelpMenu=20,
+        // Other names the menu items use for the groups above.
+        Program = MainAddaxMenu,
+        Management = GroupActionsMenu,
+        Actions = GroupActionsMenu,
+        OtherActions = AdditionalActionsMenu,
+        Tools = AdditionalActionsMenu,
+        Others = AdditionalActionsMenu,
+        Exports = AdditionalActionsMenu,
+        Plugins = AdditionalActionsMenu,
+        Help = HelpMenu
     }
 }

@@ -4,7 +4,6 @@ using CalteNix.Addax.PlantsManagement.Entities;
 using FluentNHibernate.Mapping;
 using FluentNHibernate.Automapping.Alterations;
 using FluentNHibernate.Automapping;
-using CalteNix.Addax.Entities.Exceptions;
 
 namespace CalteNix.Addax.PlantsManagement.Entities
 {

@@ -1,0 +1,10 @@
+namespace CalteNix.Addax.Enumerations
+{
+    /// <summary>
+    /// Subtypes of a receipt (DocumentTypes.Cash).
+    /// </summary>
+    public enum ReceiptTypes
+    {
+        Normal = 0
+    }
+}

@@ -1,0 +1,55 @@
+using CalteNix.Addax.Entities;
+using CalteNix.Addax.Enumerations;
+using NUnit.Framework;
+
+namespace CalteNix.Tests.Common
+{
+    /// <summary>
+    /// The comparison and copy rules of Entity that the backup import and the editors rest on.
+    /// </summary>
+    [TestFixture]
+    public class EntityRulesTests
+    {
+        private static Product NewProduct(ulong id, string supplierName)
+        {
+            return new Product
+            {
+                Id = id,
+                ProductName = "Acer palmatum",
+                Code = "AP1",
+                VatRate = VatRateTypes.Vat8Perc,
+                Supplier = new Contractor { Id = id + 100, Name = supplierName }
+            };
+        }
+
+        [Test]
+        public void BusinessEqualsIgnoresIdsAndComparesReferencedEntitiesByValue()
+        {
+            Assert.That(NewProduct(1, "Szkółka").BusinessEquals(NewProduct(2, "Szkółka")), Is.True);
+            Assert.That(NewProduct(1, "Szkółka").BusinessEquals(NewProduct(1, "Inna szkółka")), Is.False);
+        }
+
+        [Test]
+        public void CopyValuesFromTakesEverythingButTheId()
+        {
+            var target = new Product { Id = 7, ProductName = "stara nazwa" };
+            var source = NewProduct(1, "Szkółka");
+
+            target.CopyValuesFrom(source);
+
+            Assert.That(target.Id, Is.EqualTo(7));
+            Assert.That(target.ProductName, Is.EqualTo("Acer palmatum"));
+            Assert.That(target.Supplier, Is.SameAs(source.Supplier));
+            Assert.That(target.BusinessEquals(source), Is.True);
+        }
+
+        [Test]
+        public void ContractorsDifferingOnlyInTypeAreBusinessEqual()
+        {
+            var client = new Contractor { Name = "Firma", Nip = "5260001246", ContractorType = ContractorTypes.Klient };
+            var archived = new Contractor { Name = "Firma", Nip = "5260001246", ContractorType = ContractorTypes.Archiwalny };
+
+            Assert.That(client.BusinessEquals(archived), Is.True);
+        }
+    }
+}
