@@ -30,7 +30,8 @@ namespace CalteNix.AddaxServerApplication
         public static ServiceHost Start(int port)
         {
             var host = new ServiceHost(new NotifyServer(), new Uri("http://localhost:" + port + "/UpdateNotifyService"));
-            host.AddServiceEndpoint(typeof(IUpdateNotifyService), new BasicHttpBinding(), "");
+            // Exact host name matching keeps the listener on the loopback address only.
+            host.AddServiceEndpoint(typeof(IUpdateNotifyService), new BasicHttpBinding { HostNameComparisonMode = HostNameComparisonMode.Exact }, "");
             host.Open();
             return host;
         }
