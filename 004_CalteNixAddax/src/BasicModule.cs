@@ -3,7 +3,6 @@ using CalteNix.Addax.Views;
 using CalteNix.Addax.Offers.Database;
 using CalteNix.Addax.Products.Database;
 using CalteNix.Addax.Database;
-using CalteNix.Addax.Help;
 using CalteNix.Addax.Documents.Database;
 using CalteNix.Addax.Documents.Views;
 using CalteNix.Addax.Contractors.Database;
@@ -32,7 +31,6 @@ using CalteNix.Addax.Backups.Views;
 using CalteNix.Addax.Printing;
 using CalteNix.Addax.Products.Views;
 using CalteNix.Addax.Security;
-using CalteNix.Addax.Documents.Helpers;
 using CalteNix.Addax.InterfaceTools;
 using CalteNix.Addax.Config.Database;
 using CalteNix.Addax.Config.Views;
@@ -46,7 +44,6 @@ using CalteNix.Addax.Roles.Views.ViewModels;
 using CalteNix.Addax.Printing.Views;
 using CalteNix.Addax.Printing.Views.ViewModels;
 using CalteNix.Addax.Backups.Views.ViewModels;
-using CalteNix.Addax.Printing.Helpers;
 using NHibernate;
 using CalteNix.Addax.Plus.Database;
 using CalteNix.Addax.Plus.Stocks.Database;
@@ -305,6 +302,7 @@ namespace CalteNix.Addax
             builder.RegisterType<ImportDocumentFromExcelMenuItem>().As<TopMenuItem>();
             builder.RegisterType<CategoriesMenuItem>().As<TopMenuItem>();
             builder.RegisterType<ImportProductFromExcelMenuItem>().As<TopMenuItem>();
+            builder.RegisterType<ExportOfferToXmlMenuItem>().As<TopMenuItem>();
             builder.RegisterType<PrintGeneratorFactory>();
             // Each print generator is one IPrintGenerator among many. A single resolve of
             // IPrintGenerator would return only the last one (ClientOrderMissingPrintGenerator),

@@ -11,7 +11,7 @@ namespace CalteNix.Addax.AccessRights
         /// True only if a user is logged in and holds every listed right. An empty array gives true
         /// for any logged-in user.
         /// </summary>
-        public static bool VerifyAll(AccessRight[] requiredAccessRight)
+        public static bool VerifyAll(params AccessRight[] requiredAccessRight)
         {
             if (ApplicationContext.CurrentUser == null)
                 return false;

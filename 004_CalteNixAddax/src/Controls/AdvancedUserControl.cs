@@ -108,7 +108,7 @@ namespace CalteNix.Addax.Controls
         /// <param name="buttonStyle">Style for the button.</param>
         /// <param name="requiredAccRights">The required access rights for the command to be visible.</param>
         public void RegisterButtonInRegion(string panelRegionName, string commandPath, 
-            string displayedContent, Style buttonStyle, AccessRights.AccessRight[] requiredAccRights)
+            string displayedContent, Style buttonStyle, params AccessRights.AccessRight[] requiredAccRights)
         {
             // A region's list is created on first use, so buttons can be registered before or
             // after the panel is known.

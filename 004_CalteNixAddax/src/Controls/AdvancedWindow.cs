@@ -141,6 +141,17 @@ namespace CalteNix.Addax.Controls
         }
 
         /// <summary>
+        /// Registers the button for the required command, visible to users holding the given
+        /// access rights; with none given it is visible to everyone.
+        /// </summary>
+        public void RegisterButtonInRegion(string panelRegionName,
+            string commandPath, string displayedContent, Style buttonStyle,
+            params AccessRights.AccessRight[] requiredAccRights)
+        {
+            RegisterButtonInRegion(panelRegionName, commandPath, displayedContent, buttonStyle, requiredAccRights, null, null);
+        }
+
+        /// <summary>
         /// Prepares the button giving it proper style, binding possition its content.
         /// </summary>
         /// <param name="commandPath">The command internal path.</param>

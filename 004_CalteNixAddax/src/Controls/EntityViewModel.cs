@@ -9,11 +9,8 @@ using CalteNix.Addax.Entities;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Service;
 using CalteNix.Addax.Printing;
-using CalteNix.Addax.Printing.Service;
 using Microsoft.Expression.Interactivity.Core;
 using Microsoft.Win32;
-using CalteNix.Addax.S2;
-using CalteNix.Addax.MVVM;
 
 namespace CalteNix.Addax.Controls
 {

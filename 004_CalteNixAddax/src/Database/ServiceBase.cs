@@ -1,4 +1,3 @@
-using CalteNix.Addax.Contract;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Services;
 using NHibernate;

@@ -14,8 +14,6 @@ using FluentNHibernate.Conventions;
 using FluentNHibernate.Conventions.Helpers;
 using FluentNHibernate.Conventions.Instances;
 using log4net;
-using Message = CalteNix.Addax.CommonDataTransfer.Message;
-using Order = CalteNix.Addax.Entities.Order;
 using CalteNix.Addax.Tools;
 using NHibernate;
 using NHibernate.Cfg;

@@ -52,11 +52,11 @@ namespace CalteNix.Addax.Helpers
                         });
 
             if ((bool)Configuration.Root["DocumentsSettings"]["PaymentTypes"]["BonPaymentAvailable"].GetValue())
-                if (documentUsed.PaymentsValues.All(pay => pay.PaymentType != PaymentTypes.Voucher))
+                if (documentUsed.PaymentsValues.All(pay => pay.PaymentType != PaymentTypes.Bon))
                     documentUsed.PaymentsValues.Add(new PossiblePaymentValue
                         {
-                            PaymentType = PaymentTypes.Voucher,
-                            DisplayName = PaymentTypes.Voucher.GetEnumDisplayString(ApplicationContext.CurrentCulture),
+                            PaymentType = PaymentTypes.Bon,
+                            DisplayName = PaymentTypes.Bon.GetEnumDisplayString(ApplicationContext.CurrentCulture),
                             OwningDocument = documentUsed
                         });
 
@@ -75,11 +75,11 @@ namespace CalteNix.Addax.Helpers
                 // Transfer is always offered outside the document view (documentView false).
                 // Inside the view it is offered unless DoNotShowMoneyTransferOnDocumentView is
                 // set.
-                if (documentUsed.PaymentsValues.All(pay => pay.PaymentType != PaymentTypes.Transfer))
+                if (documentUsed.PaymentsValues.All(pay => pay.PaymentType != PaymentTypes.MoneyTransfer))
                     documentUsed.PaymentsValues.Add(new PossiblePaymentValue
                         {
-                            PaymentType = PaymentTypes.Transfer,
-                            DisplayName = PaymentTypes.Transfer.GetEnumDisplayString(ApplicationContext.CurrentCulture),
+                            PaymentType = PaymentTypes.MoneyTransfer,
+                            DisplayName = PaymentTypes.MoneyTransfer.GetEnumDisplayString(ApplicationContext.CurrentCulture),
                             OwningDocument = documentUsed
                         });
             }

@@ -3,12 +3,25 @@ using System.IO;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using CalteNix.Addax.Properties;
+using PdfSharpCore.Utils;
+using SixLabors.ImageSharp.PixelFormats;
+using PdfImageSource = MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource;
 
 namespace CalteNix.Addax.Helpers
 {
     public class ImageHelper
     {
         private const byte ValueMoved = 50;
+
+        /// <summary>
+        /// An image file for the MigraDoc documents, which read images through ImageSharp.
+        /// </summary>
+        public static PdfImageSource.IImageSource PdfImageFromFile(string path)
+        {
+            if (PdfImageSource.ImageSourceImpl == null)
+                PdfImageSource.ImageSourceImpl = new ImageSharpImageSource<Rgba32>();
+            return PdfImageSource.FromFile(path);
+        }
         public static BitmapSource RemoveWatermark(BitmapImage photoImage)
         {
             return ModifyImage(photoImage, false);

@@ -5,9 +5,9 @@ using CalteNix.Addax.Users;
 
 namespace CalteNix.Addax.Helpers
 {
-    public class OfferItemHelper
+    public static class OfferItemHelper
     {
-        public static void RecalculateBulkPrices(OfferItem offerItem)
+        public static void RecalculateBulkPrices(this OfferItem offerItem)
         {
             if (ApplicationContext.UseGrossValues)
             {
@@ -29,7 +29,7 @@ namespace CalteNix.Addax.Helpers
             }
         }
 
-        public static void RecalculateRetailPrices(OfferItem offerItem)
+        public static void RecalculateRetailPrices(this OfferItem offerItem)
         {
             if (ApplicationContext.UseGrossValues)
             {

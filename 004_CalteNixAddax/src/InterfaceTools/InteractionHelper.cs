@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using CalteNix.Addax.MainWindow.Views;
 using CalteNix.Addax.Users;
 using CalteNix.Addax.Views;
 
@@ -35,14 +34,19 @@ namespace CalteNix.Addax.InterfaceTools
             Delete,
             Custom,
             SaveAndPrint,
-            Done
+            Done,
+            // These keep the caller's own text, as Custom does.
+            YesNo,
+            YesNoCancel,
+            Yes,
+            DeleteRecord
         }
 
         /// <summary>
         /// With Custom the caller's text is shown as given; Cancel, Delete, Done and Save pick a
         /// localized text, and SaveAndPrint matches no case, so it shows customText too.
         /// </summary>
-        public static void ShowStatusWindow(Window parentWindow, ConfirmationType type, string customText = null)
+        public static void ShowStatusWindow(Window parentWindow, ConfirmationType type = ConfirmationType.Done, string customText = null)
         {
             string text = customText;
             if (type != ConfirmationType.Custom)
@@ -95,7 +99,7 @@ namespace CalteNix.Addax.InterfaceTools
         /// A null parent puts the window at the fixed point 200, 200 instead of the parent's
         /// centre.
         /// </summary>
-        public static void ShowStatusWindow(string text, Window parentWindow, int seconds = 1)
+        public static void ShowStatusWindow(string text, Window parentWindow = null, int seconds = 1)
         {
             StatusWindow window = parentWindow == null ? new StatusWindow(text, seconds, 200, 200) : new StatusWindow(text, seconds, parentWindow.Left + (parentWindow.ActualWidth / 2), parentWindow.Top + (parentWindow.ActualHeight / 2));
             window.ShowDialog();

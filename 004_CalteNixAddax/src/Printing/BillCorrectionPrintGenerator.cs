@@ -3,13 +3,14 @@ using CalteNix.Addax.Documents;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Service;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using CalteNix.Addax.Helpers;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
 using CalteNix.Addax.InterfaceTools;
 using System;
 using CalteNix.Addax.Users;
+using Document = MigraDocCore.DocumentObjectModel.Document;
 namespace CalteNix.Addax.Printing
 {
     public class BillCorrectionPrintGenerator : BasePrintGenerator

@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
 using CalteNix.Addax.Documents;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Helpers;

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
 using CalteNix.Addax.Documents;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Helpers;

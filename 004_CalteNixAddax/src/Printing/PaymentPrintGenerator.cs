@@ -1,19 +1,19 @@
 using System;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using System.IO;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Documents;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Pdf;
 using CalteNix.Addax.Additional;
 using CalteNix.Addax.Config;
 using CalteNix.Addax.InterfaceTools;
-using MigraDoc.DocumentObjectModel.Fields;
+using MigraDocCore.DocumentObjectModel.Fields;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Enumerations;
-using Document = MigraDoc.DocumentObjectModel.Document;
+using Document = MigraDocCore.DocumentObjectModel.Document;
 
 namespace CalteNix.Addax.Printing
 {
@@ -75,7 +75,7 @@ namespace CalteNix.Addax.Printing
 
             // Passing true makes the renderer output Unicode, which the Polish letters in the
             // receipt text need.
-            PdfDocumentRenderer renderer = new PdfDocumentRenderer(true, PdfFontEmbedding.Default);
+            PdfDocumentRenderer renderer = new PdfDocumentRenderer(true);
             renderer.Document = document;
             renderer.RenderDocument();
 
@@ -145,7 +145,7 @@ namespace CalteNix.Addax.Printing
             document.FootnoteNumberStyle = FootnoteNumberStyle.Arabic;
             document.FootnoteStartingNumber = 1;
 
-            section.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Portrait;
+            section.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Portrait;
             return document;
         }
 
@@ -237,7 +237,7 @@ namespace CalteNix.Addax.Printing
                 tf.Height = Unit.FromCentimeter(2);
                 tf.RelativeVertical = RelativeVertical.Margin;
 
-                Image image = tf.AddImage(Constants.CompanyLogoPath);
+                Image image = tf.AddImage(Helpers.ImageHelper.PdfImageFromFile(Constants.CompanyLogoPath));
                 image.Height = Unit.FromCentimeter(1.9);
             }
 

@@ -1,13 +1,13 @@
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 using CalteNix.Addax.Config;
 using CalteNix.Addax.Documents;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Service;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Users;
-using Paragraph = MigraDoc.DocumentObjectModel.Paragraph;
+using Paragraph = MigraDocCore.DocumentObjectModel.Paragraph;
 
 namespace CalteNix.Addax.Printing
 {

@@ -1,14 +1,14 @@
 using System;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 using CalteNix.Addax.Config;
 using CalteNix.Addax.Documents;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Service;
 using CalteNix.Addax.Users;
-using Shapes = MigraDoc.DocumentObjectModel.Shapes;
+using Shapes = MigraDocCore.DocumentObjectModel.Shapes;
 
 namespace CalteNix.Addax.Printing
 {

@@ -13,13 +13,11 @@ using NHibernate.Impl;
 using CalteNix.Addax.Backups;
 using CalteNix.Addax.InterfaceTools;
 using NHibernate;
-using CalteNix.Addax.Document.Entities;
 using CalteNix.Addax.Views;
-using CalteNix.Addax.Invoicing.Entities;
 using System.ServiceModel;
 using CalteNix.Addax.Views.ViewCreators;
 using CalteNix.Addax.Services;
-using CalteNix.Addax.Tasks.Entities;
+using CalteNix.Addax.Service;
 
 namespace CalteNix.Addax.Users
 {
@@ -71,7 +69,7 @@ namespace CalteNix.Addax.Users
         }
 
         public static bool InServerMode { get; set; }
-        public static Object StockService { get; set; }
+        public static IStockService StockService { get; set; }
 
         #region public methods
         /// <summary>

@@ -9,10 +9,7 @@ using Microsoft.Expression.Interactivity.Core;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Helpers;
-using CalteNix.Addax.Utils;
 using CalteNix.Addax.Views.ViewModels;
-using CalteNix.Addax.Views.ViewModels.Entities;
-using CalteNix.Addax.Views.ViewModels.Entities.ProductsAvailabilities;
 
 namespace CalteNix.Addax.Views
 {

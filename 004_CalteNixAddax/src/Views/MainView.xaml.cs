@@ -10,12 +10,7 @@ using System.Windows.Threading;
 using CalteNix.Addax.InterfaceTools;
 using CalteNix.Addax.Services;
 using CalteNix.Addax.Views.ViewCreators;
-using CalteNix.Addax.Utils.Reports;
 using CalteNix.Addax.Views.ViewModels;
-using CalteNix.Addax.Controls.ViewElements;
-using CalteNix.Addax.Interfaces;
-using CalteNix.Addax.Utils.Exceptions;
-using CalteNix.Addax.Utils.Reports.Creators;
 using CalteNix.Addax.Helpers;
 
 

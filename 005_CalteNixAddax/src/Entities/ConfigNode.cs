@@ -186,6 +186,25 @@ namespace CalteNix.Addax.Entities
         }
 
         /// <summary>
+        /// Checks that the value of this node and of every node below converts to its declared
+        /// type. The first one that does not raises an IOException whose message is the type name
+        /// and whose source is the node's name.
+        /// </summary>
+        public virtual void CheckSimpleValue()
+        {
+            try
+            {
+                GetValue();
+            }
+            catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException || e is ArgumentException)
+            {
+                throw new System.IO.IOException(FindType(ConfigValueType).ToString()) { Source = Name };
+            }
+            foreach (var child in children)
+                child.CheckSimpleValue();
+        }
+
+        /// <summary>
         /// Called after the tree was saved: nothing is pending any more and removed nodes leave it
         /// </summary>
         public virtual void Saved()

@@ -60,15 +60,15 @@ namespace CalteNix.Addax.Entities
         private DateTime? deliveryTime;
         private DateTime? printTime;
         private DateTime? stockModificationTime;
-        private PaymentTypes paymentType;
+        private PaymentTypes? paymentType;
         private decimal totalPurchaseValue;
         private string remarks;
-        private string receiptInvoice;
+        private bool receiptInvoice;
         private bool hasCorrection;
         private string contractorRegistryNumber;
         private IList<DocumentPosition> positions = new List<DocumentPosition>();
         private IList<Document> documents = new List<Document>();
-        private IList<PossiblePaymentValue> paymentsValues = new List<PossiblePaymentValue>();
+        private List<PossiblePaymentValue> paymentsValues = new List<PossiblePaymentValue>();
 
         public virtual string DocumentNumber
         {
@@ -279,7 +279,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
-        public virtual PaymentTypes PaymentType
+        public virtual PaymentTypes? PaymentType
         {
             get { return paymentType; }
             set
@@ -328,7 +328,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
-        public virtual string ReceiptInvoice
+        public virtual bool ReceiptInvoice
         {
             get { return receiptInvoice; }
             set
@@ -381,7 +381,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
-        public virtual IList<PossiblePaymentValue> PaymentsValues
+        public virtual List<PossiblePaymentValue> PaymentsValues
         {
             get { return paymentsValues; }
             set

@@ -36,6 +36,7 @@ namespace CalteNix.Addax.Entities
         public const string PkwiuProperty = "Pkwiu";
         public const string FiscalNameProperty = "FiscalName";
         public const string StockProperty = "Stock";
+        public const string IsCheckedProperty = "IsChecked";
 
         private Document document;
         private Product product;
@@ -47,6 +48,7 @@ namespace CalteNix.Addax.Entities
         private decimal grossPrice;
         private MeasureUnitTypes measureUnit;
         private decimal? stockAfter;
+        private bool isChecked;
         private short stockChangeFactor;
         private string positionName;
         private string container;
@@ -383,6 +385,28 @@ namespace CalteNix.Addax.Entities
         public virtual decimal TotalPurchaseValue
         {
             get { return Math.Round(Quantity * PurchaseGrossPrice, 2); }
+        }
+
+        /// <summary>
+        /// Gross value of the position before the discount
+        /// </summary>
+        public virtual decimal TotalValueWithoutDiscount
+        {
+            get { return Math.Round(Quantity * GrossPrice, 2); }
+        }
+
+        /// <summary>
+        /// Marks the position as chosen in a list; not stored
+        /// </summary>
+        public virtual bool IsChecked
+        {
+            get { return isChecked; }
+            set
+            {
+                if (value == isChecked) return;
+                isChecked = value;
+                RaisePropertyChanged(IsCheckedProperty);
+            }
         }
 
     }

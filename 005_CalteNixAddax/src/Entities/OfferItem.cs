@@ -204,6 +204,11 @@ namespace CalteNix.Addax.Entities
             get { return Product == null ? null : Product.ProductName; }
         }
 
+        /// <summary>
+        /// How closely the item matches an imported name (0 to 1); not stored, set while importing
+        /// </summary>
+        public virtual double Similarity { get; set; }
+
     }
 }
 

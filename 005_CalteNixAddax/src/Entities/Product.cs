@@ -324,6 +324,11 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        /// <summary>
+        /// Set once the stored, encrypted names have been decrypted; not stored
+        /// </summary>
+        public virtual bool Decrypted { get; set; }
+
     }
 }
 

@@ -66,6 +66,21 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        /// <summary>
+        /// Checks a typed password against UserPassword, which holds Base64(hash) followed by
+        /// Base64(salt), 28 characters each, as the first login stores it (PBKDF2, 20 bytes).
+        /// </summary>
+        public virtual bool PasswordEquals(string password)
+        {
+            if (string.IsNullOrEmpty(UserPassword) || UserPassword.Length != 56) return false;
+
+            byte[] salt = Convert.FromBase64String(UserPassword.Substring(28));
+            using (var pbkdf2 = new System.Security.Cryptography.Rfc2898DeriveBytes(password, salt))
+            {
+                return Convert.ToBase64String(pbkdf2.GetBytes(20)) == UserPassword.Substring(0, 28);
+            }
+        }
+
         public virtual IList<Role> UserRoles
         {
             get { return userRoles; }

@@ -80,6 +80,20 @@ namespace CalteNix.Addax.Enumerations
         MoneyExpenditure = Payment,
         CashDocument = Payment,
         CashReceipt = Payment,
-        BillOfSale = Payment
+        BillOfSale = Payment,
+        ReceiptInvoice = Cash,
+        PaymentRequest = Correction,
+        BuyDocument = Purchase,
+        RecieveDocument = Purchase,
+        IncomingInvoice = Purchase,
+        IncomingReceipt = WarehouseReception,
+
+        // Kinds the code asks about but this program never creates; they get numbers no
+        // document carries.
+        AdvancedInvoice = 30,
+        SalesUsed = 31,
+        DZW = 32,
+        IncomingOrder = 33,
+        WithoutInfluenceOnWarehouse = 34
     }
 }

@@ -1,5 +1,3 @@
-// Needs a reference to 004 (CalteNix.Addax): define CALTENIX_ADDAX in the test project, or drop this #if, once 004 compiles.
-#if CALTENIX_ADDAX
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -51,4 +49,3 @@ namespace CalteNix.Tests.Resources
         }
     }
 }
-#endif

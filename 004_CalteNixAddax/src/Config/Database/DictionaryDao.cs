@@ -8,7 +8,6 @@ using System.Windows;
 using NHibernate.Linq;
 using CalteNix.Addax.Database;
 using CalteNix.Addax.Enumerations;
-using CalteNix.Addax.WrapperServices;
 
 namespace CalteNix.Addax.Config.Database
 {

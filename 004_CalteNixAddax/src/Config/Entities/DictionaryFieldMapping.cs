@@ -1,7 +1,6 @@
 using FluentNHibernate.Mapping;
 using CalteNix.Addax.Entities;
 using System.Data.SqlTypes;
-using CalteNix.Addax.WrapperServices;
 
 namespace CalteNix.Addax.Config.Entities
 {

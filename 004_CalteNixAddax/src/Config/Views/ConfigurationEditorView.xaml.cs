@@ -1,5 +1,6 @@
 using System.Windows;
 using CalteNix.Addax.AccessRights;
+using AccesRightsObjects = CalteNix.Addax.AccessRights.AccesRightsObjects;
 using CalteNix.Addax.Config.Views.ViewModels;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Entities;
@@ -21,7 +22,7 @@ namespace CalteNix.Addax.Config.Views
         public ConfigurationEditorView(ConfigurationEditorViewModel viewModel)
         {
             InitializeComponent();
-            Tree.Model = viewModel.Config;
+            Tree.Model = new ConfigTreeModel(viewModel.Config);
             DataContext = viewModel;
             var resourceStyleBasic = ControlHelper.GetResource<Style>("/CalteNix.Addax;component/Controls/Styles/BasicButtonStyle.xaml");
             

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows;
 using CalteNix.Addax.AccessRights;
+using AccesRightsObjects = CalteNix.Addax.AccessRights.AccesRightsObjects;
 using CalteNix.Addax.Contractors;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Views.ViewCreators;

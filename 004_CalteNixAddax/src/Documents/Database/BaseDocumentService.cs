@@ -69,8 +69,8 @@ namespace CalteNix.Addax.Documents.Database
             {
                 new PossiblePaymentValue()
                 {
-                    PaymentType = PaymentTypes.Unpaid,
-                    DisplayName = EnumHelper.GetEnumDisplayString(PaymentTypes.Unpaid,
+                    PaymentType = PaymentTypes.LeftToPay,
+                    DisplayName = EnumHelper.GetEnumDisplayString(PaymentTypes.LeftToPay,
                                Users.ApplicationContext.CurrentCulture),
                     OwningDocument = document
                 }
@@ -236,7 +236,7 @@ namespace CalteNix.Addax.Documents.Database
             document.TotalPaidValue = decimal.Zero;
             var documentPayments = paymentDao.GetPaymentsByDocumentId(document.SourceDocument.Id.GetValueOrDefault(), session);
             foreach (var paymentValue in document.PaymentsValues.Where(
-                    pay => pay.PaymentType != PaymentTypes.Unpaid && pay.PaymentValue > decimal.Zero))
+                    pay => pay.PaymentType != PaymentTypes.LeftToPay && pay.PaymentValue > decimal.Zero))
             {
                 // Sums per payment type, so payments of other types on the source do not affect
                 // the difference.
@@ -318,7 +318,7 @@ namespace CalteNix.Addax.Documents.Database
             document.TotalPaidValue = decimal.Zero;
             
             foreach (var paymentValue in document.PaymentsValues.Where(
-                    pay => pay.PaymentType != PaymentTypes.Unpaid && pay.PaymentValue > decimal.Zero))
+                    pay => pay.PaymentType != PaymentTypes.LeftToPay && pay.PaymentValue > decimal.Zero))
             {
                 var hPayment = CreateNew();
                 hPayment.SourceDocument = document;

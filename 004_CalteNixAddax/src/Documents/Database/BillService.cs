@@ -4,6 +4,7 @@ using System.Linq;
 using CalteNix.Addax.Database;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Enumerations;
+using CalteNix.Addax.InnerClasses;
 using CalteNix.Addax.Service;
 using NHibernate;
 

@@ -33,7 +33,7 @@ namespace CalteNix.Addax.Documents.Database
         /// </summary>
         private void CheckForReset(Counter counter)
         {
-            if (counter.ResetType == ResetType.Yearly)
+            if (counter.ResetType == ResetType.Annually)
                 if (counter.LastResetDate.Year < DateTime.Now.Year)
                 {
                     counter.CurrentValue = 1;
@@ -71,7 +71,7 @@ namespace CalteNix.Addax.Documents.Database
 
             // Yearly numbers carry the year and monthly ones month and year, e.g. "7/2024" or
             // "7/3/2024"; other types return the bare value.
-            if (counter.ResetType == ResetType.Yearly)
+            if (counter.ResetType == ResetType.Annually)
                 return String.Format("{0}/{1}", result, DateTime.Now.Year);
             else if (counter.ResetType == ResetType.Monthly)
                 return string.Format("{0}/{1}/{2}", result, DateTime.Now.Month, DateTime.Now.Year);
@@ -132,7 +132,7 @@ namespace CalteNix.Addax.Documents.Database
                .Where(c => c.CounterNumber == DocumentHelpers.GetCounterNumber(documentType, documentSubtype))
                .SingleOrDefault();
 
-            if (counter.ResetType == ResetType.Yearly)
+            if (counter.ResetType == ResetType.Annually)
             {
                 result.Append(String.Format("{0}/{1}", counter.CurrentValue-1, DateTime.Now.Year));
                 return result.ToString();
@@ -166,7 +166,7 @@ namespace CalteNix.Addax.Documents.Database
             CheckForReset(counter);
             ulong nextValue = counter.CurrentValue;
 
-            if (counter.ResetType == ResetType.Yearly)
+            if (counter.ResetType == ResetType.Annually)
                 result.Append(String.Format("{0}/{1}", nextValue, DateTime.Now.Year));
             else if (counter.ResetType == ResetType.Monthly)
                 result.Append(string.Format("{0}/{1}/{2}", nextValue, DateTime.Now.Month, DateTime.Now.Year));

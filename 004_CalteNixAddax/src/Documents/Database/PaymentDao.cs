@@ -23,7 +23,7 @@ namespace CalteNix.Addax.Documents.Database
         {
             // The payment type must be set and must not be NONE. Otherwise this throws, which also
             // stops the caller before its commit.
-            if (payment.PaymentType == null || payment.PaymentType == PaymentTypes.NONE) throw new ArgumentEmptyException("PaymentType");
+            if (payment.PaymentType == null || payment.PaymentType == PaymentTypes.None) throw new ArgumentEmptyException("PaymentType");
             session.SaveOrUpdate(payment);
         }
 

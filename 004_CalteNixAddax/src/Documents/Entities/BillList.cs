@@ -71,7 +71,7 @@ namespace CalteNix.Addax.Documents.Entities
                 return true;
 
             if (newItem.DocumentType == (int) DocumentTypes.Correction &&
-                newItem.DocumentSubtype != (int) AdvanceDocumentSubtypes.Bill)
+                newItem.DocumentSubtype != DocumentSubtypes.BillCorrection)
                 return true;
 
             return false;

@@ -9,7 +9,6 @@ using CalteNix.Addax.Service;
 using System;
 using CalteNix.Addax.Users;
 using System.Windows;
-using CalteNix.Addax.Service.CacheStores;
 
 namespace CalteNix.Addax.Documents.Entities
 {

@@ -4,13 +4,9 @@ namespace CalteNix.Addax.Documents.Entities
     using System.Linq;
     using System.Windows;
     using CalteNix.Addax.AccessRights;
-    using CalteNix.Addax.Core;
     using CalteNix.Addax.Entities;
-    using CalteNix.Addax.Entities.DomainEvents;
     using CalteNix.Addax.Helpers;
-    using CalteNix.Addax.Localization;
     using CalteNix.Addax.Service;
-    using CalteNix.AddaxServerApplication.Contract.DTO;
 
     /// <summary>
     /// Cash receipts and payments, newest first by CreationTime, updated from domain notifications.
@@ -32,8 +28,8 @@ namespace CalteNix.Addax.Documents.Entities
         {
             if (newItem == null) return;
 
-            if (newItem.DocumentType != Enumerations.DocumentTypes.CashReceipt
-                && newItem.DocumentType != Enumerations.DocumentTypes.CashPayment) return;
+            if (newItem.DocumentType != (int)Enumerations.DocumentTypes.CashReceipt
+                && newItem.DocumentType != (int)Enumerations.DocumentTypes.CashPayment) return;
 
             int index = -1;
             for (int i = 0; i < Items.Count; i++)
@@ -59,8 +55,8 @@ namespace CalteNix.Addax.Documents.Entities
         {
             if (editedItem == null) return;
 
-            if (editedItem.DocumentType != Enumerations.DocumentTypes.CashReceipt
-                && editedItem.DocumentType != Enumerations.DocumentTypes.CashPayment) return;
+            if (editedItem.DocumentType != (int)Enumerations.DocumentTypes.CashReceipt
+                && editedItem.DocumentType != (int)Enumerations.DocumentTypes.CashPayment) return;
 
             base.EditItem(editedItem, wholeList);
         }

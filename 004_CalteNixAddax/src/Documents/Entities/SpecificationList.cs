@@ -6,14 +6,10 @@ namespace CalteNix.Addax.Documents.Entities
 
     using CalteNix.Addax.AccessRights;
     using CalteNix.Addax.Contractors.Entities;
-    using CalteNix.Addax.Core;
     using CalteNix.Addax.Entities;
-    using CalteNix.Addax.Entities.DomainEvents;
     using CalteNix.Addax.Helpers;
-    using CalteNix.Addax.Localization;
     using CalteNix.Addax.Offers.Entities;
     using CalteNix.Addax.Service;
-    using CalteNix.AddaxServerApplication.Contract.DTO;
 
     /// <summary>
     /// Specifications kept newest first by CreationTime, fed by domain update notifications.
@@ -65,7 +61,7 @@ namespace CalteNix.Addax.Documents.Entities
 
         private static bool DifferentDocument(Document newItem)
         {
-            if (newItem.DocumentType != Enumerations.DocumentTypes.Specification)
+            if (newItem.DocumentType != (int)Enumerations.DocumentTypes.Specification)
             {
                 return true;
             }

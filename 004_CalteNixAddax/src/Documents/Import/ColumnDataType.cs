@@ -2,9 +2,6 @@ using System.Windows;
 using CalteNix.Addax.AccessRights;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Enumerations;
-using CalteNix.Addax.Mvvm;
-using CalteNix.Addax.PlantsManagement.Contract.BusinessEntities;
-using CalteNix.Addax.PlantsManagement.Contract.Service;
 using CalteNix.Addax.Tools;
 using CalteNix.Addax.Users;
 

@@ -3,9 +3,6 @@ using CalteNix.Addax.Documents.Import;
 using CalteNix.Addax.Documents;
 using CalteNix.Addax.Offers;
 using CalteNix.Addax.Products;
-using CalteNix.Addax.Plants;
-using CalteNix.AddaxServerApplication.Contract;
-using CalteNix.Addax.Persistence;
 
 namespace CalteNix.Addax.Documents.Import
 {

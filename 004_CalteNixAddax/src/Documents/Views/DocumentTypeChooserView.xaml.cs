@@ -42,6 +42,7 @@ namespace CalteNix.Addax.Documents.Views
             if (((DocumentTypeChooserViewModel)this.DataContext).DocumentTypes.ContainsKey(DocumentHelpers.GetCounterNumber(Addax.Enumerations.DocumentTypes.ClientOrderForMissings, 1)))
             {
                 ((DocumentTypeChooserViewModel)this.DataContext).DocumentTypes.Remove(DocumentHelpers.GetCounterNumber(Addax.Enumerations.DocumentTypes.ClientOrderForMissings, 1));
+                System.Windows.Data.CollectionViewSource.GetDefaultView(((DocumentTypeChooserViewModel)this.DataContext).DocumentTypes).Refresh();
             }
         }
 

@@ -3,11 +3,9 @@ using CalteNix.Addax.AccessRights.AccesRightsObjects;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Documents.Views.ViewModels;
 using CalteNix.Addax.Entities;
-using CalteNix.Addax.Exceptions;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.InnerClasses;
 using CalteNix.Addax.InterfaceTools;
-using CalteNix.Addax.LogicLayer;
 
 namespace CalteNix.Addax.Documents.Views
 {

@@ -3,7 +3,6 @@ using CalteNix.Addax.AccessRights.AccesRightsObjects;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Documents.Views.ViewModels;
 using CalteNix.Addax.Entities;
-using CalteNix.Addax.Exceptions;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.InterfaceTools;
 

@@ -9,7 +9,6 @@ using System.Data;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.InterfaceTools;
 using System.Windows;
-using CalteNix.Addax.LogicLayer;
 
 
 namespace CalteNix.Addax.Documents.Views

@@ -2,10 +2,11 @@ using System;
 using System.IO;
 using CalteNix.Addax.Additional;
 using log4net;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
 
 namespace CalteNix.Addax.Exports.Pdf
 {
@@ -40,7 +41,7 @@ namespace CalteNix.Addax.Exports.Pdf
 				Document document = PrepareDocument(source, parameter);
 				CreateDocumentContent(document, source, parameter);
 
-				var pdfRenderer = new PdfDocumentRenderer(true, PdfFontEmbedding.Default) {Document = document};
+				var pdfRenderer = new PdfDocumentRenderer(true) {Document = document};
 				pdfRenderer.RenderDocument();
 
 				var stream = new MemoryStream();
@@ -104,7 +105,7 @@ namespace CalteNix.Addax.Exports.Pdf
 				// The negative margins pull the logo up and to the left, into the page margin.
 				headerTextFrame.MarginLeft = Unit.FromCentimeter(-0.3);
 				headerTextFrame.MarginTop = Unit.FromCentimeter(-1);
-				Image logoImage = headerTextFrame.AddImage(Constants.AddaxLogoPath);
+				Image logoImage = headerTextFrame.AddImage(Addax.Helpers.ImageHelper.PdfImageFromFile(Constants.AddaxLogoPath));
 				logoImage.Height = Unit.FromCentimeter(0.8);
 			}
 			
@@ -175,7 +176,7 @@ namespace CalteNix.Addax.Exports.Pdf
 		protected TextMeasurement GetDocumentBaseTextMeasurement(Document document)
 		{
 			return baseTextMeasurement ??
-			       (baseTextMeasurement = new TextMeasurement(document.Styles[BaseStyle].Font.Clone()));
+			       (baseTextMeasurement = new TextMeasurement(XGraphics.CreateMeasureContext(new XSize(2000, 2000), XGraphicsUnit.Point, XPageDirection.Downwards), document.Styles[BaseStyle].Font.Clone()));
 		}
 		private TextMeasurement baseTextMeasurement;
 

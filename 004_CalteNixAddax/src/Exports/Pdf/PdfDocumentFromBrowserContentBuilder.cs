@@ -4,8 +4,8 @@ using System.Data;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using CalteNix.Addax.Exports.Data;
 using CalteNix.Addax.Exports.Helpers;
 using CalteNix.Addax.InterfaceTools;
@@ -157,7 +157,7 @@ namespace CalteNix.Addax.Exports.Pdf
         {
             var textMeasurement = GetDocumentBaseTextMeasurement(document);
             //NOTE: we add a dot to avoid to have to handle the hyphen if it is cut
-            float wordWidth = textMeasurement.MeasureString(string.Format("{0}.", word), UnitType.Point).Width;
+            double wordWidth = textMeasurement.MeasureString(string.Format("{0}.", word), UnitType.Point).Width;
             return wordWidth > width.Point;
         }
 

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using CalteNix.Addax.Data.Database;
 using CalteNix.Addax.Database;
 using CalteNix.Addax.Entities;
 using NHibernate;
 using System;
-using CalteNix.Addax.Data.Repositories;
 using NHibernate.Transform;
 using NHibernate.Criterion;
 using NHibernate.Hql.Ast.ANTLR;

@@ -2,6 +2,7 @@ using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 using CalteNix.Addax.AccessRights;
+using AccesRightsObjects = CalteNix.Addax.AccessRights.AccesRightsObjects;
 using CalteNix.Addax.Contractors;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Helpers;

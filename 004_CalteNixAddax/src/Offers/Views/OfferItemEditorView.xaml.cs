@@ -7,6 +7,7 @@ using CalteNix.Addax.Helpers;
 using CalteNix.Addax.InterfaceTools;
 using System.Windows.Controls;
 using CalteNix.Addax.AccessRights;
+using AccesRightsObjects = CalteNix.Addax.AccessRights.AccesRightsObjects;
 using CalteNix.Addax.AccessRights.AccesRightsObjects;
 using CalteNix.Addax.Offers.Views.ViewModels;
 

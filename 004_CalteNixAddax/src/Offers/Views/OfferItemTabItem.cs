@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using CalteNix.Addax.AccessRights;
+using AccesRightsObjects = CalteNix.Addax.AccessRights.AccesRightsObjects;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Views.ViewCreators;
 

@@ -4,6 +4,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using CalteNix.Addax.AccessRights;
+using AccesRightsObjects = CalteNix.Addax.AccessRights.AccesRightsObjects;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Documents;
 using CalteNix.Addax.Entities;
@@ -114,10 +115,10 @@ namespace CalteNix.Addax.Offers.Views
             if (image != null)
             {
                 // Any status other than Yes, including unknown, becomes Yes.
-                if (((OfferItem)OfferDataGrid.SelectedItem).ActivityStatus == OfferActiveTypes.Yes)
-                    ((OfferItem) OfferDataGrid.SelectedItem).ActivityStatus = OfferActiveTypes.No;
+                if (((OfferItem)OfferDataGrid.SelectedItem).ActivityStatus == OfferActiveTypes.Active)
+                    ((OfferItem) OfferDataGrid.SelectedItem).ActivityStatus = OfferActiveTypes.Inactive;
                 else
-                    ((OfferItem) OfferDataGrid.SelectedItem).ActivityStatus = OfferActiveTypes.Yes;
+                    ((OfferItem) OfferDataGrid.SelectedItem).ActivityStatus = OfferActiveTypes.Active;
             }
         }
 

@@ -6,11 +6,9 @@ using CalteNix.Addax.Controls;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Documents;
-using CalteNix.Addax.DataAccessLayer;
 using CalteNix.Addax.Service;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.InterfaceTools;
-using CalteNix.Addax.InterfaceTools.Interfaces;
 using System.Windows.Controls;
 
 namespace CalteNix.Addax.Printing.Views

@@ -149,7 +149,7 @@ namespace CalteNix.Addax.Products.Database
             {
                 foreach (var offerItem in offerItems)
                 {
-                    UpdatesNotifier.PublishEdit(offerItem, generatedInService: true);
+                    UpdatesNotifier.PublishEdit(offerItem, notifyServer: true);
                 }
             }
 

@@ -4,6 +4,7 @@ using CalteNix.Addax.Controls;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.InterfaceTools;
 using CalteNix.Addax.AccessRights;
+using AccesRightsObjects = CalteNix.Addax.AccessRights.AccesRightsObjects;
 using CalteNix.Addax.Products.Views.ViewModels;
 
 namespace CalteNix.Addax.Products.Views

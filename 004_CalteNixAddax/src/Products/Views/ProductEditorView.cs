@@ -51,7 +51,7 @@ namespace CalteNix.Addax.Products.Views
             var viewModel = (ProductEditorViewModel) DataContext;
             if (string.IsNullOrWhiteSpace(ProductNameTextBox.Text)) return;
             if (!string.IsNullOrWhiteSpace(viewModel.CurrentEntity.Code)) return;
-            viewModel.CurrentEntity.Code = ProductNameTextBox.Text.GenerateCode(productService);
+            viewModel.CurrentEntity.Code = AdditionalTools.GenerateCode(ProductNameTextBox.Text, productService);
         }
 
         private void CategoryComboBoxSelectionChanged(object sender, SelectionChangedEventArgs e)

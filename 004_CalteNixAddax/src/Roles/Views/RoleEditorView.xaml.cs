@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Aga.Controls.Tree;
 using CalteNix.Addax.AccessRights;
+using AccesRightsObjects = CalteNix.Addax.AccessRights.AccesRightsObjects;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Roles.Views.ViewModels;

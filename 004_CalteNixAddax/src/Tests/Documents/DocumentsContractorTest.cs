@@ -32,7 +32,7 @@ namespace CalteNix.Addax.Tests.Documents
                 {
                     ProductName = "Kofeina",
                     SaleMeasureUnit = MeasureUnitTypes.Ml,
-                    VatRate = VatRateTypes.Rate23
+                    VatRate = VatRateTypes.Vat23Perc
                 },
                 RetailPrice = 100,
                 RetailGrossPrice = 123,

@@ -8,11 +8,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
-using CalteNix.Addax.Classifications.Entities;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.InterfaceTools;
-using CalteNix.Addax.SalesDocuments;
 using CalteNix.Addax.Tools;
 using Xceed.Wpf.Toolkit;
 

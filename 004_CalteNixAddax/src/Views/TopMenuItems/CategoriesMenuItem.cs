@@ -6,7 +6,6 @@ using MessageBox = System.Windows.MessageBox;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Products.Views;
 using CalteNix.Addax.Users;
-using CalteNix.AddaxServerApplication.Contract;
 using Autofac;
 using CalteNix.Addax.Views.ViewCreators;
 

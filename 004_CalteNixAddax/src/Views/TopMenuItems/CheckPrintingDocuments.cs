@@ -6,13 +6,11 @@ using System.ServiceModel;
 using System.Windows;
 using System.Windows.Controls;
 using MessageBox = System.Windows.MessageBox;
-using CalteNix.Addax.Documents.BusinessLogic;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Printing.Views;
 using CalteNix.Addax.Tools;
 using CalteNix.Addax.Users;
-using CalteNix.AddaxServerApplication.Contract;
 using Autofac;
 using CalteNix.Addax.Additional;
 using CalteNix.Addax.Views.ViewCreators;
@@ -60,7 +58,7 @@ namespace CalteNix.Addax.Views.TopMenuItems
                                     Document newDoc = new Document()
                                     {
                                         DocumentType = (int)DocumentTypes.SaleDocument,
-                                        DocumentSubtype = (int)OtherDocumentSubtypes.Invoice,
+                                        DocumentSubtype = (int)BillTypes.Normal,
                                         DocumentNumber = "RS/1/1/2014",
                                         ReceiverContractor = PersonalData.OwnerContractor,
                                         SourceContractor = PersonalData.OwnerContractor,
@@ -93,8 +91,8 @@ namespace CalteNix.Addax.Views.TopMenuItems
                                         GrossPrice = 400,
                                         Quantity = 1,
                                         Price = 400,
-                                        VatRate = VatRateTypes.Rate23,
-                                        MeasureUnit = MeasureUnitTypes.Quantity,
+                                        VatRate = VatRateTypes.Vat23Perc,
+                                        MeasureUnit = MeasureUnitTypes.Piece,
                                         PositionCode = "kod pozycji",
                                         PositionName = " produkt1",
                                         PositionNumber = 1
@@ -108,8 +106,8 @@ namespace CalteNix.Addax.Views.TopMenuItems
                                         GrossPrice = 600,
                                         Price = 600,
                                         Quantity = 1,
-                                        VatRate = VatRateTypes.Rate23,
-                                        MeasureUnit = MeasureUnitTypes.Quantity,
+                                        VatRate = VatRateTypes.Vat23Perc,
+                                        MeasureUnit = MeasureUnitTypes.Piece,
                                         PositionCode = "kod pozycji 2",
                                         PositionName = " produkt2",
                                         PositionNumber = 2

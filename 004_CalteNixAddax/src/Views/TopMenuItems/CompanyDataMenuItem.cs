@@ -5,7 +5,6 @@ using MessageBox = System.Windows.MessageBox;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Tools;
 using CalteNix.Addax.Users;
-using CalteNix.AddaxServerApplication.Contract;
 
 namespace CalteNix.Addax.Views.TopMenuItems
 {

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using MessageBox = System.Windows.MessageBox;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Users;
-using CalteNix.AddaxServerApplication.Contract;
 using Microsoft.Win32;
 using log4net;
 using Autofac;

@@ -4,12 +4,9 @@ using System.Windows;
 using System.Windows.Controls;
 using MessageBox = System.Windows.MessageBox;
 using CalteNix.Addax.AccessRights.AccesRightsObjects;
-using CalteNix.Addax.Backups.Database;
 using CalteNix.Addax.Backups.Views;
-using CalteNix.Addax.Database.SchemaVerificator;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Users;
-using CalteNix.AddaxServerApplication.Contract;
 using CalteNix.Addax.Views.ViewCreators;
 
 

@@ -7,9 +7,7 @@ using MessageBox = System.Windows.MessageBox;
 using CalteNix.Addax.AccessRights.AccesRightsObjects;
 using CalteNix.Addax.Contractors.Database;
 using CalteNix.Addax.Enumerations;
-using CalteNix.Addax.Factory;
 using CalteNix.Addax.Users;
-using CalteNix.AddaxServerApplication.Contract;
 using CalteNix.Addax.Views.ViewCreators;
 
 

@@ -5,11 +5,9 @@ using System.Windows.Controls;
 using Autofac;
 using MessageBox = System.Windows.MessageBox;
 using CalteNix.Addax.AccessRights.AccesRightsObjects;
-using CalteNix.Addax.Factory;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Offers.Database;
 using CalteNix.Addax.Users;
-using CalteNix.AddaxServerApplication.Contract;
 using CalteNix.Addax.Views.ViewCreators;
 
 

@@ -8,7 +8,6 @@ using CalteNix.Addax.Config.Database;
 using CalteNix.Addax.Config.Views;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Users;
-using CalteNix.AddaxServerApplication.Contract;
 using CalteNix.Addax.Views.ViewCreators;
 
 

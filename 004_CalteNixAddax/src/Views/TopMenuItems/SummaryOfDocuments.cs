@@ -5,11 +5,9 @@ using System.Windows.Controls;
 using MessageBox = System.Windows.MessageBox;
 using CalteNix.Addax.Additional;
 using CalteNix.Addax.AccessRights.AccesRightsObjects;
-using CalteNix.Addax.Additional.DocumentsSummaryWindow;
 using CalteNix.Addax.Documents.Views;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Users;
-using CalteNix.AddaxServerApplication.Contract;
 using CalteNix.Addax.Views.ViewCreators;
 using Autofac;
 

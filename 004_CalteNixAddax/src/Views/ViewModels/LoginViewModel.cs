@@ -14,7 +14,6 @@ using CalteNix.Addax.Service;
 using CalteNix.Addax.Users;
 using NHibernate;
 using log4net;
-using CalteNix.Addax.Data;
 using CalteNix.Addax.Helpers;
 using System.Timers;
 

@@ -60,10 +60,10 @@ namespace CalteNix.Addax.Backups.Views.ViewModels
             this.moduleImportHandlers = moduleImportHandlers;
             // Both collections are created once and then filled in place by the import parts. The
             // view binds to these same instances.
-            this.SummaryItems = new Remotion.Linq.Collections.ObservableCollection<ImportSummary>();
+            this.SummaryItems = new System.Collections.ObjectModel.ObservableCollection<ImportSummary>();
             // Default mode is "all". The three mode flags sit behind one radio group in the view.
             this.ImportAll = true;
-            this.ItemsGroups = new Remotion.Linq.Collections.ObservableCollection<ImportGroup>();
+            this.ItemsGroups = new System.Collections.ObjectModel.ObservableCollection<ImportGroup>();
         }
 
         /// <summary>

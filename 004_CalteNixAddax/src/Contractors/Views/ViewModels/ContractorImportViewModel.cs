@@ -83,7 +83,7 @@ namespace CalteNix.Addax.Contractors.Views.ViewModels
             _contractorService = contractorService;
             _createClientEditorView = createClientEditorView;
             // Every imported contractor gets this type unless the user picks another one.
-            ContractorType = ContractorTypes.Regular;
+            ContractorType = ContractorTypes.Klient;
             // By default the first row is treated as a header and skipped.
             SkipRow = true;
         }
@@ -173,7 +173,7 @@ namespace CalteNix.Addax.Contractors.Views.ViewModels
                     }
                     // The replaced record is archived instead of deleted and is saved together
                     // with the new one.
-                    existingContractor.ContractorType = ContractorTypes.Archived;
+                    existingContractor.ContractorType = ContractorTypes.Archiwalny;
 
                     _contractorService.SaveUpdateContractors(import, existingContractor);
 

@@ -48,36 +48,36 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             // Each choice is a separate new document from the bill service, set only by type and
             // subtype, so the chosen one can go straight to the import editor.
             var tmpDocument = (Document) billService.CreateNew();
-            tmpDocument.DocumentType = (short) DocumentTypes.Bill;
-            tmpDocument.DocumentSubtype = (short) BillTypes.VAT;
+            tmpDocument.DocumentType = (short) DocumentTypes.Invoice;
+            tmpDocument.DocumentSubtype = (short) InvoiceTypes.Vat;
             DocumentTypesAvailable.Add("Faktura Vat",tmpDocument);
             tmpDocument = (Document) billService.CreateNew();
-            tmpDocument.DocumentType = (short) DocumentTypes.Bill;
-            tmpDocument.DocumentSubtype = (short) BillTypes.ProForma;
+            tmpDocument.DocumentType = (short) DocumentTypes.Invoice;
+            tmpDocument.DocumentSubtype = (short) InvoiceTypes.ProForma;
             DocumentTypesAvailable.Add("Faktura Pro Forma", tmpDocument);
 
             tmpDocument = (Document)billService.CreateNew();
-            tmpDocument.DocumentType = (short)DocumentTypes.Receipt;
-            tmpDocument.DocumentSubtype = (short) ReceiptType.Normal;
+            tmpDocument.DocumentType = (short)DocumentTypes.Bill;
+            tmpDocument.DocumentSubtype = (short) BillTypes.Normal;
             DocumentTypesAvailable.Add("Rachunek Sprzedaży", tmpDocument);
             tmpDocument = (Document)billService.CreateNew();
-            tmpDocument.DocumentType = (short)DocumentTypes.Receipt;
-            tmpDocument.DocumentSubtype = (short)ReceiptType.ProForma;
+            tmpDocument.DocumentType = (short)DocumentTypes.Bill;
+            tmpDocument.DocumentSubtype = (short)BillTypes.ProForma;
             DocumentTypesAvailable.Add("Rachunek Pro Forma", tmpDocument);
 
             tmpDocument = (Document)billService.CreateNew();
             tmpDocument.DocumentType = (short) DocumentTypes.StockReceive;
-            tmpDocument.DocumentSubtype =(short) StockDocumentSubtype.External;
+            tmpDocument.DocumentSubtype =(short) DocumentSubtypes.None;
             DocumentTypesAvailable.Add("Przyjęcie zwnętrzne",tmpDocument);
 
             tmpDocument = (Document)billService.CreateNew();
             tmpDocument.DocumentType = (short) DocumentTypes.StockExternalFade;
-            tmpDocument.DocumentSubtype = (short) StockDocumentSubtype.External;
+            tmpDocument.DocumentSubtype = (short) DocumentSubtypes.None;
             DocumentTypesAvailable.Add("Wydanie zwnętrzne", tmpDocument);
 
             tmpDocument = (Document)billService.CreateNew();
             tmpDocument.DocumentType = (short) DocumentTypes.StockInternalFade;
-            tmpDocument.DocumentSubtype = (short) StockDocumentSubtype.WithoutValueChange;
+            tmpDocument.DocumentSubtype = (short) DocumentSubtypes.None;
             DocumentTypesAvailable.Add("Rozchód wewnętrzny", tmpDocument);
             // The first entry added, the VAT bill, is the default choice; the dictionary keys are
             // the labels shown in the combo.

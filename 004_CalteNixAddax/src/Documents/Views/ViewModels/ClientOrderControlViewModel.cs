@@ -4,7 +4,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Documents.Entities;
-using CalteNix.Addax.Documents.Helpers;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Exports.Helpers;

@@ -8,18 +8,14 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Addax.Contractor.Windows;
 using Aga.Controls.Tree;
 using Microsoft.Expression.Interactivity.Core;
-using CalteNix.Addax.CashRegister.Views;
 using CalteNix.Addax.Config;
-using CalteNix.Addax.Config.Model;
 using CalteNix.Addax.Contractors.Entities;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Documents.Entities;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Enumerations;
-using CalteNix.Addax.Exports.Exporters;
 using CalteNix.Addax.Exports.Helpers;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.InnerClasses;
@@ -457,7 +453,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                 {
                     DocumentSent = false;
                 }
-                if (CurrentEntity.PaymentsValues.Any(pay => pay.PaymentValue > decimal.Zero && pay.PaymentType != PaymentTypes.Unpayed))
+                if (CurrentEntity.PaymentsValues.Any(pay => pay.PaymentValue > decimal.Zero && pay.PaymentType != PaymentTypes.LeftToPay))
                 {
                     InEditMode = false;
                 }
@@ -554,7 +550,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             }
             if (CurrentEntity.DocumentType == (int)DocumentTypes.InvoiceVat &&
                 (CurrentEntity.DocumentSubtype == 4))
-                position.VatRate = VatRateTypes.Zero;
+                position.VatRate = VatRateTypes.Var0Perc;
 
             if (ApplicationContext.PlusModuleLoaded && position.OfferItemId != null)
             {
@@ -687,8 +683,8 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                                           {
                                               new PossiblePaymentValue
                                               {
-                                                  PaymentType = PaymentTypes.Unpayed,
-                                                  DisplayName = EnumHelper.GetEnumDisplayString(PaymentTypes.Unpayed,
+                                                  PaymentType = PaymentTypes.LeftToPay,
+                                                  DisplayName = EnumHelper.GetEnumDisplayString(PaymentTypes.LeftToPay,
                                                                                                 ApplicationContext.
                                                                                                     CurrentCulture),
                                                   OwningDocument = CurrentEntity
@@ -749,7 +745,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                 }
             }
             if (CurrentEntity.PaymentsValues.Any(pay => pay.PaymentType == 
-                                                        PaymentTypes.Transfer && pay.PaymentValue > decimal.Zero))
+                                                        PaymentTypes.MoneyTransfer && pay.PaymentValue > decimal.Zero))
             {
                 if (!InteractionHelper.ShowWarningQuestion("Wybrano metodę płatności przelewem!!! " +
                                                           "Czy na pewno chcesz zapisać dokument z płatnością oznaczoną " +
@@ -787,7 +783,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                                                                         "w płatnościach dokumentu:\n");
                     payments = paymentService.GetPaymentsByDocumentId(CurrentEntity.SourceDocument.Id ?? (ulong)0);
 
-                    foreach (PossiblePaymentValue paymentValue in CurrentEntity.PaymentsValues.Where(pay => pay.PaymentType != PaymentTypes.Unpayed && pay.PaymentValue > 0))
+                    foreach (PossiblePaymentValue paymentValue in CurrentEntity.PaymentsValues.Where(pay => pay.PaymentType != PaymentTypes.LeftToPay && pay.PaymentValue > 0))
                     {
                         if (payments.Where(doc => doc.PaymentType == paymentValue.PaymentType).Sum(doc => doc.PaidValue) !=
                             paymentValue.PaymentValue)
@@ -1615,7 +1611,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             TotalValueNoDiscount = CurrentEntity.Positions.Sum(item => item.TotalValueWithoutDiscount);
             if (CurrentEntity.DocumentType == (int)DocumentTypes.CorrectionInvoice)
             {
-                CurrentEntity.TotalPaidValue = CurrentEntity.PaymentsValues.Where(pay => pay.PaymentType != PaymentTypes.Unpayed).Sum(val => val.PaymentValue);
+                CurrentEntity.TotalPaidValue = CurrentEntity.PaymentsValues.Where(pay => pay.PaymentType != PaymentTypes.LeftToPay).Sum(val => val.PaymentValue);
                 CurrentEntity.RecalculatePayments();
             }
             else
@@ -1626,7 +1622,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                     CurrentEntity.PaidValue = CurrentEntity.TotalValue;
                 CurrentEntity.RecalculatePayments();
 
-                CurrentEntity.TotalPaidValue = CurrentEntity.PaymentsValues.Where(pay => pay.PaymentType != PaymentTypes.Unpayed).Sum(val => val.PaymentValue);
+                CurrentEntity.TotalPaidValue = CurrentEntity.PaymentsValues.Where(pay => pay.PaymentType != PaymentTypes.LeftToPay).Sum(val => val.PaymentValue);
             }
             VatSummary.Clear();
             VatSummary = DocumentHelpers.CreateVatSummary(CurrentEntity);
@@ -1637,7 +1633,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
         {
             CodeUsedInFilling codeUsed;
             if (!Enum.TryParse(Configuration.Root["DocumentsSettings"]["CodeUsedInFilling"].SimpleValue, out codeUsed))
-                codeUsed = CodeUsedInFilling.Offer;
+                codeUsed = CodeUsedInFilling.AllOfferCode;
 
             var list = new List<OfferItem>();
             if (ApplicationContext.PlusModuleLoaded && (bool)Configuration.Root["DocumentsSettings"]["UsePositiveStockOnly"].GetValue()
@@ -1648,16 +1644,16 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                 var stockList = stockService.GetAllPositiveStocks();
                 list.AddRange(offerList.Items.ToList().Where(of => of.ActivityStatus == OfferActiveTypes.Active && stockList.Any(it => it.OfferItem.Id == of.Id)));
             }
-            else if (codeUsed != CodeUsedInFilling.Product)
+            else if (codeUsed != CodeUsedInFilling.NoCodeOnList)
             {
-                if (CodeUsedInFilling.ProductOnly != codeUsed)
+                if (CodeUsedInFilling.ProductCode != codeUsed)
                 {
                     switch ((OfferTypeUsedInFilling)Configuration.Root["OfferItems"]["OfferTypeInDocument"].GetValue())
                     {
-                        case OfferTypeUsedInFilling.Active:
-                        case OfferTypeUsedInFilling.ActiveAndForSell:
-                        case OfferTypeUsedInFilling.All:
-                        case OfferTypeUsedInFilling.Ready:
+                        case OfferTypeUsedInFilling.OfferItemsWithStatusOn:
+                        case OfferTypeUsedInFilling.OfferItemsWithStatusOffAndOn:
+                        case OfferTypeUsedInFilling.OfferItemsAll:
+                        case OfferTypeUsedInFilling.OfferItemsWithStatusOnAndOnto:
                             list.AddRange(
                                 offerList.Items.ToList().Where(
                                     of => of.ActivityStatus == OfferActiveTypes.Active));
@@ -1666,10 +1662,10 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
 
                     switch ((OfferTypeUsedInFilling)Configuration.Root["OfferItems"]["OfferTypeInDocument"].GetValue())
                     {
-                        case OfferTypeUsedInFilling.Inactive:
-                        case OfferTypeUsedInFilling.ActiveAndForSell:
-                        case OfferTypeUsedInFilling.All:
-                        case OfferTypeUsedInFilling.InactiveAndArchive:
+                        case OfferTypeUsedInFilling.OfferItemsWithStatusOff:
+                        case OfferTypeUsedInFilling.OfferItemsWithStatusOffAndOn:
+                        case OfferTypeUsedInFilling.OfferItemsAll:
+                        case OfferTypeUsedInFilling.OfferItemsWithStatusOffAndOnto:
                             list.AddRange(
                                 offerList.Items.ToList().Where(
                                     of => of.ActivityStatus == OfferActiveTypes.Inactive));
@@ -1678,17 +1674,17 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
 
                     switch ((OfferTypeUsedInFilling)Configuration.Root["OfferItems"]["OfferTypeInDocument"].GetValue())
                     {
-                        case OfferTypeUsedInFilling.Archive:
-                        case OfferTypeUsedInFilling.Ready:
-                        case OfferTypeUsedInFilling.All:
-                        case OfferTypeUsedInFilling.InactiveAndArchive:
+                        case OfferTypeUsedInFilling.OfferItemsWithStatusOnto:
+                        case OfferTypeUsedInFilling.OfferItemsWithStatusOnAndOnto:
+                        case OfferTypeUsedInFilling.OfferItemsAll:
+                        case OfferTypeUsedInFilling.OfferItemsWithStatusOffAndOnto:
                             list.AddRange(
                                 offerList.Items.ToList().Where(
                                     of => of.ActivityStatus == OfferActiveTypes.Deleted));
                             break;
                     }
                 }
-                if (codeUsed != CodeUsedInFilling.AllProducts)
+                if (codeUsed != CodeUsedInFilling.OfferCode)
                 {
                     foreach (var product in productList.Items)
                     {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using CalteNix.Addax.Configuration;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Entities;
-using CalteNix.Addax.Factories;
 using CalteNix.Addax.Helpers;
 
 namespace CalteNix.Addax.Documents.Views.ViewModels
@@ -15,12 +13,14 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
     {
         public const String DocumentTypesProperty = "DocumentTypes";
 
+        // Built once, so a type removed from it stays removed.
+        private readonly Dictionary<int, string> documentTypes = DocumentHelpers.GetAllDocumentNames();
+
         public virtual Dictionary<int, string> DocumentTypes
         {
             get
             {
-                // A new dictionary is built on every read.
-                return DocumentHelpers.GetAllDocumentNames();
+                return documentTypes;
             }
         }
     }

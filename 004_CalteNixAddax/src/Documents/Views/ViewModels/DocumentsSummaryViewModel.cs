@@ -8,14 +8,11 @@ using System.Windows.Controls.DataVisualization.Charting;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Microsoft.Expression.Interactivity.Core;
-using CalteNix.Addax.Configuration;
-using CalteNix.Addax.Constants;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Entities;
+using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Exports.Helpers;
-using CalteNix.Addax.Factories;
 using CalteNix.Addax.InterfaceTools;
-using CalteNix.Addax.PlantsManagement.Contract;
 using CalteNix.Addax.Service;
 using CalteNix.Addax.Users;
 

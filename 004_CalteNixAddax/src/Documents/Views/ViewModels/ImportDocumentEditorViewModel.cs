@@ -14,7 +14,6 @@ using CalteNix.Addax.InterfaceTools;
 using CalteNix.Addax.Offers.Entities;
 using CalteNix.Addax.Offers.Views;
 using CalteNix.Addax.Offers.Views.ViewModels;
-using CalteNix.Addax.Plants.Entities;
 using CalteNix.Addax.PlantsManagement.Entities;
 using CalteNix.Addax.PlantsManagement.Services;
 using CalteNix.Addax.Products.Entities;
@@ -33,7 +32,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
     /// and appending confirmed positions to CurrentEntity; when the rows run out it opens the
     /// regular document editor.
     /// </summary>
-    public class ImportDocumentEditorViewModel : EntityViewModel<Entities.Document>
+    public class ImportDocumentEditorViewModel : EntityViewModel<Addax.Entities.Document>
     {
         public const string CreatedDocumentPositionProperty = "CreatedDocumentPosition";
         public const string AnalyzedRowDataProperty = "AnalysedRowData";
@@ -349,7 +348,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                     CreatedDocumentPosition.PositionCode = "";
                     CreatedDocumentPosition.Size = "";
                     CreatedDocumentPosition.Container = "";
-                    CreatedDocumentPosition.VatRate = VatRateTypes.Vat0;
+                    CreatedDocumentPosition.VatRate = VatRateTypes.Var0Perc;
                     CreatedDocumentPosition.Pkwiu = "";
                     CreatedDocumentPosition.MeasureUnit = MeasureUnitTypes.Piece;
                 }
@@ -442,8 +441,8 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             _position.StockChangeFactor = UsedStockChangeFactor;
             _position.Document = CurrentEntity;
             // Buy documents of subtype Pz always get 23% VAT, whatever the offer item carries.
-            if ((DocumentTypes)CurrentEntity.DocumentType == DocumentTypes.BuyDocument && CurrentEntity.DocumentSubtype == (int)BuyDocumentTypes.Pz)
-                _position.VatRate = VatRateTypes.Vat23;
+            if ((DocumentTypes)CurrentEntity.DocumentType == DocumentTypes.BuyDocument && CurrentEntity.DocumentSubtype == (int)PurchaseSybtypes.Document)
+                _position.VatRate = VatRateTypes.Vat23Perc;
             if ((DocumentTypes)CurrentEntity.DocumentType == DocumentTypes.WithoutInfluenceOnWarehouse)
             {
                 _position.PurchasePrice = GeneratedDocumentPosition.PurchasePrice;
@@ -632,7 +631,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                         case OfferTypeUsedInFilling.OfferItemsAll:
                         case OfferTypeUsedInFilling.OfferItemsWithStatusOnAndOnto:
 
-                            offerItems.AddRange(offerList.Items.ToList().Where(of => of.ActivityStatus == OfferActiveTypes.On));
+                            offerItems.AddRange(offerList.Items.ToList().Where(of => of.ActivityStatus == OfferActiveTypes.Active));
                             break;
                     }
 
@@ -644,7 +643,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                         case OfferTypeUsedInFilling.OfferItemsAll:
                         case OfferTypeUsedInFilling.OfferItemsWithStatusOffAndOnto:
 
-                            offerItems.AddRange(offerList.Items.ToList().Where(of => of.ActivityStatus == OfferActiveTypes.Off));
+                            offerItems.AddRange(offerList.Items.ToList().Where(of => of.ActivityStatus == OfferActiveTypes.Inactive));
                             break;
                     }
 
@@ -655,7 +654,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                         case OfferTypeUsedInFilling.OfferItemsAll:
                         case OfferTypeUsedInFilling.OfferItemsWithStatusOffAndOnto:
 
-                            offerItems.AddRange(offerList.Items.ToList().Where(of => of.ActivityStatus == OfferActiveTypes.Onto));
+                            offerItems.AddRange(offerList.Items.ToList().Where(of => of.ActivityStatus == OfferActiveTypes.Deleted));
                             break;
                     }
                 }
@@ -669,7 +668,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                         offerItems.Add(
                             new OfferItem
                             {
-                                ActivityStatus = OfferActiveTypes.Onto,
+                                ActivityStatus = OfferActiveTypes.Deleted,
                                 RetailPrice = 0m,
                                 BulkPrice = 0m,
                                 Product = product,

@@ -59,7 +59,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             if (!ValidatePayment()) return false;
             // Cash payments are stored with the cash-receipt subtype; other payment types keep the
             // subtype they already have.
-            if (CurrentEntity.PaymentType == PaymentTypes.Cash) CurrentEntity.DocumentSubtype = BillSubtype.CashPayment;
+            if (CurrentEntity.PaymentType == PaymentTypes.Cash) CurrentEntity.DocumentSubtype = (int)PaymentSubtypes.KP;
             try
             {
                 paymentService.Save(CurrentEntity);
@@ -130,14 +130,14 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                                                {
                                                    new PossiblePaymentValue
                                                        {
-                                                           PaymentType = PaymentTypes.Remaining,
-                                                           DisplayName = EnumHelper.GetEnumDisplayString(PaymentTypes.Remaining, ApplicationContext.CurrentCulture),
+                                                           PaymentType = PaymentTypes.LeftToPay,
+                                                           DisplayName = EnumHelper.GetEnumDisplayString(PaymentTypes.LeftToPay, ApplicationContext.CurrentCulture),
                                                            PaymentValue = 0,
                                                            OwningDocument = CurrentEntity
                                                        }
                                                };
             DocumentHelpers.AddPaymentTypesFromConfiguration(CurrentEntity);
-            CurrentEntity.PaymentsValues.Remove(CurrentEntity.PaymentsValues.Single(pay => pay.PaymentType == PaymentTypes.Remaining));
+            CurrentEntity.PaymentsValues.Remove(CurrentEntity.PaymentsValues.Single(pay => pay.PaymentType == PaymentTypes.LeftToPay));
             foreach (var payment in CurrentEntity.PaymentsValues)
             {
                 // The options are detached from the payment document so they serve only as the
@@ -165,14 +165,14 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                 // negative amount while the editor shows and accepts a positive one, so entering
                 // 30 stores -30.
                 if (CurrentEntity != null
-                && CurrentEntity.SourceDocument.DocumentType == DocumentTypes.AdvancedInvoice
+                && CurrentEntity.SourceDocument.DocumentType == (int)DocumentTypes.AdvancedInvoice
                 && CurrentEntity.SourceDocument.TotalPaidValue > CurrentEntity.SourceDocument.TotalValue) return -CurrentEntity.PaidValue;
                 return CurrentEntity.PaidValue;
             }
             set
             {
                 if (CurrentEntity != null
-                && CurrentEntity.SourceDocument.DocumentType == DocumentTypes.AdvancedInvoice
+                && CurrentEntity.SourceDocument.DocumentType == (int)DocumentTypes.AdvancedInvoice
                 && CurrentEntity.SourceDocument.TotalPaidValue > CurrentEntity.SourceDocument.TotalValue) CurrentEntity.PaidValue = -value;
                 else CurrentEntity.PaidValue = value;
                 UpdateLeftToPay(null, null);
@@ -187,9 +187,9 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             // used by PaidValue and UpdateLeftToPay.
             CurrentEntity = paymentService.CreateNew(paidDocument);
 
-            if (paidDocument.DocumentType == DocumentTypes.AdvancedInvoice
+            if (paidDocument.DocumentType == (int)DocumentTypes.AdvancedInvoice
                 && paidDocument.TotalPaidValue > paidDocument.TotalValue)
-                CurrentEntity.DocumentType = DocumentTypes.CreditNote;
+                CurrentEntity.DocumentType = (int)DocumentTypes.CreditNote;
             CurrentEntity.SourceDocument = paidDocument;
             // Every change to the payment re-clamps the amount; setting PaidValue inside the clamp
             // raises this again, but the second pass makes no further change.
@@ -238,7 +238,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
         {
             // Receive documents are capped by the purchase-side remainder; once that is zero or
             // below, the amount is forced to zero.
-            if (CurrentEntity.SourceDocument.DocumentType == DocumentTypes.RecieveDocument)
+            if (CurrentEntity.SourceDocument.DocumentType == (int)DocumentTypes.RecieveDocument)
             {
                 if (CurrentEntity.SourceDocument.LeftToPayPurchase > decimal.Zero)
                 {
@@ -256,7 +256,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             // For the refund case both amounts are negative, so the bound is a minimum: with
             // LeftToPay -20, a payment of -30 is raised to -20. No change notification is raised
             // on this path.
-            if (CurrentEntity.SourceDocument.DocumentType == DocumentTypes.AdvancedInvoice
+            if (CurrentEntity.SourceDocument.DocumentType == (int)DocumentTypes.AdvancedInvoice
                 && CurrentEntity.SourceDocument.TotalPaidValue > CurrentEntity.SourceDocument.TotalValue)
             {
                 if (CurrentEntity.PaidValue < CurrentEntity.SourceDocument.LeftToPay)

@@ -140,8 +140,8 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                     // Only regular receipts take part in numbering. Deleting the most recent one
                     // rolls the counter back by one; deleting an older one leaves a gap and needs
                     // a second confirmation.
-                    if (SelectedPayment.DocumentSubtype == BillSubtype.Regular)
-                        if (counterService.LastDocumentNumber(DocumentTypes.BillOfSale, BillSubtype.Regular) == SelectedPayment.DocumentNumber)
+                    if (SelectedPayment.DocumentSubtype == (int)PaymentSubtypes.KP)
+                        if (counterService.LastDocumentNumber(DocumentTypes.BillOfSale, (int)PaymentSubtypes.KP) == SelectedPayment.DocumentNumber)
                         {
                             InteractionHelper.ShowInformationMessage("Usuwana płatność jest ostatnim wystawionym dokumentem KP. Licznik numeracji dokumentów KP zostanie cofnięty o 1.");
                             willBackCounter = true;

@@ -229,10 +229,10 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             chooserView.SetSelectionList(documents,true);
             chooserView.ShowDialog();
             // Nothing is printed if the user selected no documents.
-            if (chooserView.DataContext.SelectedDocuments.Count > 0)
+            if (((ChooserViewModel)chooserView.DataContext).SelectedDocuments.Count > 0)
             {
                 PrintOptionsView printOptionsView = createPrintOptionsView();
-                printOptionsView.PrintMany(chooserView.DataContext.SelectedDocuments);
+                printOptionsView.PrintMany(((ChooserViewModel)chooserView.DataContext).SelectedDocuments);
                 printOptionsView.ShowDialog();
             }
         }
@@ -265,7 +265,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             // The document is loaded again by id, so the editor works on the stored record and not
             // on the list item.
             DocumentEditorView view = documentEditorFactory.GetViewForDocument(DocumentHelpers.GetCounterNumber((DocumentTypes)SelectedEntity.DocumentType, SelectedEntity.DocumentSubtype));
-            view.DataContext.SetEntityForEdit(specificationService.GetById(SelectedEntity.Id.GetValueOrDefault()));
+            ((DocumentEditorViewModel)view.DataContext).SetEntityForEdit(specificationService.GetById(SelectedEntity.Id.GetValueOrDefault()));
             view.Show();
         }
 
@@ -307,7 +307,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
         {
             if (SelectedEntity == null) return;
             PaymentEditorView view = createPaymentEditor();
-            view.DataContext.SetDocumentForNewPayment(specificationService.GetById(SelectedEntity.Id.GetValueOrDefault()));
+            ((PaymentEditorViewModel)view.DataContext).SetDocumentForNewPayment(specificationService.GetById(SelectedEntity.Id.GetValueOrDefault()));
             view.Show();
         }
 

@@ -4,14 +4,13 @@ using System.Linq;
 using System.Text;
 using System.ServiceModel;
 using System.Windows.Input;
-using AddaxElements;
-using CalteNix.Addax.Contracts.Documents;
 using CalteNix.Addax.InterfaceTools;
 using CalteNix.Addax.Controls;
 using Microsoft.Expression.Interactivity.Core;
 using System.Windows;
 using log4net;
 using CalteNix.Addax.Entities;
+using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Service;
 using System.IO;
 using CalteNix.Addax.Exports.Data;
@@ -131,7 +130,7 @@ namespace CalteNix.Addax.Exports.Views.ViewModels
                 documentToExport = billService.GetById(value.Id.GetValueOrDefault());
                 // Purchase documents keep their own saved options. These replace the general ones
                 // loaded in the constructor. Other document types keep the constructor's values.
-                if (documentToExport.DocumentType == (int)DocumentType.Purchase)
+                if (documentToExport.DocumentType == (int)DocumentTypes.Purchase)
                 {
                     var parameters = Config.Configuration.Root["DocumentsSettings"]["PurchaseExportToExcel"].SimpleValue;
                     string[] listOfParameters = parameters.Split(';');
@@ -196,7 +195,7 @@ namespace CalteNix.Addax.Exports.Views.ViewModels
         {
             var saveFileDialogWindow = new Microsoft.Win32.SaveFileDialog()
             {
-                FileName = DocumentHelpers.GetDocumentName((DocumentType)DocumentToExport.DocumentType, (DocumentSubtype)DocumentToExport.DocumentSubtype),// Default file name
+                FileName = DocumentHelpers.GetDocumentName(DocumentToExport.DocumentType, DocumentToExport.DocumentSubtype),// Default file name
                 DefaultExt = ".xlsx", // Default file extension
                 Filter = "Excel documents (.xlsx)|*.xlsx" // Filter files by extension
             };
@@ -256,7 +255,7 @@ namespace CalteNix.Addax.Exports.Views.ViewModels
             ConfigNode cn = Config.Configuration.Root["DocumentsSettings"]["ExportToExcel"];
             // Purchase options are saved to their own node, so that document type keeps separate
             // defaults.
-            if (DocumentToExport.DocumentType == (int)DocumentType.Purchase)
+            if (DocumentToExport.DocumentType == (int)DocumentTypes.Purchase)
                 cn = Config.Configuration.Root["DocumentsSettings"]["PurchaseExportToExcel"];
             StringBuilder str = new StringBuilder();
             // FontSize is concatenated as an int, and the booleans are written as "True"/"False",

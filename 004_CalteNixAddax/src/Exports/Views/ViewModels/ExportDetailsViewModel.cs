@@ -3,18 +3,15 @@ using System.Text;
 using System.Windows.Input;
 using System.Windows;
 
-using AddaxElements;
 
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Exports.Data;
-using CalteNix.Addax.Enums;
 using CalteNix.Addax.InterfaceTools;
 
 using Microsoft.Expression.Interactivity.Core;
 using CalteNix.Addax.Users;
 using CalteNix.Addax.Helpers;
-using CalteNix.Addax.Contracts.Documents;
 using CalteNix.Addax.Config;
 using CalteNix.Addax.Config.Database;
 

@@ -11,7 +11,6 @@ using CalteNix.Addax.Contractors.Views.ViewModels;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Helpers;
-using CalteNix.Addax.Imports;
 using CalteNix.Addax.Service;
 using CalteNix.Addax.InterfaceTools;
 using System.Text.RegularExpressions;
@@ -200,7 +199,7 @@ namespace CalteNix.Addax.Offers.Views.ViewModels {
             string imessage = "";
             continueImport = false;
             OfferItem offerItem = new OfferItem {
-                ActivityStatus = OfferActiveTypes.Aktualna,
+                ActivityStatus = OfferActiveTypes.Active,
                 ActiveStatus = 1
             };
             

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using CalteNix.Addax.Database;
 using CalteNix.Addax.Entities;
+using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.PlantsManagement.Entities;
 using CalteNix.Addax.Plus.Database;
@@ -83,8 +84,8 @@ namespace CalteNix.Addax.Plus.Stocks.Database
 					stock.OfferItem.Product.ProductName = FileStreamEncryption.Decrypt(stock.OfferItem.Product.ProductName);
 					if (stock.OfferItem.Product.IsPlant > 0)
 					{
-						Plant plant = stock.OfferItem.Product as Plant;
-						plant.PolishName = FileStreamEncryption.Decrypt(plant.PolishName);
+						Plant stockPlant = stock.OfferItem.Product as Plant;
+						stockPlant.PolishName = FileStreamEncryption.Decrypt(stockPlant.PolishName);
 					}
 				}
 				stock.OfferItem.Product.Decrypted = true;
@@ -179,7 +180,7 @@ namespace CalteNix.Addax.Plus.Stocks.Database
 			{
 				using (ITransaction trans = session.BeginTransaction())
 				{
-					if (document.DocumentType == DocumentTypes.DZW)
+					if (document.DocumentType == (int)DocumentTypes.DZW)
 					{
 						Document sourceDocument = document.SourceDocument;
 						sourceDocument.StockModificationTime = DateTime.Now;
@@ -226,7 +227,7 @@ namespace CalteNix.Addax.Plus.Stocks.Database
 			{
 				using (ITransaction trans = session.BeginTransaction())
 				{
-					if (document.DocumentType == DocumentTypes.DZW)
+					if (document.DocumentType == (int)DocumentTypes.DZW)
 					{
 						Document sourceDocument = document.SourceDocument;
 						sourceDocument.StockModificationTime = null;

@@ -1,5 +1,6 @@
 using System.Windows.Data;
 using CalteNix.Addax.Entities;
+using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Exports.Helpers;
 using CalteNix.Addax.Service;
 using CalteNix.Addax.Helpers;
@@ -237,7 +238,7 @@ namespace CalteNix.Addax.Products.Views.ViewModels
             if(SelectedEntity == null)
                 return;
             IList<OfferItem> check = offerItemService.GetOfferItemByProduct(SelectedEntity);
-            if(check.Count > 1 || check.Single().ActivityStatus != OfferActiveTypes.Removed)
+            if(check.Count > 1 || check.Single().ActivityStatus != OfferActiveTypes.Deleted)
             {
                 InteractionHelper.ShowWarningMessage("Aby usunąć produkt należy usunąć najpierw wszystkie pozycje oferty z danym produktem.");
                 return;

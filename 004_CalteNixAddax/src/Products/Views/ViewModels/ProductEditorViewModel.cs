@@ -251,7 +251,7 @@ namespace CalteNix.Addax.Products.Views.ViewModels
                 {
                     var offerItem = new OfferItem
                     {
-                        ActivityStatus = OfferActiveTypes.Removed,
+                        ActivityStatus = OfferActiveTypes.Deleted,
                         Product = this.CurrentEntity,
                         FiscalName = this.CurrentEntity.FiscalName,
                         ActiveStatus = 1

@@ -144,7 +144,7 @@ namespace CalteNix.Addax.Products.Views.ViewModels
                 productService.SaveProduct(product);
                 var offerItem = new OfferItem
                 {
-                    ActivityStatus = Enumerations.OfferActiveTypes.MovedIn,
+                    ActivityStatus = Enumerations.OfferActiveTypes.Deleted,
                     Product = product,
                     ActiveStatus = 1
                 };
@@ -172,7 +172,7 @@ namespace CalteNix.Addax.Products.Views.ViewModels
             var message = "";
             var product = new Product();
             product.VatRate = (Enumerations.VatRateTypes)  Config.Configuration.Root["OfferItems"]["DefaultProductVatRate"].GetValue();
-            product.SaleMeasureUnit = Enumerations.MeasureUnitTypes.Pcs;
+            product.SaleMeasureUnit = Enumerations.MeasureUnitTypes.Piece;
             product.Category = "";
             product.ActiveStatus = 1;
 

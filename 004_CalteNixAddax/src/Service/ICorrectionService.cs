@@ -1,0 +1,9 @@
+namespace CalteNix.Addax.Service
+{
+    /// <summary>
+    /// Correction document service.
+    /// </summary>
+    public interface ICorrectionService : IBaseDocumentService
+    {
+    }
+}
