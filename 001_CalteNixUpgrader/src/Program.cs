@@ -5,7 +5,6 @@ using System.Linq;
 using CalteNix.Addax;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Upgrades;
-using CalteNix.Addax.Validators;
 using CalteNix.MainUpgrades.Upgrades.Database;
 using NHibernate;
 using log4net;
@@ -23,6 +22,7 @@ namespace CalteNix.Upgrader
 		/// </summary>
 		static int Main(string[] args)
 		{
+			XmlConfigurator.Configure();
 			try
 			{
 				var result = PerformUpdate(args);

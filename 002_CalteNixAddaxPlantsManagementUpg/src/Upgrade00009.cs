@@ -24,7 +24,7 @@ namespace CalteNix.Addax.PlantsManagement.Upgrades {
             ConfigNode offerItemsCfgNode = Configuration.Root["OfferItems"];
             // Assumes an OfferItems node exists; adds DefaultPlantVatRate with the Vat23 rate
             // under it.
-            offerItemsCfgNode.AddChild(new ConfigNode { Name = "DefaultPlantVatRate" }.SetValue(VatRateTypes.Vat23));
+            offerItemsCfgNode.AddChild(new ConfigNode { Name = "DefaultPlantVatRate" }.SetValue(VatRateTypes.Vat23Perc));
             // Without this save the new node is lost when the application exits.
             Configuration.Save();
         }

@@ -188,6 +188,7 @@ namespace CalteNix.Addax.Plus
             // Menu entries are added as TopMenuItem. The sale summary and order summary generators
             // are registered as their own types only.
             builder.RegisterType<Registry.ShowRegistryMenuItem>().As<TopMenuItem>();
+            builder.RegisterType<Views.TopMenuItems.ImportDocumentFromXmlMenuItem>().As<TopMenuItem>();
             builder.RegisterType<Printing.GenerateSaleSummaryPdf>();
             builder.RegisterType<Stocks.OrderSummaryGenerator>();
             builder.RegisterType<FiscalPrinters.FiscalPrinterMenu>().As<TopMenuItem>();

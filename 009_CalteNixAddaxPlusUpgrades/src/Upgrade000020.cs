@@ -4,7 +4,6 @@ using NHibernate;
 using CalteNix.MainUpgrades.Upgrades.Entities;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Config;
-using CalteNix.Addax.DAO;
 
 namespace CalteNix.Addax.Plus.Upgrades {
     /// <summary>

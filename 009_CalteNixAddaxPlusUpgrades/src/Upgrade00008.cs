@@ -19,23 +19,23 @@ namespace CalteNix.Addax.Plus.Upgrades
         // elsewhere fails on the insert.
         var invoiceMargaCounter
           = session.CreateSQLQuery(String.Format(@"INSERT INTO COUNTER( ID, COUNTER_NUMBER, CURRENT_VALUE, RESET_TYPE_AS_STRING, LAST_RESET_DATE)
-				VALUES ( 16,  {0},  1,  'Annually',  cast ('01-01-2013 12:00:00' as timestamp));", DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, InvoiceKind.InvoiceMarza), 0));
+				VALUES ( 16,  {0},  1,  'Annually',  cast ('01-01-2013 12:00:00' as timestamp));", DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.Marza), 0));
         // UniqueResult is used only to execute the statement; an INSERT returns no row to read.
         invoiceMargaCounter.UniqueResult();
 
         var invoiceMpCounter
           = session.CreateSQLQuery(String.Format(@"INSERT INTO COUNTER( ID, COUNTER_NUMBER, CURRENT_VALUE, RESET_TYPE_AS_STRING, LAST_RESET_DATE)
-				VALUES ( 17,  {0},  1,  'Annually',  cast ('01-01-2013 12:00:00' as timestamp));", DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, InvoiceKind.InvoiceMp), 0));
+				VALUES ( 17,  {0},  1,  'Annually',  cast ('01-01-2013 12:00:00' as timestamp));", DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.VatMp), 0));
         invoiceMpCounter.UniqueResult();
 
         var invoiceProFormaCounter
           = session.CreateSQLQuery(String.Format(@"INSERT INTO COUNTER( ID, COUNTER_NUMBER, CURRENT_VALUE, RESET_TYPE_AS_STRING, LAST_RESET_DATE)
-				VALUES ( 18,  {0},  1,  'Annually',  cast ('01-01-2013 12:00:00' as timestamp));", DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, InvoiceKind.InvoiceProForma), 0));
+				VALUES ( 18,  {0},  1,  'Annually',  cast ('01-01-2013 12:00:00' as timestamp));", DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.ProForma), 0));
         invoiceProFormaCounter.UniqueResult();
 
         var invoiceRrCounter
           = session.CreateSQLQuery(String.Format(@"INSERT INTO COUNTER( ID, COUNTER_NUMBER, CURRENT_VALUE, RESET_TYPE_AS_STRING, LAST_RESET_DATE)
-				VALUES ( 19,  {0},  1,  'Annually',  cast ('01-01-2013 12:00:00' as timestamp));", DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, InvoiceKind.InvoiceRr), 0));
+				VALUES ( 19,  {0},  1,  'Annually',  cast ('01-01-2013 12:00:00' as timestamp));", DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.RR), 0));
         invoiceRrCounter.UniqueResult();
 
         // DocumentsSettings, DocumentNumbers and ResetTypes must already exist in the
@@ -46,19 +46,19 @@ namespace CalteNix.Addax.Plus.Upgrades
 
         // Each config entry stores the same counter number as its COUNTER row, which is how
         // settings are tied to the database counter.
-        numbers.AddChild(new ConfigNode { Name = "NextInvoiceMarzaNumber" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, InvoiceKind.InvoiceMarza)));
+        numbers.AddChild(new ConfigNode { Name = "NextInvoiceMarzaNumber" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.Marza)));
         // The reset type entry also holds the counter number, not the 'Annually' text written to
         // the table.
-        resetTypes.AddChild(new ConfigNode { Name = "InvoiceMarzaResetType" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, InvoiceKind.InvoiceMarza)));
+        resetTypes.AddChild(new ConfigNode { Name = "InvoiceMarzaResetType" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.Marza)));
 
-        numbers.AddChild(new ConfigNode { Name = "NextInvoiceMpNumber" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, InvoiceKind.InvoiceMp)));
-        resetTypes.AddChild(new ConfigNode { Name = "InvoiceMpResetType" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, InvoiceKind.InvoiceMp)));
+        numbers.AddChild(new ConfigNode { Name = "NextInvoiceMpNumber" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.VatMp)));
+        resetTypes.AddChild(new ConfigNode { Name = "InvoiceMpResetType" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.VatMp)));
 
-        numbers.AddChild(new ConfigNode { Name = "NextInvoiceProFormaNumber" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, InvoiceKind.InvoiceProForma)));
-        resetTypes.AddChild(new ConfigNode { Name = "InvoiceProFormaResetType" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, InvoiceKind.InvoiceProForma)));
+        numbers.AddChild(new ConfigNode { Name = "NextInvoiceProFormaNumber" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.ProForma)));
+        resetTypes.AddChild(new ConfigNode { Name = "InvoiceProFormaResetType" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.ProForma)));
 
-        numbers.AddChild(new ConfigNode { Name = "NextInvoiceRrNumber" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, InvoiceKind.InvoiceRr)));
-        resetTypes.AddChild(new ConfigNode { Name = "InvoiceRrResetType" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, InvoiceKind.InvoiceRr)));
+        numbers.AddChild(new ConfigNode { Name = "NextInvoiceRrNumber" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.RR)));
+        resetTypes.AddChild(new ConfigNode { Name = "InvoiceRrResetType" }.SetValue(DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.RR)));
 
         // Configuration changes are saved only here; if a query above throws, none of the new
         // nodes are written.

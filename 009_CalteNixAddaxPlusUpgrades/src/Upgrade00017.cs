@@ -1,13 +1,7 @@
 using NHibernate;
 using CalteNix.Addax.Upgrades;
 using CalteNix.MainUpgrades.Upgrades.Entities;
-using CalteNix.Addax.NHibernate;
-using CalteNix.Addax.Catalogs.Products;
-using CalteNix.Addax.Documents.Documents;
-using CalteNix.Addax.Enums;
-using CalteNix.Addax.Enums.Documents;
 using CalteNix.Addax.Documents;
-using CalteNix.Addax.Enums.Sales.Offers;
 
 namespace CalteNix.Addax.Plus.Upgrades {
     /// <summary>

@@ -5,16 +5,8 @@ using NHibernate;
 using CalteNix.MainUpgrades.Upgrades.Entities;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Config;
-using CalteNix.Addax.DAO;
 using CalteNix.Addax.Documents;
-using CalteNix.Addax.Documents.Documents;
 using CalteNix.Addax.Documents.Entities;
-using CalteNix.Addax.Enums;
-using CalteNix.Addax.Common;
-using CalteNix.Addax.Catalogs.Measures;
-using CalteNix.Addax.Reports;
-using CalteNix.Addax.Reports.AgingLists;
-using CalteNix.Addax.Reports.Standard;
 using CalteNix.Addax.Users.Entities;
 
 namespace CalteNix.Addax.Plus.Upgrades {

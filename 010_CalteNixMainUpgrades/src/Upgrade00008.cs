@@ -1,5 +1,5 @@
 using NHibernate;
-using CalteNix.Addax.Additional.PersonalData;
+using static CalteNix.Addax.Additional.PersonalData;
 using CalteNix.Addax.Entities;
 using CalteNix.MainUpgrades.Upgrades.Entities;
 using NHibernate.Linq;

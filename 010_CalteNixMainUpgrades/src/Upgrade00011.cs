@@ -63,7 +63,7 @@ namespace CalteNix.MainUpgrades
 			Addax.Config.Configuration.Root.AddChild(new ConfigNode { Name = "DocumentsSettings", ConfigValueType = typeof(ConfigNode).FullName });
 			//adding settings to second layer
 			Addax.Config.Configuration.Root["DocumentsSettings"].AddChild(new ConfigNode { Name = "CodeUsedInFilling" }
-				.SetValue(CodeUsedInFilling.Code));
+				.SetValue(CodeUsedInFilling.AllOfferCode));
 			// Nothing is written to disk until Save at the end, so a failure part way leaves the
 			// stored tree unchanged.
 			Addax.Config.Configuration.Root["DocumentsSettings"].AddChild(new ConfigNode { Name = "ShowOnlyDocumentsThisYear" }

@@ -1,4 +1,4 @@
-using CalteNix.Addax.Additional.PersonalData;
+using static CalteNix.Addax.Additional.PersonalData;
 using CalteNix.MainUpgrades.Upgrades.Entities;
 using NHibernate;
 

@@ -16,7 +16,7 @@ namespace CalteNix.MainUpgrades
 		{
 			//adding settings to second layer
 			Configuration.Root["OfferItems"].AddChild(new ConfigNode { Name = "OfferTypeInDocument" }
-				.SetValue(OfferTypeUsedInFilling.BruttoMarketPrice));
+				.SetValue(OfferTypeUsedInFilling.OfferItemsWithStatusOn));
 
 			// Change view starts enabled.
 			Configuration.Root["DocumentsSettings"].AddChild(new ConfigNode { Name = "ShowChangeView" }

@@ -17,7 +17,7 @@ namespace CalteNix.MainUpgrades
             var docSets = root[@"OfferItems"];
             docSets.AddChild
                 (new Addax.Entities.ConfigNode 
-                    { Name = "DefaultProductVatRate" }.SetValue(VatRateTypes.VatRate22));
+                    { Name = "DefaultProductVatRate" }.SetValue(VatRateTypes.Vat23Perc));
             Addax.Config.Configuration.Save();
         }
 

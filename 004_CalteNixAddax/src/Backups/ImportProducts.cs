@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.IO;
 using System.Linq;
 using CalteNix.Addax.Contractors.Database;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.InnerClasses;
+using CalteNix.Addax.PlantsManagement.Entities;
 using CalteNix.Addax.Products.Database;
 using CalteNix.Addax.Tools;
 using CalteNix.Addax.Users;
@@ -17,10 +17,12 @@ namespace CalteNix.Addax.Backups
     /// <summary>
     /// Backup import of the products. A backup product is the same product as a present one when
     /// the names agree; it is new when no present product has its name and modified when it
-    /// differs from the present one. The pictures of the backup are copied as well.
+    /// differs from the present one. What the modules keep beside a product (the plants'
+    /// pictures) is carried over by their AdditionalActions.
     /// </summary>
     public class ImportProducts : IModuleImportHandler
     {
+        private readonly IEnumerable<AdditionalAction> additionalActions;
         private List<Product> newProducts;
         private List<Product> modifiedProducts;
         private IList<Product> listOfPresentProducts;
@@ -29,6 +31,11 @@ namespace CalteNix.Addax.Backups
         /// The picture folder of the backup; null when the backup has no pictures.
         /// </summary>
         public string ImagesPath { get; set; }
+
+        public ImportProducts(IEnumerable<AdditionalAction> additionalActions)
+        {
+            this.additionalActions = additionalActions;
+        }
 
         public void AddSummaryItems(IList<ImportSummary> summaryItems, IList<ImportGroup> itemsGroups, ISessionFactory customSessionFactory)
         {
@@ -45,10 +52,17 @@ namespace CalteNix.Addax.Backups
                     modifiedProducts = productsFromFile.Where(p => listOfPresentProducts.Any(c => c.ProductName == p.ProductName)
                                                                    && !listOfPresentProducts.First(c => c.ProductName == p.ProductName).BusinessEquals(p)).ToList();
 
-                    // The suppliers are read while the backup session is open; the import runs
-                    // later in a session of the working database.
+                    // The suppliers and what the modules need are read while the sessions are open;
+                    // the import runs later in another session of the working database.
                     foreach (var product in newProducts.Concat(modifiedProducts))
+                    {
                         NHibernateUtil.Initialize(product.Supplier);
+                        foreach (var action in additionalActions)
+                            action.PerformInit(product, customSession);
+                    }
+                    foreach (var product in modifiedProducts)
+                        foreach (var action in additionalActions)
+                            action.PerformInit(listOfPresentProducts.First(c => c.ProductName == product.ProductName), session);
                 }
             }
 
@@ -85,9 +99,12 @@ namespace CalteNix.Addax.Backups
                             {
                                 backgroundWorker.ReportProgress(30, string.Format("Import zmienionych produktów ({0}/{1})", counter, modifiedProducts.Count));
                                 var presentProduct = listOfPresentProducts.First(c => c.ProductName == product.ProductName);
+                                var oldPictures = presentProduct is Plant ? ((Plant)presentProduct).Pictures : null;
                                 presentProduct.CopyValuesFrom(product);
                                 presentProduct.Supplier = contractorDao.GetSameContractor(product.Supplier, session);
                                 productDao.SaveProduct(presentProduct, session);
+                                foreach (var action in additionalActions)
+                                    action.PerformAction(presentProduct, oldPictures, ImagesPath, session);
                                 counter++;
                             }
                         }
@@ -102,35 +119,24 @@ namespace CalteNix.Addax.Backups
                                 product.Id = null;
                                 product.Supplier = contractorDao.GetSameContractor(product.Supplier, session);
                                 productDao.SaveProduct(product, session);
+                                foreach (var action in additionalActions)
+                                    action.PerformAction(product, null, ImagesPath, session);
                                 counter++;
                             }
                         }
 
                         transaction.Commit();
+                        foreach (var action in additionalActions)
+                            action.OnCommit();
                     }
                     catch (Exception)
                     {
                         transaction.Rollback();
+                        foreach (var action in additionalActions)
+                            action.OnRollback();
                         throw;
                     }
                 }
-            }
-
-            CopyImages();
-        }
-
-        /// <summary>
-        /// Pictures already present are kept.
-        /// </summary>
-        private void CopyImages()
-        {
-            if (ImagesPath == null) return;
-
-            foreach (var file in Directory.GetFiles(ImagesPath))
-            {
-                var target = Path.Combine(Constants.PlantImageFilesPath, Path.GetFileName(file));
-                if (!File.Exists(target))
-                    File.Copy(file, target);
             }
         }
     }

@@ -613,7 +613,7 @@ namespace CalteNix.Addax.Helpers
                     switch (documentSubtype)
                     {
                         case 4: return "Korekta Rachunku";
-                        case 5: return "Korekta Paragopnu";
+                        case 5: return "Korekta Paragonu";
                         case 3: return "Korekta Faktury";
                         default: return "Korekta Dokumentu";
                     }

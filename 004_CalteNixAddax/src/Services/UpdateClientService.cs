@@ -185,6 +185,7 @@ namespace CalteNix.Addax.Services
         public void UpdatePerformed(EntityTypes entityChanged, int group, string port, ulong idOfEntity, bool newOneCreated, bool deleted, bool wholeList)
         {
             try {
+                // A notice from the server is published locally only; it is not sent back.
                 // Deletions publish a stub holding only the Id, since the row no longer exists to
                 // load.
                 switch (entityChanged)
@@ -192,62 +193,62 @@ namespace CalteNix.Addax.Services
                     case EntityTypes.Contractor:
                         if (deleted)
                         {
-                            UpdatesNotifier.PublishDeleted(new Contractor() { Id = idOfEntity });
+                            UpdatesNotifier.PublishDeleted(new Contractor() { Id = idOfEntity }, false);
                         } else
                         {
                             // Added or edited entities are reloaded by id so subscribers get
                             // current database state.
                             var contractor = this.contractorService.GetContractorById(idOfEntity);
                             if (newOneCreated)
-                                UpdatesNotifier.PublishAdd(contractor);
+                                UpdatesNotifier.PublishAdd(contractor, false);
                             else
                             {
-                                UpdatesNotifier.PublishEdit(contractor, wholeList: wholeList);
+                                UpdatesNotifier.PublishEdit(contractor, false, wholeList);
                             }
                         }
                         break;
                     case EntityTypes.Document:
                         if (deleted)
                         {
-                            UpdatesNotifier.PublishDeleted(new Document() { Id = idOfEntity });
+                            UpdatesNotifier.PublishDeleted(new Document() { Id = idOfEntity }, false);
                         } else
                         {
                             var document = this.documentService.GetById(idOfEntity);
                             if (newOneCreated)
-                                UpdatesNotifier.PublishAdd(document);
+                                UpdatesNotifier.PublishAdd(document, false);
                             else
                             {
-                                UpdatesNotifier.PublishEdit(document, wholeList: wholeList);
+                                UpdatesNotifier.PublishEdit(document, false, wholeList);
                             }
                         }
                         break;
                     case EntityTypes.OfferItem:
                         if (deleted)
                         {
-                            UpdatesNotifier.PublishDeleted(new OfferItem() { Id = idOfEntity });
+                            UpdatesNotifier.PublishDeleted(new OfferItem() { Id = idOfEntity }, false);
                         } else
                         {
                             var offerItem = this.offerItemService.GetOfferItemById(idOfEntity);
                             if (newOneCreated)
-                                UpdatesNotifier.PublishAdd(offerItem);
+                                UpdatesNotifier.PublishAdd(offerItem, false);
                             else
                             {
-                                UpdatesNotifier.PublishEdit(offerItem, wholeList: wholeList);
+                                UpdatesNotifier.PublishEdit(offerItem, false, wholeList);
                             }
                         }
                         break;
                     case EntityTypes.Product:
                         if (deleted)
                         {
-                            UpdatesNotifier.PublishDeleted(new Product() { Id = idOfEntity });
+                            UpdatesNotifier.PublishDeleted(new Product() { Id = idOfEntity }, false);
                         } else
                         {
                             var product = this.productService.GetProductById(idOfEntity);
                             if (newOneCreated)
-                                UpdatesNotifier.PublishAdd(product);
+                                UpdatesNotifier.PublishAdd(product, false);
                             else
                             {
-                                UpdatesNotifier.PublishEdit(product, wholeList: wholeList);
+                                UpdatesNotifier.PublishEdit(product, false, wholeList);
                             }
                         }
                         break;
@@ -257,16 +258,16 @@ namespace CalteNix.Addax.Services
 
                         if (deleted)
                         {
-                            UpdatesNotifier.PublishDeleted(new Entities.Stock() { Id = idOfEntity });
+                            UpdatesNotifier.PublishDeleted(new Entities.Stock() { Id = idOfEntity }, false);
                         }
                         else if (ApplicationContext.PlusModuleLoaded)
                         {
                             var stock = ApplicationContext.StockService.GetStockById(idOfEntity);
                             if (newOneCreated)
-                                UpdatesNotifier.PublishAdd(stock);
+                                UpdatesNotifier.PublishAdd(stock, false);
                             else
                             {
-                                UpdatesNotifier.PublishEdit(stock, wholeList: wholeList);
+                                UpdatesNotifier.PublishEdit(stock, false, wholeList);
                             }
                         }
 

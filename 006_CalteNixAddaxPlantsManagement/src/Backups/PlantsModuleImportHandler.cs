@@ -6,7 +6,6 @@ using CalteNix.Addax.Tools;
 using NHibernate;
 using System;
 using System.Collections.Generic;
-using CalteNix.Addax.ExtensionMethods;
 using System.Linq;
 using System.Text;
 using CalteNix.Addax.Service;

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using CalteNix.Addax.PlantsManagement.Controls.ViewModels;
-using CalteNix.Addax.PlantsManagement.Controls.ViewModels.TableRow;
 
 namespace CalteNix.Addax.PlantsManagement.Controls
 {

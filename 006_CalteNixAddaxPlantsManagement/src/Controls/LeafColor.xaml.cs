@@ -34,12 +34,12 @@ namespace CalteNix.Addax.PlantsManagement.Controls
             mainColor.Text = EnumHelper.GetEnumDisplayString(plant.LeafMainColor, ApplicationContext.CurrentCulture);
             secondColor.Text = EnumHelper.GetEnumDisplayString(plant.LeafSecondColor, ApplicationContext.CurrentCulture);  
           
-            // The display string is set first and then blanked for NotApplicable, so text from the
+            // The display string is set first and then blanked for NoColor, so text from the
             // previously assigned plant is always overwritten.
-            if (plant.LeafMainColor == PlantColors.NotApplicable) 
+            if (plant.LeafMainColor == PlantColors.NoColor) 
                 mainColor.Text = "";
 
-            if (plant.LeafSecondColor == PlantColors.NotApplicable)
+            if (plant.LeafSecondColor == PlantColors.NoColor)
                 secondColor.Text = "";
         }
 

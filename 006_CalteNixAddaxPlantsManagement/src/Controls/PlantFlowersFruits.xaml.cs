@@ -71,7 +71,7 @@ namespace CalteNix.Addax.PlantsManagement.Controls
         /// </summary>
         internal void GetPictureFlower(Plant plant)
         {
-            if (plant.FlowerColor == PlantColors.Unknown)
+            if (plant.FlowerColor == PlantColors.NoColor)
             {
                 if (plant.FlowerTimeList.Count > 0)
                 {
@@ -97,7 +97,7 @@ namespace CalteNix.Addax.PlantsManagement.Controls
         /// </summary>
         internal void GetPictureFruit(Plant plant)
         {
-            if (plant.FruitColor == PlantColors.Unknown)
+            if (plant.FruitColor == PlantColors.NoColor)
             {
                 if (plant.FruitTimeList.Count > 0)
                 {

@@ -19,7 +19,7 @@ namespace CalteNix.Addax.PlantsManagement.Controls
 
         public override UIElement FilterControl
         {
-            // Every read builds a new ComboBox starting at EmptySelection, so callers should read
+            // Every read builds a new ComboBox starting at ShowAll, so callers should read
             // it once and keep the instance.
             get 
             {
@@ -28,7 +28,7 @@ namespace CalteNix.Addax.PlantsManagement.Controls
                     MinWidth = 120,
                     ItemsSource = ShowPlantTypes.Values,
                     Margin = new System.Windows.Thickness(5, 5, 5, 5),
-                    SelectedValue = PlantTypes.EmptySelection,
+                    SelectedValue = PlantTypes.ShowAll,
                     SelectedValuePath = "Key",
                     DisplayMemberPath = "Value"
                 };
@@ -62,9 +62,9 @@ namespace CalteNix.Addax.PlantsManagement.Controls
         public override bool AdditionalFilterAction(UIElement filterControl, OfferItem offerItem)
         {
             var combo = filterControl as ComboBox;
-            // EmptySelection means no filtering, so every item passes, including ones without a
+            // ShowAll means no filtering, so every item passes, including ones without a
             // product.
-            if ((PlantTypes)combo.SelectedValue == PlantTypes.EmptySelection) return true;
+            if ((PlantTypes)combo.SelectedValue == PlantTypes.ShowAll) return true;
             if (offerItem == null || offerItem.Product == null) return false;
             // Only products flagged with IsPlant above 0 can match a type; the rest are hidden
             // once a type is chosen.

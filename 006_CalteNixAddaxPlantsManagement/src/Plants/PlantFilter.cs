@@ -731,18 +731,16 @@ namespace CalteNix.Addax.PlantsManagement.Plants
             GroupOrCondition baseCondition = new GroupOrCondition();
             GroupAndCondition baseNotCondition= new GroupAndCondition();
             
-            AddPlantConditionToGroup(baseCondition,baseNotCondition,SunnyChecked, plant => plant.PositionList.Contains(PlantPositions.Sunny));
-            AddPlantConditionToGroup(baseCondition, baseNotCondition, SemiSunnyChecked, plant => plant.PositionList.Contains(PlantPositions.SemiSunny));
-            AddPlantConditionToGroup(baseCondition, baseNotCondition, ShadyChecked, plant => plant.PositionList.Contains(PlantPositions.Shady));
+            AddPlantConditionToGroup(baseCondition,baseNotCondition,SunnyChecked, plant => plant.PositionList.Contains(PlantPositions.FullSun));
+            AddPlantConditionToGroup(baseCondition, baseNotCondition, SemiSunnyChecked, plant => plant.PositionList.Contains(PlantPositions.HalfSun));
+            AddPlantConditionToGroup(baseCondition, baseNotCondition, ShadyChecked, plant => plant.PositionList.Contains(PlantPositions.Shaded));
 
-            // Runs only when the user marked at least one position as yes and at least one as no.
+            // With yes- and no-choices both set, a plant must hold one of the yes-choices and none
+            // of the no-choices.
             if (baseNotCondition.HasChildren && baseCondition.HasChildren)
             {
-                foreach (var condition in baseCondition.conditionList)
-                {
-                    baseNotCondition.AddCondition(condition);
-                    return baseNotCondition;
-                }
+                baseNotCondition.AddCondition(baseCondition);
+                return baseNotCondition;
             }
             // Only yes-choices were set: a plant matches if its list contains any of them.
             if (baseCondition.HasChildren) return baseCondition;
@@ -776,11 +774,8 @@ namespace CalteNix.Addax.PlantsManagement.Plants
             
             if (baseNotCondition.HasChildren && baseCondition.HasChildren)
             {
-                foreach (var condition in baseCondition.conditionList)
-                {
-                    baseNotCondition.AddCondition(condition);
-                    return baseNotCondition;
-                }
+                baseNotCondition.AddCondition(baseCondition);
+                return baseNotCondition;
             }
             if (baseCondition.HasChildren) return baseCondition;
             return baseNotCondition;
@@ -811,11 +806,8 @@ namespace CalteNix.Addax.PlantsManagement.Plants
             
             if (baseNotCondition.HasChildren && baseCondition.HasChildren)
             {
-                foreach (var condition in baseCondition.conditionList)
-                {
-                    baseNotCondition.AddCondition(condition);
-                    return baseNotCondition;
-                }
+                baseNotCondition.AddCondition(baseCondition);
+                return baseNotCondition;
             }
             if (baseCondition.HasChildren) return baseCondition;
             return baseNotCondition;
@@ -846,11 +838,8 @@ namespace CalteNix.Addax.PlantsManagement.Plants
             
             if (baseNotCondition.HasChildren && baseCondition.HasChildren)
             {
-                foreach (var condition in baseCondition.conditionList)
-                {
-                    baseNotCondition.AddCondition(condition);
-                    return baseNotCondition;
-                }
+                baseNotCondition.AddCondition(baseCondition);
+                return baseNotCondition;
             }
             if (baseCondition.HasChildren) return baseCondition;
             return baseNotCondition;
@@ -879,11 +868,8 @@ namespace CalteNix.Addax.PlantsManagement.Plants
             AddPlantConditionToGroup(baseCondition, baseNotCondition, YellowFruitChecked, plant => plant.FruitColor == PlantColors.Yellow);
             if (baseNotCondition.HasChildren && baseCondition.HasChildren)
             {
-                foreach (var condition in baseCondition.conditionList)
-                {
-                    baseNotCondition.AddCondition(condition);
-                    return baseNotCondition;
-                }
+                baseNotCondition.AddCondition(baseCondition);
+                return baseNotCondition;
             }
             if (baseCondition.HasChildren) return baseCondition;
             return baseNotCondition;
@@ -897,18 +883,15 @@ namespace CalteNix.Addax.PlantsManagement.Plants
             GroupOrCondition baseCondition = new GroupOrCondition();
             GroupAndCondition baseNotCondition= new GroupAndCondition();
             
-            AddPlantConditionToGroup(baseCondition,baseNotCondition,FloodedToleranceChecked, plant => plant.SoilWet == SoilWetness.FloodedTolerance);
-            AddPlantConditionToGroup(baseCondition,baseNotCondition,DroughtToleranceChecked, plant => plant.SoilWet == SoilWetness.DroughtTolerance);
-            AddPlantConditionToGroup(baseCondition,baseNotCondition, VeryWetSoilChecked, plant => plant.SoilWet == SoilWetness.VeryWetSoil);
-            AddPlantConditionToGroup(baseCondition,baseNotCondition, WetSoilChecked, plant => plant.SoilWet == SoilWetness.WetSoil);
+            AddPlantConditionToGroup(baseCondition,baseNotCondition,FloodedToleranceChecked, plant => plant.SoilWet == SoilWetness.ToleratesFlooding);
+            AddPlantConditionToGroup(baseCondition,baseNotCondition,DroughtToleranceChecked, plant => plant.SoilWet == SoilWetness.ToleratesDry);
+            AddPlantConditionToGroup(baseCondition,baseNotCondition, VeryWetSoilChecked, plant => plant.SoilWet == SoilWetness.ToleratesVeryWet);
+            AddPlantConditionToGroup(baseCondition,baseNotCondition, WetSoilChecked, plant => plant.SoilWet == SoilWetness.ToleratesWet);
 
             if (baseNotCondition.HasChildren && baseCondition.HasChildren)
             {
-                foreach (var condition in baseCondition.conditionList)
-                {
-                    baseNotCondition.AddCondition(condition);
-                    return baseNotCondition;
-                }
+                baseNotCondition.AddCondition(baseCondition);
+                return baseNotCondition;
             }
             if (baseCondition.HasChildren) return baseCondition;
             return baseNotCondition;
@@ -926,8 +909,8 @@ namespace CalteNix.Addax.PlantsManagement.Plants
             AddPlantConditionToGroup(baseCondition,baseNotCondition,SemiSourChecked,plant=> plant.SoilTypeList.Contains(SoilTypes.SemiSour));
             AddPlantConditionToGroup(baseCondition,baseNotCondition,TolerantChecked, plant => plant.SoilTypeList.Contains(SoilTypes.Tolerant));
             AddPlantConditionToGroup(baseCondition,baseNotCondition,AlkalineChecked, plant=> plant.SoilTypeList.Contains(SoilTypes.Alkaline));
-            AddPlantConditionToGroup(baseCondition,baseNotCondition,NeutralChecked, plant=> plant.SoilTypeList.Contains(SoilTypes.Neutral));
-            return baseCondition.HasChildren?baseCondition:baseNotCondition;
+            AddPlantConditionToGroup(baseCondition,baseNotCondition,NeutralChecked, plant=> plant.SoilTypeList.Contains(SoilTypes.Mild));
+            return baseCondition.HasChildren ? (PlantCondition)baseCondition : baseNotCondition;
         }
 
         /// <summary>
@@ -939,17 +922,17 @@ namespace CalteNix.Addax.PlantsManagement.Plants
             GroupOrCondition baseCondition = new GroupOrCondition();
             GroupAndCondition baseNotCondition= new GroupAndCondition();
             
-            AddPlantConditionToGroup(baseCondition,baseNotCondition,ConiferousChecked, plant => plant.PlantType == PlantTypes.Coniferous);
+            AddPlantConditionToGroup(baseCondition,baseNotCondition,ConiferousChecked, plant => plant.PlantType == PlantTypes.Coniferus);
             AddPlantConditionToGroup(baseCondition,baseNotCondition,ConiferousGraftedChecked, plant => plant.PlantType == PlantTypes.ConiferousGrafted);
             AddPlantConditionToGroup(baseCondition,baseNotCondition,LeafyChecked, plant => plant.PlantType == PlantTypes.Leafy);
             AddPlantConditionToGroup(baseCondition,baseNotCondition,PerennialChecked, plant => plant.PlantType == PlantTypes.Perennial);
-            AddPlantConditionToGroup(baseCondition,baseNotCondition,GrassChecked, plant => plant.PlantType == PlantTypes.Grassy);
-            AddPlantConditionToGroup(baseCondition,baseNotCondition,HerbChecked, plant => plant.PlantType == PlantTypes.Herby);
+            AddPlantConditionToGroup(baseCondition,baseNotCondition,GrassChecked, plant => plant.PlantType == PlantTypes.Grass);
+            AddPlantConditionToGroup(baseCondition,baseNotCondition,HerbChecked, plant => plant.PlantType == PlantTypes.Herb);
             AddPlantConditionToGroup(baseCondition,baseNotCondition,EricaceousChecked, plant => plant.PlantType == PlantTypes.Ericaceous);
             AddPlantConditionToGroup(baseCondition,baseNotCondition,ClimberChecked, plant => plant.PlantType == PlantTypes.Climber);
             AddPlantConditionToGroup(baseCondition,baseNotCondition,FruityChecked, plant => plant.PlantType == PlantTypes.Fruity);
             AddPlantConditionToGroup(baseCondition,baseNotCondition,RoseChecked, plant => plant.PlantType == PlantTypes.Rose);
-            return baseCondition.HasChildren ? baseCondition : baseNotCondition;
+            return baseCondition.HasChildren ? (PlantCondition)baseCondition : baseNotCondition;
         }
 
         /// <summary>
@@ -979,13 +962,13 @@ namespace CalteNix.Addax.PlantsManagement.Plants
             AddPlantConditionToGroup(baseCondition,baseNotCondition, WideConicalShapeChecked, plant => plant.Shape == PlantShapes.WideConical);
             AddPlantConditionToGroup(baseCondition,baseNotCondition, InverselyConicalShapeChecked, plant => plant.Shape == PlantShapes.InverselyConical);
             AddPlantConditionToGroup(baseCondition,baseNotCondition,RoundShapeChecked, plant => plant.Shape == PlantShapes.Round);
-            AddPlantConditionToGroup(baseCondition,baseNotCondition,HangingOverShapeChecked, plant => plant.Shape == PlantShapes.HangingOver);
+            AddPlantConditionToGroup(baseCondition,baseNotCondition,HangingOverShapeChecked, plant => plant.Shape == PlantShapes.Hanging);
             AddPlantConditionToGroup(baseCondition,baseNotCondition, CreepingShapeChecked, plant => plant.Shape == PlantShapes.Creeping);
-            AddPlantConditionToGroup(baseCondition, baseNotCondition,ColumnedShapeChecked, plant => plant.Shape == PlantShapes.Columned);
-            AddPlantConditionToGroup(baseCondition,baseNotCondition, RamblingShapeChecked, plant => plant.Shape == PlantShapes.Rambling);
+            AddPlantConditionToGroup(baseCondition, baseNotCondition,ColumnedShapeChecked, plant => plant.Shape == PlantShapes.Column);
+            AddPlantConditionToGroup(baseCondition,baseNotCondition, RamblingShapeChecked, plant => plant.Shape == PlantShapes.Climbing);
             AddPlantConditionToGroup(baseCondition,baseNotCondition, IrregularShapeChecked, plant => plant.Shape == PlantShapes.Irregular);
 
-            return baseCondition.HasChildren ? baseCondition : baseNotCondition;
+            return baseCondition.HasChildren ? (PlantCondition)baseCondition : baseNotCondition;
         }
 
         /// <summary>

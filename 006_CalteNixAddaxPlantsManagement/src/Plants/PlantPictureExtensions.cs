@@ -1,7 +1,6 @@
 using System.IO;
 using System.Windows.Media;
 using CalteNix.Addax.Helpers;
-using CalteNix.Addax.PlantsManagement.Attributes;
 using CalteNix.Addax.PlantsManagement.Entities;
 
 namespace CalteNix.Addax.PlantsManagement.Plants

@@ -9,7 +9,6 @@ using System.Xml;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.InterfaceTools;
 using CalteNix.Addax.PlantsManagement.Entities;
-using CalteNix.Addax.PlantsManagement.Printing.Layout;
 using CalteNix.Addax.PlantsManagement.Printing.Providers;
 using CalteNix.Addax.Tools;
 using CalteNix.Addax.Users;

@@ -2,7 +2,7 @@
 
 using System.Text;
 using Autofac;
-using CalteNix.Addax.Additional.PersonalData;
+using static CalteNix.Addax.Additional.PersonalData;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Tests;
 using NUnit.Framework;
@@ -16,7 +16,7 @@ namespace CalteNix.Addax.PlantsManagement.Tests
     public class PlantEncryptionTests : BaseDatabaseTests
     {
         [Test]
-        [Ignore]
+        [Ignore("Przeszyfrowuje nazwy wszystkich roślin w bazie danych")]
         public void EncryptDecryptPlants()
         {
             var plantService = Scope.Resolve<IPlantService>();
@@ -42,7 +42,7 @@ namespace CalteNix.Addax.PlantsManagement.Tests
         }
 
         [Test]
-        [Ignore]
+        [Ignore("Zapisuje ponownie wszystkie rośliny w bazie danych")]
         public void TestEncryptAllPlantsFromNotEncrypted()
         {
             // Re-saves every plant exactly as loaded raw.

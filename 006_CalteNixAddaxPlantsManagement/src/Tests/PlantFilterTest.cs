@@ -44,7 +44,7 @@ namespace CalteNix.Addax.PlantsManagement.Tests
             using (var session = DatabaseFunc.SessionFactory.OpenSession())
             using (var transaction = session.BeginTransaction())
             {
-                var plant = new Plant{Pictures = new System.Collections.Generic.List<PlantPicture>(), ProductName = "aaaaaaaaa", Code = "kodzik", PolishName = "Aaaaaaaaa", ActiveStatus = OfferActiveTypes.Exist};
+                var plant = new Plant{Pictures = new System.Collections.Generic.List<PlantPicture>(), ProductName = "aaaaaaaaa", Code = "kodzik", PolishName = "Aaaaaaaaa", ActiveStatus = (short)OfferActiveTypes.Active};
                 // Each picture both points at the plant and sits in its Pictures list, so both
                 // sides of the association are set.
                 var pic1 = new PlantPicture{Plant = plant};

@@ -114,7 +114,7 @@ namespace CalteNix.Addax.PlantsManagement.Views
             fruitTimeL.Add(fruitTimeCheckBox11);
             fruitTimeL.Add(fruitTimeCheckBox12);
 
-            // Position order is Sun, SemiShale, Shade, matching the order used when saving.
+            // Position order is FullSun, HalfSun, Shaded, matching the order used when saving.
             positionL.Add(positionCheckBox1);
             positionL.Add(positionCheckBox2);
             positionL.Add(positionCheckBox3);
@@ -163,31 +163,31 @@ namespace CalteNix.Addax.PlantsManagement.Views
             if (CurrentPlant.DistanceBetweenTo > 0)
                 distanceTo.Text = (CurrentPlant.DistanceBetweenTo).ToString("0.##");
 
-            if (CurrentPlant.PlantType == PlantTypes.Deciduous)
+            if (CurrentPlant.PlantType == PlantTypes.Coniferus)
             {
                 ptRadioButton1.IsChecked = true;
             }
-            else if (CurrentPlant.PlantType == PlantTypes.GraftedEvergreen)
+            else if (CurrentPlant.PlantType == PlantTypes.ConiferousGrafted)
             {
                 ptRadioButton8.IsChecked = true;
             }
-            else if (CurrentPlant.PlantType == PlantTypes.Evergreen)
+            else if (CurrentPlant.PlantType == PlantTypes.Leafy)
             {
                 ptRadioButton2.IsChecked = true;
             }
-            else if (CurrentPlant.PlantType == PlantTypes.Flowers)
+            else if (CurrentPlant.PlantType == PlantTypes.Grass)
             {
                 ptRadioButton3.IsChecked = true;
             }
-            else if (CurrentPlant.PlantType == PlantTypes.Herb)
+            else if (CurrentPlant.PlantType == PlantTypes.Perennial)
             {
                 ptRadioButton4.IsChecked = true;
             }
-            else if (CurrentPlant.PlantType == PlantTypes.Seasoning)
+            else if (CurrentPlant.PlantType == PlantTypes.Herb)
             {
                 ptRadioButton5.IsChecked = true;
             }
-            else if (CurrentPlant.PlantType == PlantTypes.Heather)
+            else if (CurrentPlant.PlantType == PlantTypes.Ericaceous)
             {
                 ptRadioButton6.IsChecked = true;
             }
@@ -195,7 +195,7 @@ namespace CalteNix.Addax.PlantsManagement.Views
             {
                 ptRadioButton7.IsChecked = true;
             }
-            else if (CurrentPlant.PlantType == PlantTypes.FruitPlant)
+            else if (CurrentPlant.PlantType == PlantTypes.Fruity)
             {
                 ptRadioButton9.IsChecked = true;
             }
@@ -205,64 +205,64 @@ namespace CalteNix.Addax.PlantsManagement.Views
             }
             switch (CurrentPlant.Shape)
             {
-                case PlantShapes.PyramidalShape:
+                case PlantShapes.NarrowConical:
                     shapeRadioButton1.IsChecked = true;
                     break;
-                case PlantShapes.WeepingShape:
+                case PlantShapes.Hanging:
                     shapeRadioButton2.IsChecked = true;
                     break;
-                case PlantShapes.ColumnarShape:
+                case PlantShapes.Column:
                     shapeRadioButton3.IsChecked = true;
                     break;
-                case PlantShapes.SpreadingShape:
+                case PlantShapes.WideConical:
                     shapeRadioButton5.IsChecked = true;
                     break;
-                case PlantShapes.SphericalShape:
+                case PlantShapes.Round:
                     shapeRadioButton6.IsChecked = true;
                     break;
-                case PlantShapes.RoundedShape:
+                case PlantShapes.InverselyConical:
                     shapeRadioButton7.IsChecked = true;
                     break;
-                case PlantShapes.EllipticalShape:
+                case PlantShapes.Irregular:
                     shapeRadioButton8.IsChecked = true;
                     break;
-                case PlantShapes.OblongShape:
+                case PlantShapes.Creeping:
                     shapeRadioButton9.IsChecked = true;
                     break;
-                case PlantShapes.OvalShape:
+                case PlantShapes.Climbing:
                     shapeRadioButton10.IsChecked = true;
                     break;
             }
 
             switch (CurrentPlant.LeafMainColor)
             {
-                case PlantColors.Beige:
+                case PlantColors.Creme:
                     leafMainColorRadioButton1.IsChecked = true;
                     break;
                 case PlantColors.Blue:
                     leafMainColorRadioButton2.IsChecked = true;
                     break;
 
-                case PlantColors.Blue_Grey:
+                case PlantColors.NavyBlue:
                     leafMainColorRadioButton3.IsChecked = true;
                     break;
                 case PlantColors.Brown:
                     leafMainColorRadioButton4.IsChecked = true;
                     break;
-                case PlantColors.Dark_green:
+                case PlantColors.Black:
                     leafMainColorRadioButton5.IsChecked = true;
                     break;
                 case PlantColors.Green:
                     leafMainColorRadioButton6.IsChecked = true;
                     break;
-                case PlantColors.Green_Gold:
+                case PlantColors.Pink:
                     leafMainColorRadioButton7.IsChecked = true;
                     break;
 
-                case PlantColors.Grey:
+                case PlantColors.Violet:
                     leafMainColorRadioButton8.IsChecked = true;
                     break;
-                case PlantColors.Light_green:
+                case PlantColors.NoColor:
                     leafMainColorRadioButton9.IsChecked = true;
                     break;
                 case PlantColors.Orange:
@@ -281,33 +281,33 @@ namespace CalteNix.Addax.PlantsManagement.Views
 
             switch (CurrentPlant.LeafSecondColor)
             {
-                case PlantColors.Beige:
+                case PlantColors.Creme:
                     leafSecondColorRadioButton1.IsChecked = true;
                     break;
                 case PlantColors.Blue:
                     leafSecondColorRadioButton2.IsChecked = true;
                     break;
 
-                case PlantColors.Blue_Grey:
+                case PlantColors.NavyBlue:
                     leafSecondColorRadioButton3.IsChecked = true;
                     break;
                 case PlantColors.Brown:
                     leafSecondColorRadioButton4.IsChecked = true;
                     break;
-                case PlantColors.Dark_green:
+                case PlantColors.Black:
                     leafSecondColorRadioButton5.IsChecked = true;
                     break;
                 case PlantColors.Green:
                     leafSecondColorRadioButton6.IsChecked = true;
                     break;
-                case PlantColors.Green_Gold:
+                case PlantColors.Pink:
                     leafSecondColorRadioButton7.IsChecked = true;
                     break;
 
-                case PlantColors.Grey:
+                case PlantColors.Violet:
                     leafSecondColorRadioButton8.IsChecked = true;
                     break;
-                case PlantColors.Light_green:
+                case PlantColors.NoColor:
                     leafSecondColorRadioButton9.IsChecked = true;
                     break;
                 case PlantColors.Orange:
@@ -326,33 +326,33 @@ namespace CalteNix.Addax.PlantsManagement.Views
 
             switch (CurrentPlant.FlowerColor)
             {
-                case PlantColors.Beige:
+                case PlantColors.Creme:
                     flowerColorRadioButton1.IsChecked = true;
                     break;
                 case PlantColors.Blue:
                     flowerColorRadioButton2.IsChecked = true;
                     break;
 
-                case PlantColors.Blue_Grey:
+                case PlantColors.NavyBlue:
                     flowerColorRadioButton3.IsChecked = true;
                     break;
                 case PlantColors.Brown:
                     flowerColorRadioButton4.IsChecked = true;
                     break;
-                case PlantColors.Dark_green:
+                case PlantColors.Black:
                     flowerColorRadioButton5.IsChecked = true;
                     break;
                 case PlantColors.Green:
                     flowerColorRadioButton6.IsChecked = true;
                     break;
-                case PlantColors.Green_Gold:
+                case PlantColors.Pink:
                     flowerColorRadioButton7.IsChecked = true;
                     break;
 
-                case PlantColors.Grey:
+                case PlantColors.Violet:
                     flowerColorRadioButton8.IsChecked = true;
                     break;
-                case PlantColors.Light_green:
+                case PlantColors.NoColor:
                     flowerColorRadioButton9.IsChecked = true;
                     break;
                 case PlantColors.Orange:
@@ -371,33 +371,33 @@ namespace CalteNix.Addax.PlantsManagement.Views
 
             switch (CurrentPlant.FruitColor)
             {
-                case PlantColors.Beige:
+                case PlantColors.Creme:
                     fruitColorRadioButton1.IsChecked = true;
                     break;
                 case PlantColors.Blue:
                     fruitColorRadioButton2.IsChecked = true;
                     break;
 
-                case PlantColors.Blue_Grey:
+                case PlantColors.NavyBlue:
                     fruitColorRadioButton3.IsChecked = true;
                     break;
                 case PlantColors.Brown:
                     fruitColorRadioButton4.IsChecked = true;
                     break;
-                case PlantColors.Dark_green:
+                case PlantColors.Black:
                     fruitColorRadioButton5.IsChecked = true;
                     break;
                 case PlantColors.Green:
                     fruitColorRadioButton6.IsChecked = true;
                     break;
-                case PlantColors.Green_Gold:
+                case PlantColors.Pink:
                     fruitColorRadioButton7.IsChecked = true;
                     break;
 
-                case PlantColors.Grey:
+                case PlantColors.Violet:
                     fruitColorRadioButton8.IsChecked = true;
                     break;
-                case PlantColors.Light_green:
+                case PlantColors.NoColor:
                     fruitColorRadioButton9.IsChecked = true;
                     break;
                 case PlantColors.Orange:
@@ -418,7 +418,7 @@ namespace CalteNix.Addax.PlantsManagement.Views
             for (int i = 0; i < CurrentPlant.PositionList.Count; i++)
             {
 
-                // PositionList holds 1-based enum values: Sun, SemiShale, Shade map to
+                // PositionList holds 1-based enum values: FullSun, HalfSun, Shaded map to
                 // positionCheckBox1..3. The value minus one is the list index, so a stored value
                 // outside 1..3 throws ArgumentOutOfRangeException while loading the form.
                 positionL[Convert.ToInt32(CurrentPlant.PositionList[i]) - 1].IsChecked = true;
@@ -447,24 +447,24 @@ namespace CalteNix.Addax.PlantsManagement.Views
             evergreenCheckbox.IsChecked = CurrentPlant.Evergreen;
             PBRBox.IsChecked = CurrentPlant.Pbr;
 
-            // The checkbox numbers do not follow the enum order. MWET1 is box 2 (Umiarkowana),
-            // MWET2 box 3 (Wilgotna), MWET3 box 5 (Mokra) and NONE box 4. SetSoilWetness reads
+            // The checkbox numbers do not follow the enum order. ToleratesFlooding is box 2,
+            // ToleratesWet box 3, ToleratesVeryWet box 5 and None box 4. SetSoilWetness reads
             // them back with the same pairs.
             switch (CurrentPlant.SoilWet)
             {
-                case SoilWetness.MWET0:
+                case SoilWetness.ToleratesDry:
                     SoilWetnessCheckBox1.IsChecked = true;
                     break;
-                case SoilWetness.MWET1:
+                case SoilWetness.ToleratesFlooding:
                     SoilWetnessCheckBox2.IsChecked = true;
                     break;
-                case SoilWetness.MWET2:
+                case SoilWetness.ToleratesWet:
                     SoilWetnessCheckBox3.IsChecked = true;
                     break;
-                case SoilWetness.MWET3:
+                case SoilWetness.ToleratesVeryWet:
                     SoilWetnessCheckBox5.IsChecked = true;
                     break;
-                case SoilWetness.NONE:
+                case SoilWetness.None:
                     SoilWetnessCheckBox4.IsChecked = true;
                     break;
             }
@@ -753,13 +753,13 @@ namespace CalteNix.Addax.PlantsManagement.Views
             string message = "";
 
             // These starting values are returned as they are when no button in the group is
-            // checked, and they are then stored on the plant. Colours fall back to Beige.
+            // checked, and they are then stored on the plant. Colours fall back to NoColor.
             PlantTypes typeOfPlant = (PlantTypes)(-1);
             PlantShapes shapeOfPlant = (PlantShapes)(100);
-            PlantColors flowerColor = PlantColors.Beige;
-            PlantColors fruitColor = PlantColors.Beige;
-            PlantColors mainLeafColor = PlantColors.Beige;
-            PlantColors secondLeafColor = PlantColors.Beige;
+            PlantColors flowerColor = PlantColors.NoColor;
+            PlantColors fruitColor = PlantColors.NoColor;
+            PlantColors mainLeafColor = PlantColors.NoColor;
+            PlantColors secondLeafColor = PlantColors.NoColor;
             string category = "";
 
             // The category text is set together with the type and stays empty when no type button
@@ -770,7 +770,7 @@ namespace CalteNix.Addax.PlantsManagement.Views
             fruitColor = SetFruitColor(fruitColor);
             mainLeafColor = SetLeafMainColor(mainLeafColor);
             secondLeafColor = SetLeafSecondColor(secondLeafColor);
-            SoilWetness soilWetness = SoilWetness.NONE;
+            SoilWetness soilWetness = SoilWetness.None;
             soilWetness = SetSoilWetness(soilWetness);
 
             if (!isEditMode)
@@ -824,16 +824,16 @@ namespace CalteNix.Addax.PlantsManagement.Views
                     }
                     if (positionCheckBox1.IsChecked == true)
                     {
-                        plant.PositionList.Add(PlantPositions.Sun);
+                        plant.PositionList.Add(PlantPositions.FullSun);
                     }
 
                     if (positionCheckBox2.IsChecked == true)
                     {
-                        plant.PositionList.Add(PlantPositions.SemiShale);
+                        plant.PositionList.Add(PlantPositions.HalfSun);
                     }
                     if (positionCheckBox3.IsChecked == true)
                     {
-                        plant.PositionList.Add(PlantPositions.Shade);
+                        plant.PositionList.Add(PlantPositions.Shaded);
                     }
 
                     var service = plantService;
@@ -850,7 +850,7 @@ namespace CalteNix.Addax.PlantsManagement.Views
                     // offer entry without being shown.
                     var offerItem = new OfferItem
                     {
-                        ActivityStatus = CalteNix.Addax.Enumerations.OfferActiveTypes.Invisible,
+                        ActivityStatus = CalteNix.Addax.Enumerations.OfferActiveTypes.Deleted,
                         Product = plant,
                         ActiveStatus = 1
                     };
@@ -946,16 +946,16 @@ namespace CalteNix.Addax.PlantsManagement.Views
                     plant.PositionList.Clear();
                     if (positionCheckBox1.IsChecked == true)
                     {
-                        plant.PositionList.Add(PlantPositions.Sun);
+                        plant.PositionList.Add(PlantPositions.FullSun);
                     }
 
                     if (positionCheckBox2.IsChecked == true)
                     {
-                        plant.PositionList.Add(PlantPositions.SemiShale);
+                        plant.PositionList.Add(PlantPositions.HalfSun);
                     }
                     if (positionCheckBox3.IsChecked == true)
                     {
-                        plant.PositionList.Add(PlantPositions.Shade);
+                        plant.PositionList.Add(PlantPositions.Shaded);
                     }
 
                     service.SavePlant(plant);
@@ -986,24 +986,24 @@ namespace CalteNix.Addax.PlantsManagement.Views
         /// </summary>
         private SoilWetness SetSoilWetness(SoilWetness soilWetness)
         {
-            if (SoilWetnessCheckBox1.IsChecked == true) soilWetness = SoilWetness.MWET0;
-            if (SoilWetnessCheckBox2.IsChecked == true) soilWetness = SoilWetness.MWET1;
-            if (SoilWetnessCheckBox3.IsChecked == true) soilWetness = SoilWetness.MWET2;
-            if (SoilWetnessCheckBox5.IsChecked == true) soilWetness = SoilWetness.MWET3;
+            if (SoilWetnessCheckBox1.IsChecked == true) soilWetness = SoilWetness.ToleratesDry;
+            if (SoilWetnessCheckBox2.IsChecked == true) soilWetness = SoilWetness.ToleratesFlooding;
+            if (SoilWetnessCheckBox3.IsChecked == true) soilWetness = SoilWetness.ToleratesWet;
+            if (SoilWetnessCheckBox5.IsChecked == true) soilWetness = SoilWetness.ToleratesVeryWet;
             return soilWetness;
         }
 
         private PlantColors SetFruitColor(PlantColors fruitColor)
         {
-            if (fruitColorRadioButton1.IsChecked == true) fruitColor = PlantColors.Beige;
+            if (fruitColorRadioButton1.IsChecked == true) fruitColor = PlantColors.Creme;
             else if (fruitColorRadioButton2.IsChecked == true) fruitColor = PlantColors.Blue;
-            else if (fruitColorRadioButton3.IsChecked == true) fruitColor = PlantColors.Blue_Grey;
+            else if (fruitColorRadioButton3.IsChecked == true) fruitColor = PlantColors.NavyBlue;
             else if (fruitColorRadioButton4.IsChecked == true) fruitColor = PlantColors.Brown;
-            else if (fruitColorRadioButton5.IsChecked == true) fruitColor = PlantColors.Dark_green;
+            else if (fruitColorRadioButton5.IsChecked == true) fruitColor = PlantColors.Black;
             else if (fruitColorRadioButton6.IsChecked == true) fruitColor = PlantColors.Green;
-            else if (fruitColorRadioButton7.IsChecked == true) fruitColor = PlantColors.Green_Gold;
-            else if (fruitColorRadioButton8.IsChecked == true) fruitColor = PlantColors.Grey;
-            else if (fruitColorRadioButton9.IsChecked == true) fruitColor = PlantColors.Light_green;
+            else if (fruitColorRadioButton7.IsChecked == true) fruitColor = PlantColors.Pink;
+            else if (fruitColorRadioButton8.IsChecked == true) fruitColor = PlantColors.Violet;
+            else if (fruitColorRadioButton9.IsChecked == true) fruitColor = PlantColors.NoColor;
             else if (fruitColorRadioButton10.IsChecked == true) fruitColor = PlantColors.Orange;
             else if (fruitColorRadioButton11.IsChecked == true) fruitColor = PlantColors.Red;
             else if (fruitColorRadioButton12.IsChecked == true) fruitColor = PlantColors.White;
@@ -1013,17 +1013,17 @@ namespace CalteNix.Addax.PlantsManagement.Views
 
         private PlantColors SetFlowerColor(PlantColors flowerColor)
         {
-            if (flowerColorRadioButton1.IsChecked == true) flowerColor = PlantColors.Beige;
+            if (flowerColorRadioButton1.IsChecked == true) flowerColor = PlantColors.Creme;
             else if (flowerColorRadioButton2.IsChecked == true) flowerColor = PlantColors.Blue;
 
-            else if (flowerColorRadioButton3.IsChecked == true) flowerColor = PlantColors.Blue_Grey;
+            else if (flowerColorRadioButton3.IsChecked == true) flowerColor = PlantColors.NavyBlue;
             else if (flowerColorRadioButton4.IsChecked == true) flowerColor = PlantColors.Brown;
-            else if (flowerColorRadioButton5.IsChecked == true) flowerColor = PlantColors.Dark_green;
+            else if (flowerColorRadioButton5.IsChecked == true) flowerColor = PlantColors.Black;
             else if (flowerColorRadioButton6.IsChecked == true) flowerColor = PlantColors.Green;
-            else if (flowerColorRadioButton7.IsChecked == true) flowerColor = PlantColors.Green_Gold;
+            else if (flowerColorRadioButton7.IsChecked == true) flowerColor = PlantColors.Pink;
 
-            else if (flowerColorRadioButton8.IsChecked == true) flowerColor = PlantColors.Grey;
-            else if (flowerColorRadioButton9.IsChecked == true) flowerColor = PlantColors.Light_green;
+            else if (flowerColorRadioButton8.IsChecked == true) flowerColor = PlantColors.Violet;
+            else if (flowerColorRadioButton9.IsChecked == true) flowerColor = PlantColors.NoColor;
             else if (flowerColorRadioButton10.IsChecked == true) flowerColor = PlantColors.Orange;
             else if (flowerColorRadioButton11.IsChecked == true) flowerColor = PlantColors.Red;
             else if (flowerColorRadioButton12.IsChecked == true) flowerColor = PlantColors.White;
@@ -1033,17 +1033,17 @@ namespace CalteNix.Addax.PlantsManagement.Views
 
         private PlantColors SetLeafMainColor(PlantColors mainLeafColor)
         {
-            if (leafMainColorRadioButton1.IsChecked == true) mainLeafColor = PlantColors.Beige;
+            if (leafMainColorRadioButton1.IsChecked == true) mainLeafColor = PlantColors.Creme;
             else if (leafMainColorRadioButton2.IsChecked == true) mainLeafColor = PlantColors.Blue;
 
-            else if (leafMainColorRadioButton3.IsChecked == true) mainLeafColor = PlantColors.Blue_Grey;
+            else if (leafMainColorRadioButton3.IsChecked == true) mainLeafColor = PlantColors.NavyBlue;
             else if (leafMainColorRadioButton4.IsChecked == true) mainLeafColor = PlantColors.Brown;
-            else if (leafMainColorRadioButton5.IsChecked == true) mainLeafColor = PlantColors.Dark_green;
+            else if (leafMainColorRadioButton5.IsChecked == true) mainLeafColor = PlantColors.Black;
             else if (leafMainColorRadioButton6.IsChecked == true) mainLeafColor = PlantColors.Green;
-            else if (leafMainColorRadioButton7.IsChecked == true) mainLeafColor = PlantColors.Green_Gold;
+            else if (leafMainColorRadioButton7.IsChecked == true) mainLeafColor = PlantColors.Pink;
 
-            else if (leafMainColorRadioButton8.IsChecked == true) mainLeafColor = PlantColors.Grey;
-            else if (leafMainColorRadioButton9.IsChecked == true) mainLeafColor = PlantColors.Light_green;
+            else if (leafMainColorRadioButton8.IsChecked == true) mainLeafColor = PlantColors.Violet;
+            else if (leafMainColorRadioButton9.IsChecked == true) mainLeafColor = PlantColors.NoColor;
             else if (leafMainColorRadioButton10.IsChecked == true) mainLeafColor = PlantColors.Orange;
             else if (leafMainColorRadioButton11.IsChecked == true) mainLeafColor = PlantColors.Red;
             else if (leafMainColorRadioButton12.IsChecked == true) mainLeafColor = PlantColors.White;
@@ -1053,17 +1053,17 @@ namespace CalteNix.Addax.PlantsManagement.Views
 
         private PlantColors SetLeafSecondColor(PlantColors secondLeafColor)
         {
-            if (leafSecondColorRadioButton1.IsChecked == true) secondLeafColor = PlantColors.Beige;
+            if (leafSecondColorRadioButton1.IsChecked == true) secondLeafColor = PlantColors.Creme;
             else if (leafSecondColorRadioButton2.IsChecked == true) secondLeafColor = PlantColors.Blue;
 
-            else if (leafSecondColorRadioButton3.IsChecked == true) secondLeafColor = PlantColors.Blue_Grey;
+            else if (leafSecondColorRadioButton3.IsChecked == true) secondLeafColor = PlantColors.NavyBlue;
             else if (leafSecondColorRadioButton4.IsChecked == true) secondLeafColor = PlantColors.Brown;
-            else if (leafSecondColorRadioButton5.IsChecked == true) secondLeafColor = PlantColors.Dark_green;
+            else if (leafSecondColorRadioButton5.IsChecked == true) secondLeafColor = PlantColors.Black;
             else if (leafSecondColorRadioButton6.IsChecked == true) secondLeafColor = PlantColors.Green;
-            else if (leafSecondColorRadioButton7.IsChecked == true) secondLeafColor = PlantColors.Green_Gold;
+            else if (leafSecondColorRadioButton7.IsChecked == true) secondLeafColor = PlantColors.Pink;
 
-            else if (leafSecondColorRadioButton8.IsChecked == true) secondLeafColor = PlantColors.Grey;
-            else if (leafSecondColorRadioButton9.IsChecked == true) secondLeafColor = PlantColors.Light_green;
+            else if (leafSecondColorRadioButton8.IsChecked == true) secondLeafColor = PlantColors.Violet;
+            else if (leafSecondColorRadioButton9.IsChecked == true) secondLeafColor = PlantColors.NoColor;
             else if (leafSecondColorRadioButton10.IsChecked == true) secondLeafColor = PlantColors.Orange;
             else if (leafSecondColorRadioButton11.IsChecked == true) secondLeafColor = PlantColors.Red;
             else if (leafSecondColorRadioButton12.IsChecked == true) secondLeafColor = PlantColors.White;
@@ -1073,15 +1073,15 @@ namespace CalteNix.Addax.PlantsManagement.Views
 
         private PlantShapes SetShapeOfPlant(PlantShapes shapeOfPlant)
         {
-            if (shapeRadioButton1.IsChecked == true) shapeOfPlant = PlantShapes.PyramidalShape;
-            else if (shapeRadioButton2.IsChecked == true) shapeOfPlant = PlantShapes.WeepingShape;
-            else if (shapeRadioButton3.IsChecked == true) shapeOfPlant = PlantShapes.ColumnarShape;
-            else if (shapeRadioButton5.IsChecked == true) shapeOfPlant = PlantShapes.SpreadingShape;
-            else if (shapeRadioButton6.IsChecked == true) shapeOfPlant = PlantShapes.SphericalShape;
-            else if (shapeRadioButton7.IsChecked == true) shapeOfPlant = PlantShapes.RoundedShape;
-            else if (shapeRadioButton8.IsChecked == true) shapeOfPlant = PlantShapes.EllipticalShape;
-            else if (shapeRadioButton9.IsChecked == true) shapeOfPlant = PlantShapes.OblongShape;
-            else if (shapeRadioButton10.IsChecked == true) shapeOfPlant = PlantShapes.OvalShape;
+            if (shapeRadioButton1.IsChecked == true) shapeOfPlant = PlantShapes.NarrowConical;
+            else if (shapeRadioButton2.IsChecked == true) shapeOfPlant = PlantShapes.Hanging;
+            else if (shapeRadioButton3.IsChecked == true) shapeOfPlant = PlantShapes.Column;
+            else if (shapeRadioButton5.IsChecked == true) shapeOfPlant = PlantShapes.WideConical;
+            else if (shapeRadioButton6.IsChecked == true) shapeOfPlant = PlantShapes.Round;
+            else if (shapeRadioButton7.IsChecked == true) shapeOfPlant = PlantShapes.InverselyConical;
+            else if (shapeRadioButton8.IsChecked == true) shapeOfPlant = PlantShapes.Irregular;
+            else if (shapeRadioButton9.IsChecked == true) shapeOfPlant = PlantShapes.Creeping;
+            else if (shapeRadioButton10.IsChecked == true) shapeOfPlant = PlantShapes.Climbing;
             return shapeOfPlant;
         }
 
@@ -1094,32 +1094,32 @@ namespace CalteNix.Addax.PlantsManagement.Views
             category = "";
             if (ptRadioButton1.IsChecked == true)
             {
-                typeOfPlant = PlantTypes.Deciduous;
+                typeOfPlant = PlantTypes.Coniferus;
                 category = "ROŚLINY IGLASTE";
             }
             else if (ptRadioButton2.IsChecked == true)
             {
-                typeOfPlant = PlantTypes.Evergreen;
+                typeOfPlant = PlantTypes.Leafy;
                 category = "ROŚLINY LIŚCIASTE";
             }
             else if (ptRadioButton3.IsChecked == true)
             {
-                typeOfPlant = PlantTypes.Flowers;
+                typeOfPlant = PlantTypes.Grass;
                 category = "TRAWY OZDOBNE I BAMBUSY";
             }
             else if (ptRadioButton4.IsChecked == true)
             {
-                typeOfPlant = PlantTypes.Herb;
+                typeOfPlant = PlantTypes.Perennial;
                 category = "BYLINY";
             }
             else if (ptRadioButton5.IsChecked == true)
             {
-                typeOfPlant = PlantTypes.Seasoning;
+                typeOfPlant = PlantTypes.Herb;
                 category = "ZIOŁA";
             }
             else if (ptRadioButton6.IsChecked == true)
             {
-                typeOfPlant = PlantTypes.Heather;
+                typeOfPlant = PlantTypes.Ericaceous;
                 category = "ROŚLINY WRZOSOWATE";
             }
             else if (ptRadioButton7.IsChecked == true)
@@ -1129,12 +1129,12 @@ namespace CalteNix.Addax.PlantsManagement.Views
             }
             else if (ptRadioButton8.IsChecked == true)
             {
-                typeOfPlant = PlantTypes.GraftedEvergreen;
+                typeOfPlant = PlantTypes.ConiferousGrafted;
                 category = "ROŚLINY IGLASTE SZCZEPIONE";
                 }
             else if (ptRadioButton9.IsChecked == true)
             {
-                typeOfPlant = PlantTypes.FruitPlant;
+                typeOfPlant = PlantTypes.Fruity;
                 category = "OWOCOWE";
             }
             else if (ptRadioButton10.IsChecked == true)

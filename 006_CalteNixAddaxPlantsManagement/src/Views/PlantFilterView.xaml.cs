@@ -7,11 +7,6 @@ namespace CalteNix.Addax.PlantsManagement.Views
     using Autofac;
     using CalteNix.Addax.Additional;
     using CalteNix.Addax.Controls;
-    using CalteNix.Addax.Library;
-    using CalteNix.Addax.PlantsManagement.Controllers;
-    using CalteNix.Addax.PlantsManagement.Data;
-    using CalteNix.Addax.PlantsManagement.Library;
-    using CalteNix.Addax.PlantsManagement.Repositories.Contract.Exceptions;
 
     #endregion
 

@@ -7,7 +7,7 @@ namespace CalteNix.Addax.Plus.Jpk
     using System.Xml.Linq;
     using Entities;
     using Enumerations;
-    using Additional.PersonalData;
+    using static Additional.PersonalData;
 
     /// <summary>
     /// Builds the JPK_VAT (3) file: header, company, one sale row per sales document, one purchase
@@ -119,21 +119,21 @@ namespace CalteNix.Addax.Plus.Jpk
                 // adds 23.00 to its rate's tax.
                 foreach (var pos in doc.Positions)
                 {
-                    if (pos.VatRate == VatRateTypes.VatExempte)
+                    if (pos.VatRate == VatRateTypes.VatFree)
                     {
                         vatExempteNetValue += pos.TotalNetValue;
                         vatExempteValue += pos.TotalValue - pos.TotalNetValue;
                     }
-                    else if (pos.VatRate == VatRateTypes.VatHigher)
+                    else if (pos.VatRate == VatRateTypes.Vat23Perc)
                     {
                         vatHigherNetValue += pos.TotalNetValue;
                         vatHigherValue += pos.TotalValue - pos.TotalNetValue;
                     }
-                    else if (pos.VatRate == VatRateTypes.VatZero)
+                    else if (pos.VatRate == VatRateTypes.Var0Perc)
                     {
                         vatZeroNetValue += pos.TotalNetValue;
                     }
-                    else if (pos.VatRate == VatRateTypes.VatLow)
+                    else if (pos.VatRate == VatRateTypes.Vat8Perc)
                     {
                         vatLowNetValue += pos.TotalNetValue;
                         vatLowValue += pos.TotalValue - pos.TotalNetValue;

@@ -5,10 +5,9 @@ namespace CalteNix.Addax.Plus.Jpk
     using System.Globalization;
     using System.Linq;
     using System.Xml.Linq;
-    using Additional.Tax;
     using Entities;
     using Enumerations;
-    using Additional.PersonalData;
+    using static Additional.PersonalData;
 
     /// <summary>
     /// Builds the JPK_VAT (2) file. It has the same structure as JpkGenerateXml, but uses the older
@@ -128,21 +127,21 @@ namespace CalteNix.Addax.Plus.Jpk
                 // Zero-rated positions add only net.
                 foreach (var pos in doc.Positions)
                 {
-                    if (pos.VatRate == VatRateTypes.VatExempte)
+                    if (pos.VatRate == VatRateTypes.VatFree)
                     {
                         vatExempteNetValue += pos.TotalNetValue;
                         vatExempteValue += pos.TotalValue - pos.TotalNetValue;
                     }
-                    else if (pos.VatRate == VatRateTypes.VatHigher)
+                    else if (pos.VatRate == VatRateTypes.Vat23Perc)
                     {
                         vatHigherNetValue += pos.TotalNetValue;
                         vatHigherValue += pos.TotalValue - pos.TotalNetValue;
                     }
-                    else if (pos.VatRate == VatRateTypes.VatZero)
+                    else if (pos.VatRate == VatRateTypes.Var0Perc)
                     {
                         vatZeroNetValue += pos.TotalNetValue;
                     }
-                    else if (pos.VatRate == VatRateTypes.VatLow)
+                    else if (pos.VatRate == VatRateTypes.Vat8Perc)
                     {
                         vatLowNetValue += pos.TotalNetValue;
                         vatLowValue += pos.TotalValue - pos.TotalNetValue;

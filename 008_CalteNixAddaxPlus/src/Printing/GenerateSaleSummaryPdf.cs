@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 using Microsoft.Win32;
 using CalteNix.Addax.Config;
 using CalteNix.Addax.Documents;
@@ -188,12 +188,12 @@ namespace CalteNix.Addax.Plus.Printing
 
                     // Tax per rate is taken as gross minus net for the positions at that rate.
                     // Positions at any other rate appear in no rate column.
-                    decimal sumVat5 = doc.Positions.Where(pos => pos.VatRate == VatRateTypes.Vat5).Sum(pos => pos.TotalValue - pos.TotalNetValue);
-                    decimal sumNetVat5 = doc.Positions.Where(pos => pos.VatRate == VatRateTypes.Vat5).Sum(pos => pos.TotalNetValue);
-                    decimal sumVat8 = doc.Positions.Where(pos => pos.VatRate == VatRateTypes.Vat8).Sum(pos => pos.TotalValue - pos.TotalNetValue);
-                    decimal sumNetVat8 = doc.Positions.Where(pos => pos.VatRate == VatRateTypes.Vat8).Sum(pos => pos.TotalNetValue);
-                    decimal sumVat23 = doc.Positions.Where(pos => pos.VatRate == VatRateTypes.Vat23).Sum(pos => pos.TotalValue - pos.TotalNetValue);
-                    decimal sumNetVat23 = doc.Positions.Where(pos => pos.VatRate == VatRateTypes.Vat23).Sum(pos => pos.TotalNetValue);
+                    decimal sumVat5 = doc.Positions.Where(pos => pos.VatRate == VatRateTypes.Vat5Perc).Sum(pos => pos.TotalValue - pos.TotalNetValue);
+                    decimal sumNetVat5 = doc.Positions.Where(pos => pos.VatRate == VatRateTypes.Vat5Perc).Sum(pos => pos.TotalNetValue);
+                    decimal sumVat8 = doc.Positions.Where(pos => pos.VatRate == VatRateTypes.Vat8Perc).Sum(pos => pos.TotalValue - pos.TotalNetValue);
+                    decimal sumNetVat8 = doc.Positions.Where(pos => pos.VatRate == VatRateTypes.Vat8Perc).Sum(pos => pos.TotalNetValue);
+                    decimal sumVat23 = doc.Positions.Where(pos => pos.VatRate == VatRateTypes.Vat23Perc).Sum(pos => pos.TotalValue - pos.TotalNetValue);
+                    decimal sumNetVat23 = doc.Positions.Where(pos => pos.VatRate == VatRateTypes.Vat23Perc).Sum(pos => pos.TotalNetValue);
 
                     vat23NetSum += sumNetVat23;
                     vat23ValueSum += sumVat23;
@@ -316,7 +316,7 @@ namespace CalteNix.Addax.Plus.Printing
 
             CreateDocumentContent(document, selectedDate);
 
-            PdfDocumentRenderer pdfRenderer = new PdfDocumentRenderer(true, PdfSharp.Pdf.PdfFontEmbedding.Default);
+            PdfDocumentRenderer pdfRenderer = new PdfDocumentRenderer(true);
             pdfRenderer.Document = document;
             pdfRenderer.RenderDocument();
 

@@ -35,7 +35,7 @@ namespace CalteNix.Addax.Plus.Receipts
         {
             get
             {
-                return DocumentHelpers.GetCounterNumber(Enumerations.DocumentTypes.Receipt, (short)ReceiptSybtypes.Receipt);
+                return DocumentHelpers.GetCounterNumber(Enumerations.DocumentTypes.Receipt, (int)ReceiptTypes.Normal);
             }
         }
         /// <summary>
@@ -51,7 +51,7 @@ namespace CalteNix.Addax.Plus.Receipts
             {
                 DisplayString = ReceiptStrings.ResourceManager.GetString("Receipt", ApplicationContext.CurrentCulture),
                 DocumentType = Enumerations.DocumentTypes.Receipt,
-                DocumentSubtype = (short)ReceiptSybtypes.Receipt
+                DocumentSubtype = (short)ReceiptTypes.Normal
             };
             // Receipt is the only type offered, so the type selector has a single entry.
             editorViewModel.AvailableDocumentTypes = new System.Collections.Generic.Dictionary<string, DocumentTypeItem>

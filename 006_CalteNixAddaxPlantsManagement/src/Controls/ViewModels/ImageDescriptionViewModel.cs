@@ -131,7 +131,7 @@ namespace CalteNix.Addax.PlantsManagement.Controls.ViewModels
 				    return Visibility.Visible;
 			    }else if (ContentPlant==null && _configuration.WetnessVisible)return Visibility.Visible;
 			    else if (ContentPlant==null) return Visibility.Collapsed;
-			    else if (_configuration.WetnessVisible && ContentPlant.SoilWet == SoilWetness.Dry) return Visibility.Visible; else return Visibility.Collapsed;
+			    else if (_configuration.WetnessVisible && ContentPlant.SoilWet == SoilWetness.ToleratesDry) return Visibility.Visible; else return Visibility.Collapsed;
             }
         }
 
@@ -144,7 +144,7 @@ namespace CalteNix.Addax.PlantsManagement.Controls.ViewModels
 				    return Visibility.Visible;
 			    }else if (ContentPlant==null && _configuration.WetnessVisible)return Visibility.Visible;
 			    else if (ContentPlant==null) return Visibility.Collapsed;
-			    else if (_configuration.WetnessVisible && ContentPlant.SoilWet == SoilWetness.Wet) return Visibility.Visible; else return Visibility.Collapsed;
+			    else if (_configuration.WetnessVisible && ContentPlant.SoilWet == SoilWetness.ToleratesWet) return Visibility.Visible; else return Visibility.Collapsed;
             }
         }
 
@@ -157,7 +157,7 @@ namespace CalteNix.Addax.PlantsManagement.Controls.ViewModels
 				    return Visibility.Visible;
 			    }else if (ContentPlant==null && _configuration.WetnessVisible)return Visibility.Visible;
 			    else if (ContentPlant==null) return Visibility.Collapsed;
-			    else if (_configuration.WetnessVisible && ContentPlant.SoilWet == SoilWetness.VeryWet) return Visibility.Visible; else return Visibility.Collapsed;
+			    else if (_configuration.WetnessVisible && ContentPlant.SoilWet == SoilWetness.ToleratesVeryWet) return Visibility.Visible; else return Visibility.Collapsed;
             }
         }
 
@@ -170,7 +170,7 @@ namespace CalteNix.Addax.PlantsManagement.Controls.ViewModels
 				    return Visibility.Visible;
 			    }else if (ContentPlant==null && _configuration.WetnessVisible)return Visibility.Visible;
 			    else if (ContentPlant==null) return Visibility.Collapsed;
-			    else if (_configuration.WetnessVisible && ContentPlant.SoilWet == SoilWetness.Flooded) return Visibility.Visible; else return Visibility.Collapsed;
+			    else if (_configuration.WetnessVisible && ContentPlant.SoilWet == SoilWetness.ToleratesFlooding) return Visibility.Visible; else return Visibility.Collapsed;
             }
         }
 
@@ -183,7 +183,7 @@ namespace CalteNix.Addax.PlantsManagement.Controls.ViewModels
 				    return Visibility.Visible;
 			    }else if (ContentPlant==null && _configuration.SoilPhVisible)return Visibility.Visible;
 			    else if (ContentPlant==null) return Visibility.Collapsed;
-			    else if (_configuration.SoilPhVisible && ContentPlant.SoilTypeList.Contains(SoilTypes.Rule)) return Visibility.Visible; else return Visibility.Collapsed;
+			    else if (_configuration.SoilPhVisible && ContentPlant.SoilTypeList.Contains(SoilTypes.Alkaline)) return Visibility.Visible; else return Visibility.Collapsed;
             }
         }
 
@@ -222,7 +222,7 @@ namespace CalteNix.Addax.PlantsManagement.Controls.ViewModels
 				    return Visibility.Visible;
 			    }else if (ContentPlant==null && _configuration.LeafColorVisible)return Visibility.Visible;
 			    else if (ContentPlant==null) return Visibility.Collapsed;
-			    else if (_configuration.LeafColorVisible && (ContentPlant.LeafMainColor!=PlantColors.None || ContentPlant.LeafSecondColor!=PlantColors.None)) return Visibility.Visible; else return Visibility.Collapsed;
+			    else if (_configuration.LeafColorVisible && (ContentPlant.LeafMainColor!=PlantColors.NoColor || ContentPlant.LeafSecondColor!=PlantColors.NoColor)) return Visibility.Visible; else return Visibility.Collapsed;
             }
         }
 
@@ -235,7 +235,7 @@ namespace CalteNix.Addax.PlantsManagement.Controls.ViewModels
 				    return Visibility.Visible;
 			    }else if (ContentPlant==null && _configuration.FlowerVisible)return Visibility.Visible;
 			    else if (ContentPlant==null) return Visibility.Collapsed;
-			    else if (_configuration.FlowerVisible && (ContentPlant.FlowerTimeList.Count > 0 || ContentPlant.FlowerColor!=PlantColors.None)) return Visibility.Visible; else return Visibility.Collapsed;
+			    else if (_configuration.FlowerVisible && (ContentPlant.FlowerTimeList.Count > 0 || ContentPlant.FlowerColor!=PlantColors.NoColor)) return Visibility.Visible; else return Visibility.Collapsed;
             }
         }
 
@@ -248,7 +248,7 @@ namespace CalteNix.Addax.PlantsManagement.Controls.ViewModels
 				    return Visibility.Visible;
 			    }else if (ContentPlant==null && _configuration.FruitVisible)return Visibility.Visible;
 			    else if (ContentPlant==null) return Visibility.Collapsed;
-			    else if (_configuration.FruitVisible && (ContentPlant.FruitTimeList.Count > 0 || ContentPlant.FruitColor!=PlantColors.None)) return Visibility.Visible; else return Visibility.Collapsed;
+			    else if (_configuration.FruitVisible && (ContentPlant.FruitTimeList.Count > 0 || ContentPlant.FruitColor!=PlantColors.NoColor)) return Visibility.Visible; else return Visibility.Collapsed;
             }
         }
 
@@ -292,14 +292,14 @@ namespace CalteNix.Addax.PlantsManagement.Controls.ViewModels
 			    switch(ContentPlant.Shape)
 			    {
 				    case PlantShapes.None: return null;
-				    case PlantShapes.WallShape: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/VinedShape.png"));
-				    case PlantShapes.Crying: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/CryingShape.png"));
-				    case PlantShapes.Oval: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/OvalShape.png"));
-				    case PlantShapes.Procumbent: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/ProcumbentShape.png"));
-				    case PlantShapes.Columnar: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/ColumnShape.png"));
-				    case PlantShapes.Narrow: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/NarrowConeShape.png"));
-				    case PlantShapes.WideCone: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/WideConeShape.png"));
-				    case PlantShapes.Pyramidal: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/ReverseConeShape.png"));
+				    case PlantShapes.Climbing: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/VinedShape.png"));
+				    case PlantShapes.Hanging: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/CryingShape.png"));
+				    case PlantShapes.Round: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/OvalShape.png"));
+				    case PlantShapes.Creeping: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/ProcumbentShape.png"));
+				    case PlantShapes.Column: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/ColumnShape.png"));
+				    case PlantShapes.NarrowConical: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/NarrowConeShape.png"));
+				    case PlantShapes.WideConical: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/WideConeShape.png"));
+				    case PlantShapes.InverselyConical: return AdditionalTools.BitmapFromUri(new System.Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/ReverseConeShape.png"));
 			    }
 			    return null;
             }

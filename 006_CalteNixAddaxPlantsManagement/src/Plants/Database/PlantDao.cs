@@ -5,8 +5,6 @@ using CalteNix.Addax.Helpers;
 using CalteNix.Addax.PlantsManagement.Database;
 using CalteNix.Addax.PlantsManagement.Entities;
 using CalteNix.Addax.PlantsManagement.Enumerations;
-using CalteNix.Addax.PlantsManagement.Filtering;
-using CalteNix.Addax.PlantsManagement.Parameters;
 using NHibernate;
 using NHibernate.Criterion;
 using NHibernate.Linq;
@@ -48,10 +46,10 @@ namespace CalteNix.Addax.PlantsManagement.Plants.Database
         {
             // Plants with an undefined type or shape are rejected before anything reaches the
             // session.
-            if (plant.PlantType == PlantTypes.UndefinedValue)
+            if (plant.PlantType == PlantTypes.ShowAll)
                 throw new System.ArgumentException(PlantsStrings.WrongPlantTypeExceptionMessage);
 
-            if (plant.Shape == PlantShapes.UndefinedValue)
+            if (plant.Shape == PlantShapes.None)
                 throw new System.ArgumentException(PlantsStrings.WrongPlantShapeExceptionMessage);
 
             session.SaveOrUpdate(plant);

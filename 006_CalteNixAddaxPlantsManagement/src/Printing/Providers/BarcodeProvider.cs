@@ -11,7 +11,6 @@ using System.Windows.Media;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
-using CalteNix.Addax.PlantsManagement.Printing.UpdateProviders;
 using System.Globalization;
 
 namespace CalteNix.Addax.PlantsManagement.Printing.Providers

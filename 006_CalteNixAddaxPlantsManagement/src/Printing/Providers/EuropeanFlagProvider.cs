@@ -67,7 +67,7 @@ namespace CalteNix.Addax.PlantsManagement.Printing.Providers
 
             if (EuropeanFlagProvider.LogoImage == null)
             {
-                    EuropeanFlagProvider.LogoImage = Tools.AdditionalTools.BitmapFromUri(new Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/EuropeanFlag.png"));
+                    EuropeanFlagProvider.LogoImage = AdditionalTools.BitmapFromUri(new Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/EuropeanFlag.png"));
             }
             logoImage.Source =  EuropeanFlagProvider.LogoImage;
 

@@ -66,7 +66,7 @@ namespace CalteNix.Addax.PlantsManagement.Printing.Providers
 
             if (EuropeanWhiteFlagProvider.LogoImage == null)
             {
-                    EuropeanWhiteFlagProvider.LogoImage = Tools.AdditionalTools.BitmapFromUri(new Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/EuropeanWhiteFlag.png"));
+                    EuropeanWhiteFlagProvider.LogoImage = AdditionalTools.BitmapFromUri(new Uri("pack://application:,,,/CalteNix.Addax.PlantsManagement;component/Images/EuropeanWhiteFlag.png"));
             }
             logoImage.Source =  EuropeanWhiteFlagProvider.LogoImage;
 

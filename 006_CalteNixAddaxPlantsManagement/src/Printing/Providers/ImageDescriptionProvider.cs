@@ -155,8 +155,8 @@ namespace CalteNix.Addax.PlantsManagement.Printing.Providers
                     ((ImageDescriptionViewModel)((ImageDescription)((Border)Content.Content).Child).DataContext).ContentPlant = ((PlantsManagement.Entities.Plant)data.Product);
 
                 else
-                    ((ImageDescriptionViewModel)((ImageDescription)((Border)Content.Content).Child).DataContext).ContentPlant = new PlantsManagement.Entities.Plant("", "", "", "", PlantsManagement.Enumerations.PlantTypes.None,
-                        PlantsManagement.Enumerations.PlantShapes.None, PlantsManagement.Enumerations.PlantColors.None, PlantsManagement.Enumerations.PlantColors.None, 0, 0, 0, 0, 0, 0, 0, false, false, "", PlantsManagement.Enumerations.SoilWetness.DryFertile);
+                    ((ImageDescriptionViewModel)((ImageDescription)((Border)Content.Content).Child).DataContext).ContentPlant = new PlantsManagement.Entities.Plant("", "", "", "", PlantsManagement.Enumerations.PlantTypes.ShowAll,
+                        PlantsManagement.Enumerations.PlantShapes.None, PlantsManagement.Enumerations.PlantColors.NoColor, PlantsManagement.Enumerations.PlantColors.NoColor, 0, 0, 0, 0, 0, 0, 0, false, false, "", PlantsManagement.Enumerations.SoilWetness.ToleratesDry);
 
 
                 // Both names are raised: Data for listeners of the item, ContentPlant so the page

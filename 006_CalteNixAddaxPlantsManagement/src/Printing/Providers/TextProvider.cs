@@ -3,9 +3,9 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows;
 using System.Xml;
-using CalteNix.Addax.View;
 using CalteNix.Addax.PlantsManagement.Entities;
 using CalteNix.Addax.PlantsManagement.Printing.Controls;
+using TextOptions = CalteNix.Addax.PlantsManagement.Printing.Controls.TextOptions;
 using CalteNix.Addax.Entities;
 
 namespace CalteNix.Addax.PlantsManagement.Printing.Providers

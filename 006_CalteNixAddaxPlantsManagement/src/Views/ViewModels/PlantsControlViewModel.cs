@@ -113,18 +113,18 @@ namespace CalteNix.Addax.PlantsManagement.Views.ViewModels
                                     // Plants flagged Pbr are left out of the export.
                                     if (plant.Pbr) continue;
                                     string plants = "";
-                                    // The checks are not exclusive. An evergreen Decidous plant
+                                    // The checks are not exclusive. An evergreen Leafy plant
                                     // gets " zimozielonelisciaste" and then " lisciaste", so its
                                     // category cell reads " zimozielonelisciaste lisciaste".
-                                    if (plant.Evergreen && plant.PlantType == PlantTypes.Decidous) plants += " zimozielonelisciaste";
-                                    if (plant.PlantType  == PlantTypes.SoleMan) plants += " pnacza";
-                                    if (plant.PlantType == PlantTypes.Herbaceous) plants += " ziola";
-                                    if (plant.PlantType == PlantTypes.Grasses) plants += " trawy";
-                                    if (plant.PlantType == PlantTypes.HerbaceousPerennial) plants += " byliny";
-                                    if (plant.PlantType == PlantTypes.Ericaceae) plants += " wrzosowate";
-                                    if (plant.PlantType == PlantTypes.Decidous) plants += " lisciaste";
-                                    if (plant.PlantType == PlantTypes.Grafted) plants += " iglasteszczepione";
-                                    if (plant.PlantType == PlantTypes.ConiferousTrees) plants += " iglaste";
+                                    if (plant.Evergreen && plant.PlantType == PlantTypes.Leafy) plants += " zimozielonelisciaste";
+                                    if (plant.PlantType  == PlantTypes.Climber) plants += " pnacza";
+                                    if (plant.PlantType == PlantTypes.Herb) plants += " ziola";
+                                    if (plant.PlantType == PlantTypes.Grass) plants += " trawy";
+                                    if (plant.PlantType == PlantTypes.Perennial) plants += " byliny";
+                                    if (plant.PlantType == PlantTypes.Ericaceous) plants += " wrzosowate";
+                                    if (plant.PlantType == PlantTypes.Leafy) plants += " lisciaste";
+                                    if (plant.PlantType == PlantTypes.ConiferousGrafted) plants += " iglasteszczepione";
+                                    if (plant.PlantType == PlantTypes.Coniferus) plants += " iglaste";
                                     StringBuilder builder = new StringBuilder();
                                     builder.Append(plant.ProductName + "\t");
                                     builder.Append(plant.PolishName + "\t");
@@ -170,8 +170,8 @@ namespace CalteNix.Addax.PlantsManagement.Views.ViewModels
         {
             var plant = e.Item as Plant;
 
-            // PlantTypes.None means no type restriction.
-            if(SelectedPlantType != PlantTypes.None)
+            // PlantTypes.ShowAll means no type restriction.
+            if(SelectedPlantType != PlantTypes.ShowAll)
             {
                 if(SelectedPlantType != plant.PlantType)
                 {
@@ -226,7 +226,7 @@ namespace CalteNix.Addax.PlantsManagement.Views.ViewModels
             IList<OfferItem> offerItem = offerItemService.GetOfferItemByProduct(SelectedPlant);
             // Deletion requires exactly one offer item for the plant, and its status must be
             // NotExist. In other words, the plant must already be out of the sales offer.
-            if (offerItem.Count != 1 || offerItem.Single().ActivityStatus != OfferActiveTypes.NotExist)
+            if (offerItem.Count != 1 || offerItem.Single().ActivityStatus != OfferActiveTypes.Deleted)
             {
                 InteractionHelper.ShowWarningMessage("Aby usunąć roślinę należy usunąć ją najpierw z oferty.");
                 return;
@@ -323,9 +323,9 @@ namespace CalteNix.Addax.PlantsManagement.Views.ViewModels
         {
             get
             {
-                // Reading this property resets the type filter to None, so every binding read
+                // Reading this property resets the type filter to ShowAll, so every binding read
                 // clears the current type selection.
-                SelectedPlantType = PlantTypes.None;
+                SelectedPlantType = PlantTypes.ShowAll;
                 return new LocalizedEnumSource<PlantTypes>(Application.Current.Resources["LanguageManager"] as LanguageManager);
             }
         }

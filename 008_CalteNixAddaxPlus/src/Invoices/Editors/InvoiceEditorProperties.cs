@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using CalteNix.Addax.AccessRights;
 using CalteNix.Addax.Documents;
-using CalteNix.Addax.Documents.Enums;
 using CalteNix.Addax.Documents.Entities;
 using CalteNix.Addax.Documents.Views.ViewModels;
 using CalteNix.Addax.Documents.Views;
@@ -31,7 +30,7 @@ namespace CalteNix.Addax.Plus.Invoices.Editors
         public int HandledCounterNumber
         {
             // Numbering uses the VAT subtype counter, whichever type is selected later.
-            get{ return DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceSubtype.Vat); }
+            get{ return DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.Vat); }
         }  
         
         public void ChangeInitialProperties(DocumentEditorView documentEditorView)
@@ -40,10 +39,10 @@ namespace CalteNix.Addax.Plus.Invoices.Editors
             // following lines throw.
             var viewModel = documentEditorView.DataContext as DocumentEditorViewModel;
 
-            var invoiceVatDocumentTypeItem = new DocumentTypeItem() { DisplayString = DocumentStrings.InvoiceVat, DocumentType = DocumentTypes.Invoice, DocumentSubtype = (short)InvoiceSubtype.Vat };
-            var invoiceRrDocumentTypeItem = new DocumentTypeItem() { DisplayString = DocumentStrings.RrInvoice, DocumentType = DocumentTypes.Invoice, DocumentSubtype = (short)InvoiceSubtype.Rr };
-            var invoiceMpDocumentTypeItem = new DocumentTypeItem() { DisplayString = DocumentStrings.MpInvoice, DocumentType = DocumentTypes.Invoice, DocumentSubtype = (short)InvoiceSubtype.MethodPayment };
-            var invoiceProFormaDocumentTypeItem = new DocumentTypeItem() { DisplayString = DocumentStrings.ProformaInvoice, DocumentType = DocumentTypes.Invoice, DocumentSubtype = (short)InvoiceSubtype.ProForma };
+            var invoiceVatDocumentTypeItem = new DocumentTypeItem() { DisplayString = DocumentStrings.InvoiceVat, DocumentType = DocumentTypes.Invoice, DocumentSubtype = (short)InvoiceTypes.Vat };
+            var invoiceRrDocumentTypeItem = new DocumentTypeItem() { DisplayString = DocumentStrings.RrInvoice, DocumentType = DocumentTypes.Invoice, DocumentSubtype = (short)InvoiceTypes.RR };
+            var invoiceMpDocumentTypeItem = new DocumentTypeItem() { DisplayString = DocumentStrings.MpInvoice, DocumentType = DocumentTypes.Invoice, DocumentSubtype = (short)InvoiceTypes.VatMp };
+            var invoiceProFormaDocumentTypeItem = new DocumentTypeItem() { DisplayString = DocumentStrings.ProformaInvoice, DocumentType = DocumentTypes.Invoice, DocumentSubtype = (short)InvoiceTypes.ProForma };
             // Keys are the display strings, so two types with the same display string would make
             // this initializer throw.
             viewModel.AvailableDocumentTypes = new System.Collections.Generic.Dictionary<string, DocumentTypeItem>()

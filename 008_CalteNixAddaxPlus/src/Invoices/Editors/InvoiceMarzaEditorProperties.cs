@@ -1,7 +1,6 @@
 using CalteNix.Addax.InnerClasses;
 using CalteNix.Addax.Documents;
 using CalteNix.Addax.Documents.Views;
-using CalteNix.Addax.Documents.Enums;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Entities;
@@ -29,7 +28,7 @@ namespace CalteNix.Addax.Plus.Invoices.Editors
         // base on counterService counter settings
         public int HandledCounterNumber
         {
-            get { return DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceSubtype.Marza); }
+            get { return DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.Marza); }
         }
 
         public void ChangeInitialProperties(DocumentEditorView documentEditorView)
@@ -38,7 +37,7 @@ namespace CalteNix.Addax.Plus.Invoices.Editors
             // the as-cast leaves viewModel null.
             var viewModel = documentEditorView.DataContext as DocumentEditorViewModel;
 
-            var documentTypeItem = new DocumentTypeItem() { DisplayString = DocumentStrings.MarzaInvoice, DocumentType = DocumentTypes.Invoice, DocumentSubtype = (short)InvoiceSubtype.Marza };
+            var documentTypeItem = new DocumentTypeItem() { DisplayString = DocumentStrings.MarzaInvoice, DocumentType = DocumentTypes.Invoice, DocumentSubtype = (short)InvoiceTypes.Marza };
             // Margin is the only type offered, and the dictionary is keyed by its display string.
             viewModel.AvailableDocumentTypes = new System.Collections.Generic.Dictionary<string, DocumentTypeItem>()
                                                                                   {

@@ -1,7 +1,6 @@
 using CalteNix.Addax.InnerClasses;
 using CalteNix.Addax.Documents;
 using CalteNix.Addax.Documents.Views;
-using CalteNix.Addax.Documents.Enums;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Entities;
@@ -29,7 +28,7 @@ namespace CalteNix.Addax.Plus.Invoices.Editors
         // base on counterService counter settings
         public int HandledCounterNumber
         {
-            get { return DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceSubtype.MethodPayment); }
+            get { return DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.VatMp); }
         }
 
         public void ChangeInitialProperties(DocumentEditorView documentEditorView)
@@ -37,7 +36,7 @@ namespace CalteNix.Addax.Plus.Invoices.Editors
             // Assumes the DataContext is a DocumentEditorViewModel.
             var viewModel = documentEditorView.DataContext as DocumentEditorViewModel;
 
-            var documentTypeItem = new DocumentTypeItem() { DisplayString = DocumentStrings.MpInvoice, DocumentType = DocumentTypes.Invoice, DocumentSubtype = (short)InvoiceSubtype.MethodPayment };
+            var documentTypeItem = new DocumentTypeItem() { DisplayString = DocumentStrings.MpInvoice, DocumentType = DocumentTypes.Invoice, DocumentSubtype = (short)InvoiceTypes.VatMp };
             viewModel.AvailableDocumentTypes = new System.Collections.Generic.Dictionary<string, DocumentTypeItem>()
                                                                                   {
                                                                                       { documentTypeItem.DisplayString, documentTypeItem }

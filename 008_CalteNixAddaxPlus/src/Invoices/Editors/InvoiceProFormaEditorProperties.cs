@@ -1,7 +1,6 @@
 using CalteNix.Addax.InnerClasses;
 using CalteNix.Addax.Documents;
 using CalteNix.Addax.Documents.Views;
-using CalteNix.Addax.Documents.Enums;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.AccessRights;
@@ -27,7 +26,7 @@ namespace CalteNix.Addax.Plus.Invoices.Editors
         // base on counterService counter settings
         public int HandledCounterNumber
         {
-            get { return DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceSubtype.ProForma); }
+            get { return DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.ProForma); }
         }
 
         public void ChangeInitialProperties(DocumentEditorView documentEditorView)
@@ -35,7 +34,7 @@ namespace CalteNix.Addax.Plus.Invoices.Editors
             // Assumes the DataContext is a DocumentEditorViewModel.
             var viewModel = documentEditorView.DataContext as DocumentEditorViewModel;
 
-            var documentTypeItem = new DocumentTypeItem() { DisplayString = DocumentStrings.ProformaInvoice, DocumentType = DocumentTypes.Invoice, DocumentSubtype = (short)InvoiceSubtype.ProForma };
+            var documentTypeItem = new DocumentTypeItem() { DisplayString = DocumentStrings.ProformaInvoice, DocumentType = DocumentTypes.Invoice, DocumentSubtype = (short)InvoiceTypes.ProForma };
             // Pro forma is the only type available, so the selection is fixed to it.
             viewModel.AvailableDocumentTypes = new System.Collections.Generic.Dictionary<string, DocumentTypeItem>()
                                                                                   {

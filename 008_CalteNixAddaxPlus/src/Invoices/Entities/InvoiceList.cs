@@ -1,5 +1,4 @@
 using CalteNix.Addax.Entities;
-using CalteNix.Addax.Events;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Plus.Database;
 using System.Collections.ObjectModel;

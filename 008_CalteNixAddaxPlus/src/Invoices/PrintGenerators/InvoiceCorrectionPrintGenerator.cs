@@ -1,8 +1,8 @@
 using System;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Printing;
 using CalteNix.Addax.Config;
@@ -11,9 +11,7 @@ using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Service;
 using CalteNix.Addax.Documents;
 using CalteNix.Addax.Users;
-using CalteNix.AddaxServerApplication.Entities;
-using CalteNix.Addax.Documents.Enums;
-using Document = MigraDoc.DocumentObjectModel.Document;
+using Document = MigraDocCore.DocumentObjectModel.Document;
 
 
 namespace CalteNix.Addax.Plus.Invoices.PrintGenerators
@@ -36,7 +34,7 @@ namespace CalteNix.Addax.Plus.Invoices.PrintGenerators
         public override int HandledCounterNumber
         {
             // Subtype 3 is passed as a bare number here, while the other generators pass an
-            // InvoiceSubtype value.
+            // InvoiceTypes value.
             get { return DocumentHelpers.GetCounterNumber(DocumentTypes.InvoiceCorrection, 3); }
         }
 

@@ -1,6 +1,6 @@
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Printing;
 using CalteNix.Addax.Config;
@@ -9,9 +9,7 @@ using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Service;
 using CalteNix.Addax.Documents;
 using CalteNix.Addax.Users;
-using CalteNix.AddaxServerApplication.Entities;
-using CalteNix.Addax.Documents.Enums;
-using Document = MigraDoc.DocumentObjectModel.Document;
+using Document = MigraDocCore.DocumentObjectModel.Document;
 
 
 namespace CalteNix.Addax.Plus.Invoices.PrintGenerators
@@ -31,7 +29,7 @@ namespace CalteNix.Addax.Plus.Invoices.PrintGenerators
 
         public override int HandledCounterNumber
         {
-            get { return DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceSubtype.Vat); }
+            get { return DocumentHelpers.GetCounterNumber(DocumentTypes.Invoice, (int)InvoiceTypes.Vat); }
         }
 
         public override void CreateDocumentContent(Document document)

@@ -3,13 +3,12 @@ using CalteNix.Addax.Documents;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Helpers;
-using CalteNix.Addax.Plus.Contractors.Services;
 using CalteNix.Addax.Printing;
 using CalteNix.Addax.Service;
 using CalteNix.Addax.Users;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using Document = MigraDoc.DocumentObjectModel.Document;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using Document = MigraDocCore.DocumentObjectModel.Document;
 
 namespace CalteNix.Addax.Plus.Invoices.PrintGenerators
 {

@@ -29,7 +29,7 @@ namespace CalteNix.Addax.Plus.Purchases.Database
         /// <returns>
         /// New purchase document.
         /// </returns>
-        public Entities.Document CreateNew(PurchaseSybtypes subtype)
+        public Document CreateNew(PurchaseSybtypes subtype)
         {
             // The base creates the document first and its type and subtype are then overwritten,
             // so any defaults the base sets for them are replaced.
@@ -45,12 +45,12 @@ namespace CalteNix.Addax.Plus.Purchases.Database
         /// <returns>
         /// New purchase document.
         /// </returns>
-        public override Entities.Document CreateNew()
+        public override Document CreateNew()
         {
             // Same as the overload above with the Purchase subtype fixed.
             var document = base.CreateNew();
             document.DocumentType = (int)Enumerations.DocumentTypes.PurchaseDocument;
-            document.DocumentSubtype = (int)PurchaseSybtypes.Purchase;
+            document.DocumentSubtype = (int)PurchaseSybtypes.Document;
             return document;
         }
 
@@ -73,7 +73,7 @@ namespace CalteNix.Addax.Plus.Purchases.Database
         /// <returns>
         /// List of purchase documents.
         /// </returns>
-        public override IList<Entities.Document> GetDocuments()
+        public override IList<Document> GetDocuments()
         {
             // ToList materializes the result so it can be returned as an IList.
             var documents = GetDocuments(Enumerations.DocumentTypes.PurchaseDocument).ToList();
@@ -87,7 +87,7 @@ namespace CalteNix.Addax.Plus.Purchases.Database
         /// <returns>
         /// List of documets
         /// </returns>
-        public override IList<Entities.Document> GetDocumentsByContractor(Entities.Contractor contractor)
+        public override IList<Document> GetDocumentsByContractor(Contractor contractor)
         {
             // Restricted to purchase documents, so the contractor's other document types are left
             // out.
@@ -101,7 +101,7 @@ namespace CalteNix.Addax.Plus.Purchases.Database
         /// </summary>
         /// <param name="documentReceiverContractor">The document reciver contractor.</param>
         /// <returns>Order</returns>
-        public Entities.Document GetOpenOrderForContractor(Entities.Contractor documentReceiverContractor)
+        public Document GetOpenOrderForContractor(Contractor documentReceiverContractor)
         {
             // The session is disposed when the block ends, so lazy parts of the returned document
             // must not be loaded after return.

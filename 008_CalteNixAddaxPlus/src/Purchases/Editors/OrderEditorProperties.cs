@@ -54,7 +54,7 @@ namespace CalteNix.Addax.Plus.Purchases.Editors
             {
                 DisplayString = PurchaseStrings.ResourceManager.GetString("PurchaseDocument", ApplicationContext.CurrentCulture),
                 DocumentType = Enumerations.DocumentTypes.PurchaseDocument,
-                DocumentSubtype = (short)PurchaseSybtypes.Purchase
+                DocumentSubtype = (short)PurchaseSybtypes.Document
             };
             DocumentTypeItem purchase = new DocumentTypeItem
             {
@@ -66,7 +66,7 @@ namespace CalteNix.Addax.Plus.Purchases.Editors
             {
                 DisplayString = PurchaseStrings.ResourceManager.GetString("PricingRequest", ApplicationContext.CurrentCulture),
                 DocumentType = Enumerations.DocumentTypes.PurchaseDocument,
-                DocumentSubtype = (short)PurchaseSybtypes.PricingRequest
+                DocumentSubtype = (short)PurchaseSybtypes.Pricing
             };
             // The display strings are the dictionary keys, so two resources that translate to the
             // same text in the current culture make the initializer throw on a duplicate key.

@@ -6,14 +6,11 @@ using CalteNix.Addax.Exports.Helpers;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Printing;
-using CalteNix.Addax.Printing.Entities;
-using CalteNix.Addax.Printing.Helpers;
-using CalteNix.Addax.Printing.PdfGenerator;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using CalteNix.Addax.Service;
 using CalteNix.Addax.Users;
-using Document = MigraDoc.DocumentObjectModel.Document;
+using Document = MigraDocCore.DocumentObjectModel.Document;
 
 namespace CalteNix.Addax.Plus.Purchases.PrintGenerators
 {

@@ -3,7 +3,7 @@ using CalteNix.Addax.Documents;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Printing;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using CalteNix.Addax.Service;
 using CalteNix.Addax.Users;
 

@@ -1,14 +1,13 @@
 using CalteNix.Addax.Documents;
-using CalteNix.Addax.Documents.PrintGenerators;
-using CalteNix.Addax.Documents.Products;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Printing;
 using CalteNix.Addax.Service;
 using CalteNix.Addax.Users;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using Document = MigraDocCore.DocumentObjectModel.Document;
 
 namespace CalteNix.Addax.Plus.StockDocuments.PrintGenerators
 {

@@ -9,8 +9,6 @@ using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Service;
 using CalteNix.Addax.Users;
 using System.Linq;
-using CalteNix.Addax.RBAC.Enumerations;
-using CalteNix.Addax.RBAC.Providers;
 using CalteNix.Addax.Plus.Database;
 
 namespace CalteNix.Addax.Plus.StockDocuments.Properties

@@ -11,8 +11,6 @@ using CalteNix.Addax.InnerClasses;
 using CalteNix.Addax.Service;
 using CalteNix.Addax.Users;
 using System.Collections.Generic;
-using CalteNix.Addax.RBAC.Enumerations;
-using CalteNix.Addax.RBAC.Providers;
 using CalteNix.Addax.Plus.Database;
 
 namespace CalteNix.Addax.Plus.StockDocuments.Properties

@@ -263,7 +263,7 @@ namespace CalteNix.Addax.Plus.Stocks.Database
                 SourceContractor = PersonalData.OwnerContractor
             };
             receptionDocument.DocumentType = (short)CalteNix.Addax.Enumerations.DocumentTypes.PW;
-            receptionDocument.DocumentSubtype = (byte)DocumentSubtypes.Normal;
+            receptionDocument.DocumentSubtype = (byte)DocumentSubtypes.None;
             //Create PaymentsValue
             receptionDocument.PaymentsValues = new List<PossiblePaymentValue>
                                         {
@@ -290,7 +290,7 @@ namespace CalteNix.Addax.Plus.Stocks.Database
                 SourceContractor = PersonalData.OwnerContractor
             };
             usageDocument.DocumentType = (short)CalteNix.Addax.Enumerations.DocumentTypes.RW;
-            usageDocument.DocumentSubtype = (byte)DocumentSubtypes.Normal;
+            usageDocument.DocumentSubtype = (byte)DocumentSubtypes.None;
             //Create PaymentsValue
             usageDocument.PaymentsValues = new List<PossiblePaymentValue>
                                         {
@@ -389,7 +389,7 @@ namespace CalteNix.Addax.Plus.Stocks.Database
             // issue or receipt documents never consume a counter value.
             if (usageDocument.Positions.Count > 0)
             {
-                usageDocument.DocumentNumber = counterDao.GetNextDocumentNumberAndMove(CalteNix.Addax.Enumerations.DocumentTypes.RW, DocumentSubtypes.Normal, session);
+                usageDocument.DocumentNumber = counterDao.GetNextDocumentNumberAndMove(CalteNix.Addax.Enumerations.DocumentTypes.RW, DocumentSubtypes.None, session);
                 usageDocument.SourceDocument = document;
                 // These documents are attached to the stocktaking document. NotifyAboutChanges
                 // then opens each of them in an editor with PerformStockAction set. The stock
@@ -399,7 +399,7 @@ namespace CalteNix.Addax.Plus.Stocks.Database
             }
             if (receptionDocument.Positions.Count > 0)
             {
-                receptionDocument.DocumentNumber = counterDao.GetNextDocumentNumberAndMove(CalteNix.Addax.Enumerations.DocumentTypes.PW, DocumentSubtypes.Normal, session);
+                receptionDocument.DocumentNumber = counterDao.GetNextDocumentNumberAndMove(CalteNix.Addax.Enumerations.DocumentTypes.PW, DocumentSubtypes.None, session);
                 receptionDocument.SourceDocument = document;
                 document.Documents.Add(receptionDocument);
                 session.Save(receptionDocument);

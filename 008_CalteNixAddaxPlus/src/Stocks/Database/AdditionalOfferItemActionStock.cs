@@ -42,7 +42,7 @@ namespace CalteNix.Addax.Plus.Stocks.Database
 
         private void PerformAdditionalActions(OfferItem offerItem, ISession session, List<Stock> stockListToRemove)
         {
-            if (offerItem.ActivityStatus == OfferActiveTypes.Activated)
+            if (offerItem.ActivityStatus == OfferActiveTypes.Active)
             {
                 // A transient item has no stock entry yet, so one is created at zero quantity
                 // without querying.
@@ -127,12 +127,12 @@ namespace CalteNix.Addax.Plus.Stocks.Database
                 Documents = new List<Document>(),
                 ReceiverContractor = null,
                 SourceContractor = Additional.PersonalData.OwnerContractor,
-                DocumentType = DocumentTypes.InternalMovement,
+                DocumentType = (int)DocumentTypes.InternalConsumption,
                 DocumentSubtype = InternalMovementTypes.InternalConsumption,
                 Remarks = "Usunięto z oferty"
             };
             internalConsumption.PaymentsValues = new List<PossiblePaymentValue>(
-                new[] { new PossiblePaymentValue { PaymentType = PaymentTypes.Unknown, DisplayName = PaymentTypes.Unknown.GetEnumDisplayString(ApplicationContext.CurrentCulture), OwningDocument = internalConsumption } });
+                new[] { new PossiblePaymentValue { PaymentType = PaymentTypes.None, DisplayName = PaymentTypes.None.GetEnumDisplayString(ApplicationContext.CurrentCulture), OwningDocument = internalConsumption } });
 
             int index = 0;
             foreach (Stock stockitem in stockListToRemove)
@@ -155,7 +155,7 @@ namespace CalteNix.Addax.Plus.Stocks.Database
 
             // The number is taken only after all positions are built, and moving the counter uses
             // the same session as the save.
-            internalConsumption.DocumentNumber = counterDao.GetNextDocumentNumberAndMove(DocumentTypes.InternalMovement, InternalMovementTypes.InternalConsumption, session);
+            internalConsumption.DocumentNumber = counterDao.GetNextDocumentNumberAndMove(DocumentTypes.InternalConsumption, InternalMovementTypes.InternalConsumption, session);
             // The total is summed from the positions, so it must come after the loop.
             internalConsumption.TotalValue = internalConsumption.Positions.Sum(po => po.TotalValue);
 
@@ -236,7 +236,7 @@ namespace CalteNix.Addax.Plus.Stocks.Database
         /// </summary>
         public override bool AdditionalDeleteWarningAction(OfferItem offerItem)
         {
-            if (offerItem.ActivityStatus == OfferActiveTypes.Activated)
+            if (offerItem.ActivityStatus == OfferActiveTypes.Active)
                 return InterfaceTools.InteractionHelper.ShowConfirmationQuestion("Usunięcie elementu oferty automatycznie usunie analogiczny wpis w magazynie. Czy chcesz kontynuować?");
             else
                 return true;

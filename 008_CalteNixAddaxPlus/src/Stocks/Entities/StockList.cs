@@ -36,7 +36,7 @@ namespace CalteNix.Addax.Plus.Stocks.Entities {
         /// </summary>
         public void CheckCorrectness() {
             foreach (OfferItem offerItem in offerItemList.Items) {
-                if (offerItem.ActivityStatus == Enumerations.OfferActiveTypes.Aktywny) {
+                if (offerItem.ActivityStatus == Enumerations.OfferActiveTypes.Active) {
                     var list = Items.Where(it => it.OfferItem.Id == offerItem.Id).ToList();
                     if (list.Count == 0) {
                         // A stock may exist in the database without being in Items, e.g. when it

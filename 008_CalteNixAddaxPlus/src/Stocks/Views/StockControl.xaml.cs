@@ -64,11 +64,11 @@ namespace CalteNix.Addax.Plus.Stocks.Views
             Button buttonForStockEdit = PrepareSpecialButton(basicButtonStyle);
             RegisterButtonInRegion("StockCommandPanel",
                                     buttonForStockEdit,
-                                    StockAccessRights.GetStockEditAccessRight());
+                                    new[] { StockAccessRights.GetStockEditAccessRight() });
             Button buttonForStockOrderEdit = PrepareSpecialButtonOrder(basicButtonStyle);
             RegisterButtonInRegion("StockCommandPanel",
                                     buttonForStockOrderEdit,
-                                    StockAccessRights.GetStockEditAccessRight());
+                                    new[] { StockAccessRights.GetStockEditAccessRight() });
 
             RegisterButtonInRegion("StockCommandPanel",
                                     "CreateOrderSummaryCommand",

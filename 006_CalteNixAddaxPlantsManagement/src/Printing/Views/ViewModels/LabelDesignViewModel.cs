@@ -6,7 +6,6 @@ using CalteNix.Addax.Contractors.Entities;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Offers.Entities;
 using CalteNix.Addax.PlantsManagement.Entities;
-using CalteNix.Addax.PlantsManagement.Printing.FromEntity;
 using CalteNix.Addax.PlantsManagement.Printing.Providers;
 using CalteNix.Addax.PlantsManagement.Printing.Views;
 using CalteNix.Addax.PlantsManagement.Services;
@@ -79,7 +78,7 @@ namespace CalteNix.Addax.PlantsManagement.Printing.Views.ViewModels
             var names = ProvidersFactory.ProvidersNames;
             // The barcode element is offered only when the Plus module is loaded.
             if(!ApplicationContext.PlusModuleLoaded)
-                names.Remove("Kod kreskowy");
+                names.Remove("Kod kreskowy EAN13");
             this.ElementsNames = names;
         }
 
@@ -328,7 +327,7 @@ namespace CalteNix.Addax.PlantsManagement.Printing.Views.ViewModels
                 {
                     var names=ProvidersFactory.ProvidersNames;
                     if (!ApplicationContext.PlusModuleLoaded)
-                        names.Remove("Kod kreskowy");
+                        names.Remove("Kod kreskowy EAN13");
                     this.ElementsNames = names;
                     ContractorProject = false;
                 }

@@ -7,7 +7,6 @@ using CalteNix.Addax.Controls;
 using CalteNix.Addax.InterfaceTools;
 using Microsoft.Expression.Interactivity.Core;
 using CalteNix.Addax.PlantsManagement.Entities;
-using CalteNix.Addax.PlantsManagement.Printing.FromEntity;
 using CalteNix.Addax.PlantsManagement.Services;
 using CalteNix.Addax.Users;
 using System.Windows.Controls;

@@ -27,7 +27,7 @@ namespace CalteNix.Addax.Plus.FiscalPrinters.Views.ViewModels
             // handles leap years.
             EndDate = BeginDate.AddDays(DateTime.DaysInMonth(BeginDate.Year, BeginDate.Month) - 1);
 
-            ChosenReportType = ReportTypes.PeriodicZeroReport;
+            ChosenReportType = ReportTypes.FullReport;
         }
         #endregion construction
 

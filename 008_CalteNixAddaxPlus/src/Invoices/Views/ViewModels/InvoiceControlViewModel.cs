@@ -16,7 +16,6 @@ using CalteNix.Addax.Entities;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Exports.Helpers;
 using CalteNix.Addax.Helpers;
-using CalteNix.Addax.Logging;
 using CalteNix.Addax.Plus.Database;
 using CalteNix.Addax.Plus.Invoices.Entities;
 using CalteNix.Addax.Plus.Jpk;

@@ -1,8 +1,6 @@
 using System.Windows.Controls;
-using CalteNix.Addax.Contacts.Entities;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Entities;
-using CalteNix.Addax.Exports.Entities;
 using CalteNix.Addax.Exports.Helpers;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.InterfaceTools;

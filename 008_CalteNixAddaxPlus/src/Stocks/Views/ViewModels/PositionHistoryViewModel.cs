@@ -4,7 +4,6 @@ using CalteNix.Addax.Controls;
 using CalteNix.Addax.Documents.Entities;
 using CalteNix.Addax.Documents.Views;
 using CalteNix.Addax.Entities;
-using CalteNix.Addax.Exports.Entities;
 using CalteNix.Addax.Exports.Helpers;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.InterfaceTools;
@@ -248,7 +247,7 @@ namespace CalteNix.Addax.Plus.Stocks.Views.ViewModels
         {
             // A new stock document is opened with the next counter number for the StockDocument
             // type.
-            DocumentEditorView editor = documentEditorFactory.GetViewForDocument(DocumentHelpers.GetCounterNumber(Enumerations.DocumentTypes.StockDocument));
+            DocumentEditorView editor = documentEditorFactory.GetViewForDocument(DocumentHelpers.GetCounterNumber(Enumerations.DocumentTypes.GoodsReceived));
             editor.Show();
         }
     }

@@ -5,7 +5,6 @@ using System.Windows.Data;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Documents.Views;
 using CalteNix.Addax.Entities;
-using CalteNix.Addax.Exports.Entities;
 using CalteNix.Addax.Exports.Helpers;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.InterfaceTools;

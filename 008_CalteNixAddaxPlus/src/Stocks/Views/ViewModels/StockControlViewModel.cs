@@ -218,13 +218,13 @@ namespace CalteNix.Addax.Plus.Stocks.Views.ViewModels
                 // rows, and the numbering starts at 1.
                 var stocktakingDocument = this.stockDocumentsService.CreateNew();
                 stocktakingDocument.DocumentType = (int)DocumentTypes.StockModification;
-                stocktakingDocument.DocumentSubtype = (int)StockModificationType.Stocktaking;
+                stocktakingDocument.DocumentSubtype = DocumentSubtypes.None;
 
                 // pozycja na dokumencie
                 int stocktakingPosition = 1;
                 // tworzę listę dokumentów wejściowych
                 var listOfStockIncomingDocuments = stockDocumentsService.GetIncomingDocuments();
-                foreach (var stockItem in CurrentView.Source.Cast<Stock>())
+                foreach (var stockItem in ((System.Collections.IEnumerable)CurrentView.Source).Cast<Stock>())
                 {
                     stocktakingPosition = AddStocktakingPositions(stockItem, stocktakingDocument, stocktakingPosition, listOfStockIncomingDocuments);
                 }
@@ -478,7 +478,7 @@ namespace CalteNix.Addax.Plus.Stocks.Views.ViewModels
         {
             DocumentEditorView stockDocumentsBrowserView =
                 documentEditorFactory.GetViewForDocument(
-                    DocumentHelpers.GetCounterNumber(DocumentTypes.Stock));
+                    DocumentHelpers.GetCounterNumber(DocumentTypes.GoodsReceived));
 
             stockDocumentsBrowserView.Show();
         }

@@ -172,7 +172,7 @@ namespace CalteNix.Addax.Products.Views.ViewModels
                         existingProduct.Description = product.Description;
                         productService.SaveProduct(existingProduct);
                         
-                        OfferItem item = new OfferItem() { ActivityStatus = OfferActiveTypes.Available, Product = existingProduct, ActiveStatus = 1 };
+                        OfferItem item = new OfferItem() { ActivityStatus = OfferActiveTypes.Deleted, Product = existingProduct, ActiveStatus = 1 };
                         offerItemService.SaveOfferItem(item);
 
                         UpdatesNotifier.PublishAdd(existingProduct);
@@ -238,7 +238,7 @@ namespace CalteNix.Addax.Products.Views.ViewModels
                         product.Code = codeNumber.ToString();
                     }
                     plantService.SavePlant(product);
-                    OfferItem offerItem = new OfferItem() { ActivityStatus = OfferActiveTypes.Available, Product = product, ActiveStatus = 1 };
+                    OfferItem offerItem = new OfferItem() { ActivityStatus = OfferActiveTypes.Deleted, Product = product, ActiveStatus = 1 };
                     offerItemService.SaveOfferItem(offerItem);
 
                     UpdatesNotifier.PublishAdd(product);
@@ -265,14 +265,14 @@ namespace CalteNix.Addax.Products.Views.ViewModels
         private Plant CreateProduct(DataRow row)
         {
             var errPrefix = "";
-            var product = new Plant("", "", "", "", PlantTypes.Tree, PlantShapes.Pyramidal,
+            var product = new Plant("", "", "", "", PlantTypes.Leafy, PlantShapes.InverselyConical,
                                     PlantColors.Blue, PlantColors.Blue, 0, 0, 0, 0, 0, 0, 0, false, false, "",
-                                    SoilWetness.Fresh);
+                                    SoilWetness.None);
             product.IsPlant = 1;
             // The VAT rate comes from configuration, and a non-plant product being replaced can
             // override it later.
             product.VatRate = (VatRateTypes) Configuration.Root["OfferItems"]["DefaultPlantVatRate"].GetValue();
-            product.SaleMeasureUnit = MeasureUnitTypes.PIECE;
+            product.SaleMeasureUnit = MeasureUnitTypes.Piece;
             product.Category = "";
             product.ActiveStatus = 1;
             try

@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The tests reach the internal JPK builder.
+[assembly: InternalsVisibleTo("CalteNix.Tests")]
