@@ -119,21 +119,21 @@ namespace CalteNix.Addax.Plus.Jpk
                 // adds 23.00 to its rate's tax.
                 foreach (var pos in doc.Positions)
                 {
-                    if (pos.VatRate == VatRateTypes.VatFree)
+                    if (pos.VatRate == VatRateTypes.Vat23Perc)
                     {
                         vatExempteNetValue += pos.TotalNetValue;
                         vatExempteValue += pos.TotalValue - pos.TotalNetValue;
                     }
-                    else if (pos.VatRate == VatRateTypes.Vat23Perc)
+                    else if (pos.VatRate == VatRateTypes.Vat8Perc)
                     {
                         vatHigherNetValue += pos.TotalNetValue;
                         vatHigherValue += pos.TotalValue - pos.TotalNetValue;
                     }
-                    else if (pos.VatRate == VatRateTypes.Var0Perc)
+                    else if (pos.VatRate == VatRateTypes.VatFree)
                     {
                         vatZeroNetValue += pos.TotalNetValue;
                     }
-                    else if (pos.VatRate == VatRateTypes.Vat8Perc)
+                    else if (pos.VatRate == VatRateTypes.Vat5Perc)
                     {
                         vatLowNetValue += pos.TotalNetValue;
                         vatLowValue += pos.TotalValue - pos.TotalNetValue;
@@ -179,7 +179,7 @@ namespace CalteNix.Addax.Plus.Jpk
                     tag.Add(new XElement(basicNs + "K_18", vatHigherValue.ToString(CultureInfo.InvariantCulture)));
                 }
 
-                // Exempt net and its gross-minus-net difference go to K_19 and K_20.
+                // The 23% net and its gross-minus-net difference go to K_19 and K_20.
                 if (vatExempteNetValue > decimal.Zero)
                 {
                     tag.Add(new XElement(basicNs + "K_19", vatExempteNetValue.ToString(CultureInfo.InvariantCulture)));

@@ -127,21 +127,21 @@ namespace CalteNix.Addax.Plus.Jpk
                 // Zero-rated positions add only net.
                 foreach (var pos in doc.Positions)
                 {
-                    if (pos.VatRate == VatRateTypes.VatFree)
+                    if (pos.VatRate == VatRateTypes.Vat23Perc)
                     {
                         vatExempteNetValue += pos.TotalNetValue;
                         vatExempteValue += pos.TotalValue - pos.TotalNetValue;
                     }
-                    else if (pos.VatRate == VatRateTypes.Vat23Perc)
+                    else if (pos.VatRate == VatRateTypes.Vat8Perc)
                     {
                         vatHigherNetValue += pos.TotalNetValue;
                         vatHigherValue += pos.TotalValue - pos.TotalNetValue;
                     }
-                    else if (pos.VatRate == VatRateTypes.Var0Perc)
+                    else if (pos.VatRate == VatRateTypes.VatFree)
                     {
                         vatZeroNetValue += pos.TotalNetValue;
                     }
-                    else if (pos.VatRate == VatRateTypes.Vat8Perc)
+                    else if (pos.VatRate == VatRateTypes.Vat5Perc)
                     {
                         vatLowNetValue += pos.TotalNetValue;
                         vatLowValue += pos.TotalValue - pos.TotalNetValue;

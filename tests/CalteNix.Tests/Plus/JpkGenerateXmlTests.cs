@@ -93,13 +93,12 @@ namespace CalteNix.Tests.Plus
             Assert.AreEqual("00-001, Warszawa, Kwiatowa 2", rows[0].Element(Ns + "AdresKontrahenta").Value);
             Assert.AreEqual("brak", rows[1].Element(Ns + "NrKontrahenta").Value);
 
-            // Per-rate fields as the builder writes them: 23% in K_17/K_18, exempt in K_19/K_20,
-            // 8% in K_15/K_16.
-            Assert.AreEqual(20m, decimal.Parse(rows[0].Element(Ns + "K_17").Value, System.Globalization.CultureInfo.InvariantCulture));
-            Assert.AreEqual(4.60m, decimal.Parse(rows[0].Element(Ns + "K_18").Value, System.Globalization.CultureInfo.InvariantCulture));
-            Assert.AreEqual(50m, decimal.Parse(rows[0].Element(Ns + "K_19").Value, System.Globalization.CultureInfo.InvariantCulture));
-            Assert.AreEqual(100m, decimal.Parse(rows[1].Element(Ns + "K_15").Value, System.Globalization.CultureInfo.InvariantCulture));
-            Assert.AreEqual(8m, decimal.Parse(rows[1].Element(Ns + "K_16").Value, System.Globalization.CultureInfo.InvariantCulture));
+            // Per-rate fields of JPK_VAT(3): exempt in K_10, 8% in K_17/K_18, 23% in K_19/K_20.
+            Assert.AreEqual(50m, decimal.Parse(rows[0].Element(Ns + "K_10").Value, System.Globalization.CultureInfo.InvariantCulture));
+            Assert.AreEqual(20m, decimal.Parse(rows[0].Element(Ns + "K_19").Value, System.Globalization.CultureInfo.InvariantCulture));
+            Assert.AreEqual(4.60m, decimal.Parse(rows[0].Element(Ns + "K_20").Value, System.Globalization.CultureInfo.InvariantCulture));
+            Assert.AreEqual(100m, decimal.Parse(rows[1].Element(Ns + "K_17").Value, System.Globalization.CultureInfo.InvariantCulture));
+            Assert.AreEqual(8m, decimal.Parse(rows[1].Element(Ns + "K_18").Value, System.Globalization.CultureInfo.InvariantCulture));
 
             var sellCtrl = root.Element(Ns + "SprzedazCtrl");
             Assert.AreEqual("2", sellCtrl.Element(Ns + "LiczbaWierszySprzedazy").Value);
