@@ -38,7 +38,6 @@ namespace CalteNix.Addax.App
             var culture = new CultureInfo("pl-PL");
             ApplicationContext.CurrentCulture = culture;
             Thread.CurrentThread.CurrentCulture = culture;
-            Thread.CurrentThread.CurrentUICulture = culture;
             FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement),
                 new FrameworkPropertyMetadata(XmlLanguage.GetLanguage(culture.IetfLanguageTag)));
 

@@ -1,5 +1,5 @@
 // Stand-in for the Blend SDK's Behavior<T> (System.Windows.Interactivity): holds the object it is
-// attached to and calls OnAttached/OnDetaching around Attach and Detach.
+// attached to and calls OnAttached from Attach.
 namespace System.Windows.Interactivity
 {
     public abstract class Behavior<T> where T : DependencyObject
@@ -12,17 +12,7 @@ namespace System.Windows.Interactivity
             OnAttached();
         }
 
-        public void Detach()
-        {
-            OnDetaching();
-            AssociatedObject = null;
-        }
-
         protected virtual void OnAttached()
-        {
-        }
-
-        protected virtual void OnDetaching()
         {
         }
     }

@@ -676,15 +676,11 @@ namespace CalteNix.Addax.Printing
             var tableCenterStyle = new Style(TableCenterStyle, BaseStyle) { ParagraphFormat = { SpaceBefore = Unit.FromMillimeter(0.5), Alignment = ParagraphAlignment.Center, SpaceAfter = Unit.FromMillimeter(0.5) } };
             var tableRightStyle = new Style(TableRightStyle, BaseStyle) { ParagraphFormat = { SpaceBefore = Unit.FromMillimeter(0.5), SpaceAfter = Unit.FromMillimeter(0.5), Alignment = ParagraphAlignment.Right } };
             var tableHeaderStyle = new Style(TableHeaderStyle, BaseStyle) { ParagraphFormat = { OutlineLevel = OutlineLevel.Level1, Alignment = ParagraphAlignment.Center, SpaceAfter = Unit.FromMillimeter(5) }, Font = { Bold = true, Size = 12 } };
-            var tableContentStyle = new Style(TableContentStyle, BaseStyle) { ParagraphFormat = { OutlineLevel = OutlineLevel.Level1, Alignment = ParagraphAlignment.Center, SpaceAfter = Unit.FromMillimeter(5) }, Font = { Bold = true, Size = 11 } };
             var topHeaderStyle = new Style(TopHeaderStyle, BaseStyle) { ParagraphFormat = { Alignment = ParagraphAlignment.Center, SpaceAfter = Unit.FromMillimeter(2) }, Font = { Size = 13 } };
             var paymentDataStyle = new Style(PaymentDataStyle, BaseStyle) { ParagraphFormat = { Alignment = ParagraphAlignment.Left }, Font = { Bold = true, Size = BaseFontSize } };
-            var otherStuffStyle = new Style(OtherStuffStyle, BaseStyle) { ParagraphFormat = { OutlineLevel = OutlineLevel.Level1, Alignment = ParagraphAlignment.Right }, Font = { Name = "Consolas", Size = BaseFontSize } };
 
             document.Add(tableHeaderStyle);
-            document.Add(tableContentStyle);
             document.Add(paymentDataStyle);
-            document.Add(otherStuffStyle);
             document.Add(topHeaderStyle);
             document.Add(tableRightStyle);
             document.Add(tableCenterStyle);
@@ -695,9 +691,7 @@ namespace CalteNix.Addax.Printing
         protected string TableCenterStyle { get { return "TableCenterStyle"; } }
         protected string TableRightStyle { get { return "TableRightStyle"; } }
         protected string TopHeaderStyle { get { return "TopHeaderStyle"; } }
-        protected string TableContentStyle { get { return "TableContentStyle"; } }
         protected string PaymentDataStyle { get { return "PaymentDataStyle"; } }
-        protected string OtherStuffStyle { get { return "OtherStuffStyle"; } }
 
         /// <summary>
         /// The first argument is alpha, so this is an opaque light grey.

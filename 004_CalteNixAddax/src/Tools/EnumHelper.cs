@@ -17,9 +17,7 @@ namespace CalteNix.Addax.Tools
         /// </summary>
         public static string GetEnumDisplayString(this Enum value, CultureInfo culture)
         {
-            var field = value.GetType().GetField(value.ToString());
-            var attribute = field == null ? null : field.GetCustomAttributes(typeof(LocalizedDescriptionAttribute), false)
-                .OfType<LocalizedDescriptionAttribute>().FirstOrDefault();
+            var attribute = GetDescriptionAttribute(value);
             if (attribute == null) return value.ToString();
 
             return new ResourceManager(attribute.ResourceType).GetString(attribute.Key, culture);
@@ -31,13 +29,18 @@ namespace CalteNix.Addax.Tools
         /// </summary>
         public static string GetEnumDisplayShortString(this Enum value, CultureInfo culture)
         {
-            var field = value.GetType().GetField(value.ToString());
-            var attribute = field == null ? null : field.GetCustomAttributes(typeof(LocalizedDescriptionAttribute), false)
-                .OfType<LocalizedDescriptionAttribute>().FirstOrDefault();
+            var attribute = GetDescriptionAttribute(value);
             if (attribute == null) return value.ToString();
 
             return new ResourceManager(attribute.ResourceType).GetString(attribute.Key + "_Short", culture)
                    ?? value.GetEnumDisplayString(culture);
+        }
+
+        private static LocalizedDescriptionAttribute GetDescriptionAttribute(Enum value)
+        {
+            var field = value.GetType().GetField(value.ToString());
+            return field == null ? null : field.GetCustomAttributes(typeof(LocalizedDescriptionAttribute), false)
+                .OfType<LocalizedDescriptionAttribute>().FirstOrDefault();
         }
 
         /// <summary>

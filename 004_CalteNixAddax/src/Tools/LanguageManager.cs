@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using System.Globalization;
 using System.Threading;
 
@@ -6,10 +5,10 @@ namespace CalteNix.Addax.Tools
 {
     /// <summary>
     /// Holds the language of the user interface. Setting CurrentCulture switches the culture the
-    /// string resources are read in and tells bindings to read them again. The application keeps
-    /// one instance in its resources under the key "LanguageManager".
+    /// string resources are read in. The application keeps one instance in its resources under
+    /// the key "LanguageManager".
     /// </summary>
-    public class LanguageManager : INotifyPropertyChanged
+    public class LanguageManager
     {
         private CultureInfo currentCulture = Thread.CurrentThread.CurrentUICulture;
 
@@ -23,16 +22,7 @@ namespace CalteNix.Addax.Tools
                 // Resource lookups without an explicit culture use the UI culture.
                 Thread.CurrentThread.CurrentUICulture = value;
                 CultureInfo.DefaultThreadCurrentUICulture = value;
-                RaisePropertyChanged("CurrentCulture");
             }
-        }
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        private void RaisePropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null)
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
     }
 }

@@ -368,7 +368,7 @@ namespace CalteNix.Addax.Plus.FiscalPrinters.Posnet
         {
             var body = new List<byte>(Encode(header));
             body.Add(HeaderEnd);
-            SendFrame(BuildFrame("0", SetHeaderCommand, body));
+            Write(BuildFrame("0", SetHeaderCommand, body));
             ReadTransactionStatus();
         }
 
@@ -496,7 +496,7 @@ namespace CalteNix.Addax.Plus.FiscalPrinters.Posnet
                 body.Add((byte)'/');
             }
 
-            if (!SendFrame(BuildFrame(parameters, command, body)))
+            if (!Write(BuildFrame(parameters, command, body)))
                 return false;
             if (!ReadTransactionStatus())
                 return false;
@@ -507,7 +507,7 @@ namespace CalteNix.Addax.Plus.FiscalPrinters.Posnet
 
         private PosnetFrame SendRequest(string command)
         {
-            if (!SendFrame(BuildFrame("0", command, new List<byte>())))
+            if (!Write(BuildFrame("0", command, new List<byte>())))
                 return null;
             PosnetFrame answer = ReadFrame();
             if (answer == null)
@@ -564,11 +564,6 @@ namespace CalteNix.Addax.Plus.FiscalPrinters.Posnet
             frame.Add(Esc);
             frame.Add((byte)'\\');
             return frame.ToArray();
-        }
-
-        private bool SendFrame(byte[] frame)
-        {
-            return Write(frame);
         }
 
         private bool Write(byte[] bytes)
@@ -700,12 +695,12 @@ namespace CalteNix.Addax.Plus.FiscalPrinters.Posnet
     }
 
     /// <summary>
-    /// One frame from the printer: parameters, command and body (without the checksum).
+    /// One frame from the printer: parameters and body (the two-character command and the
+    /// checksum left out).
     /// </summary>
     internal class PosnetFrame
     {
         public string Parameters { get; private set; }
-        public string Command { get; private set; }
         public string Body { get; private set; }
 
         public static PosnetFrame Parse(string content)
@@ -713,18 +708,11 @@ namespace CalteNix.Addax.Plus.FiscalPrinters.Posnet
             int index = 0;
             while (index < content.Length && (char.IsDigit(content[index]) || content[index] == ';'))
                 index++;
-            var frame = new PosnetFrame { Parameters = content.Substring(0, index) };
-            if (content.Length >= index + 2)
+            return new PosnetFrame
             {
-                frame.Command = content.Substring(index, 2);
-                frame.Body = content.Substring(index + 2);
-            }
-            else
-            {
-                frame.Command = "";
-                frame.Body = "";
-            }
-            return frame;
+                Parameters = content.Substring(0, index),
+                Body = content.Length >= index + 2 ? content.Substring(index + 2) : ""
+            };
         }
     }
 }
