@@ -104,6 +104,7 @@ namespace CalteNix.Addax.Entities
                 if (value == discount) return;
                 discount = value;
                 RaisePropertyChanged(DiscountProperty);
+                RaiseValuesChanged();
             }
         }
 
@@ -115,6 +116,7 @@ namespace CalteNix.Addax.Entities
                 if (value == quantity) return;
                 quantity = value;
                 RaisePropertyChanged(QuantityProperty);
+                RaiseValuesChanged();
             }
         }
 
@@ -153,6 +155,7 @@ namespace CalteNix.Addax.Entities
                 if (value == price) return;
                 price = value;
                 RaisePropertyChanged(PriceProperty);
+                RaiseValuesChanged();
             }
         }
 
@@ -164,6 +167,7 @@ namespace CalteNix.Addax.Entities
                 if (value == grossPrice) return;
                 grossPrice = value;
                 RaisePropertyChanged(GrossPriceProperty);
+                RaiseValuesChanged();
             }
         }
 
@@ -375,6 +379,24 @@ namespace CalteNix.Addax.Entities
         public virtual decimal TotalValue
         {
             get { return Math.Round(Quantity * Math.Round(GrossPrice * (100 - Discount) / 100, 2), 2); }
+        }
+
+        /// <summary>
+        /// Discount amount per unit of the gross price
+        /// </summary>
+        public virtual decimal DiscountValue
+        {
+            get { return Math.Round(GrossPrice * Discount / 100, 2); }
+        }
+
+        /// <summary>
+        /// The values computed from quantity, prices and discount change with them.
+        /// </summary>
+        private void RaiseValuesChanged()
+        {
+            RaisePropertyChanged("TotalNetValue");
+            RaisePropertyChanged("TotalValue");
+            RaisePropertyChanged("DiscountValue");
         }
 
         public virtual decimal TotalPurchaseNetValue

@@ -45,7 +45,7 @@ namespace CalteNix.Addax.Contractors.Views.ViewModels
         public const string SkipRowProperty = "SkipRow";
         public const string ContractorTypeProperty = "ContractorType";
         public const string ContactPersonNameColumnsProperty = "ContactPersonNameColumns";
-        public const string RemarksColumnsProperty = "ContactRemarksColumns";
+        public const string RemarksColumnsProperty = "RemarksColumns";
 
         private static readonly ILog Log = LogManager.GetLogger(typeof(ContractorImportViewModel));
         

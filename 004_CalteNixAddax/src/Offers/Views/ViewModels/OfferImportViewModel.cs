@@ -73,11 +73,11 @@ namespace CalteNix.Addax.Offers.Views.ViewModels {
         /// <summary>
         /// The offer serial number columns property changed.
         /// </summary>
-        public const string OfferSerialNumberColumnsProperty = " OfferSerialNumberColumns";
+        public const string OfferSerialNumberColumnsProperty = "OfferSerialNumberColumns";
         /// <summary>
         /// The offer country code columns property changed.
         /// </summary>
-        public const string OfferCountryCodeColumnsProperty = " OfferCountryCodeColumns";
+        public const string OfferCountryCodeColumnsProperty = "OfferCountryCodeColumns";
 
 
         /// <summary>

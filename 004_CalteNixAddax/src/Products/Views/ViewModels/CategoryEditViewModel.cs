@@ -102,6 +102,9 @@ namespace CalteNix.Addax.Products.Views.ViewModels
             CategoriesList = new CollectionViewSource();
             CategoriesList.Source = categories;
             CategoriesList.SortDescriptions.Add(new SortDescription("OrderId", ListSortDirection.Ascending));
+            // The window is already bound to the categories list when it is switched here.
+            RaisePropertyChanged("CategoriesList");
+            RaisePropertyChanged("AddSubcategoriesVisible");
         }
 
         public virtual DictionaryField SelectedCategory

@@ -30,6 +30,7 @@ namespace CalteNix.Addax.Products.Views.ViewModels
         public const string ImportedDataProperty = "ImportedData";
         public const string SkipRowProperty = "SkipRow";
         public const string ContainerColumnsProperty = "ContainerColumnsType";
+        public const string DescriptionColumnsProperty = "DescriptionColumns";
         public const string OfferCodeColumnsProperty = "OfferCodeColumns";
 
         private static readonly ILog Log = LogManager.GetLogger(typeof(ContractorImportViewModel));
@@ -271,7 +272,7 @@ namespace CalteNix.Addax.Products.Views.ViewModels
             set
             {
                 _descriptionColumns = value;
-                RaisePropertyChanged(ContainerColumnsProperty);
+                RaisePropertyChanged(DescriptionColumnsProperty);
             }
         }
 
