@@ -23,16 +23,14 @@ namespace CalteNix.Upgrader
         static readonly ILog logger = LogManager.GetLogger(typeof(UpgradeManager));
 
         /// <summary>
-        /// Captured once in the constructor, so a later RefreshSessionFactory replacement is not
-        /// seen by this field.
+        /// The current factory, which RefreshSessionFactory replaces after each upgrade
         /// </summary>
-        private ISessionFactory sessionFactory;
+        private ISessionFactory sessionFactory { get { return DatabaseFunc.SessionFactory; } }
         private UpgradeDao upgradeDao;
 
         public UpgradeManager()
         {
             upgradeDao = new UpgradeDao();
-            sessionFactory = DatabaseFunc.SessionFactory;
        }
 
         /// <summary>

@@ -128,10 +128,22 @@ namespace CalteNix.Addax.Entities
             get { return ChildrenDictionary[childName]; }
         }
 
+        private bool requireSave;
+
         /// <summary>
-        /// True when the node is new or changed since it was last saved
+        /// True when the node is new or changed since it was last saved; a node that needs saving
+        /// marks its parents too, since the save reaches it only through them
         /// </summary>
-        public virtual bool RequireSave { get; protected set; }
+        public virtual bool RequireSave
+        {
+            get { return requireSave; }
+            protected set
+            {
+                requireSave = value;
+                if (value && parent != null)
+                    parent.RequireSave = true;
+            }
+        }
 
         /// <summary>
         /// True when the node is to be deleted at the next save

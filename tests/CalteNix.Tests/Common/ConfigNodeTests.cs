@@ -40,5 +40,18 @@ namespace CalteNix.Tests.Common
             root.Saved();
             Assert.That(root.Children, Is.Empty);
         }
+
+        [Test]
+        public void ANewNodeUnderASavedTreeMarksItsParentsForSaving()
+        {
+            var root = new ConfigNode { Name = "Root" };
+            var documents = new ConfigNode { Name = "DocumentsSettings" };
+            root.AddChild(documents);
+            root.Saved();
+
+            documents.AddChild(new ConfigNode { Name = "DocumentNumbers" });
+
+            Assert.That(root.RequireSave && documents.RequireSave, Is.True, "the save walks down from the root");
+        }
     }
 }

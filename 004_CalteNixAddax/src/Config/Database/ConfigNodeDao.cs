@@ -14,14 +14,13 @@ namespace CalteNix.Addax.Config.Database
     /// </summary>
     public class ConfigNodeDao : IConfigNodeDao
     {
-        private readonly ISessionFactory factory;
+        private ISessionFactory factory { get { return DatabaseFunc.SessionFactory; } }
 
         /// <summary>
-        /// Creates a new instance and sets up the nhibernate-factory.
+        /// Creates a new instance; sessions are opened on the current nhibernate-factory.
         /// </summary>
         public ConfigNodeDao()
         {
-            factory = DatabaseFunc.SessionFactory;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace CalteNix.MainUpgrades.Upgrades.Database
 {
     public class UpgradeDao
     {
-        private ISessionFactory factory;
+        private ISessionFactory factory { get { return DatabaseFunc.SessionFactory; } }
         private Dialect dialect;
 
         /// <summary>
@@ -38,7 +38,6 @@ namespace CalteNix.MainUpgrades.Upgrades.Database
 
         public UpgradeDao()
         {
-            factory = DatabaseFunc.SessionFactory;
         }
 
         /// <summary>
