@@ -88,7 +88,15 @@ namespace CalteNix.Addax.Helpers
             CryptoStream cryptoStream = new CryptoStream(memoryStream,
                 cryptoProvider.CreateDecryptor(SKey, VKey), CryptoStreamMode.Read);
             StreamReader reader = new StreamReader(cryptoStream);
-            return reader.ReadToEnd();
+            try
+            {
+                return reader.ReadToEnd();
+            }
+            catch (CryptographicException)
+            {
+                // Encrypted under another key: the text stays as stored
+                return cryptedString;
+            }
         }
         
 

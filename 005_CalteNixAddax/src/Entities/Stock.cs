@@ -20,9 +20,10 @@ namespace CalteNix.Addax.Entities
 
         private decimal quantity;
         private DateTime? modificationTime;
-        private decimal? minimalQuantity;
-        private decimal? optimalQuantity;
-        private decimal? lowQuantity;
+        // A new stock starts with the levels at 0, as the upgrades' stock rows do
+        private decimal? minimalQuantity = 0;
+        private decimal? optimalQuantity = 0;
+        private decimal? lowQuantity = 0;
         private short activeStatus;
         private OfferItem offerItem;
 

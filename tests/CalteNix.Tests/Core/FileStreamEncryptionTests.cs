@@ -51,5 +51,18 @@ namespace CalteNix.Tests.Core
             using (var reader = new StreamReader(new CryptoStream(encrypted, des.CreateDecryptor(key, vector), CryptoStreamMode.Read)))
                 Assert.That(reader.ReadToEnd(), Is.EqualTo("Faktura"));
         }
+
+        [Test]
+        public void TextEncryptedUnderAnotherKeyStaysAsStored()
+        {
+            var otherKey = Encoding.UTF8.GetBytes("12345678");
+            var stored = new MemoryStream();
+            using (var des = new DESCryptoServiceProvider())
+            using (var writer = new StreamWriter(new CryptoStream(stored, des.CreateEncryptor(otherKey, otherKey), CryptoStreamMode.Write)))
+                writer.Write("Thuja occidentalis");
+            var storedName = System.Convert.ToBase64String(stored.ToArray());
+
+            Assert.That(FileStreamEncryption.Decrypt(storedName), Is.EqualTo(storedName));
+        }
     }
 }

@@ -24,14 +24,9 @@ namespace CalteNix.Addax.PlantsManagement.Plants.Database
 
         public Plant GetPlantById(ulong id, NHibernate.ISession session)
         {
-            // Eager fetching of several collections joins them into one result set, which repeats
-            // the root row; DistinctRootEntity collapses those rows to one plant.
+            // The lists are bags, which NHibernate cannot fetch eagerly together; they load when
+            // removeRedundantObjects reads them, while the session is open.
             var plant = session.QueryOver<Plant>().Where(pl => pl.Id == id)
-                .Fetch(pl => pl.FlowerTimeList).Eager
-                .Fetch(o => o.FruitTimeList).Eager
-                .Fetch(pl => pl.PositionList).Eager
-                .Fetch(o => o.SoilTypeList).Eager
-                .Fetch(o => o.Pictures).Eager
                 .TransformUsing((IResultTransformer)Transformers.DistinctRootEntity)
                 .SingleOrDefault<Plant>();
 
@@ -62,11 +57,6 @@ namespace CalteNix.Addax.PlantsManagement.Plants.Database
             IList<Plant> resultTransformed =
                 session.QueryOver<Plant>()
                     .Where(pl => pl.ActiveStatus > 0)
-                    .Fetch(p => p.PositionList).Eager
-                    .Fetch(p => p.FlowerTimeList).Eager
-                    .Fetch(p => p.FruitTimeList).Eager
-                    .Fetch(p => p.SoilTypeList).Eager
-                    .Fetch(p => p.Pictures).Eager
                     .TransformUsing((IResultTransformer)Transformers.DistinctRootEntity)
                     .List<Plant>();
 
@@ -109,14 +99,8 @@ namespace CalteNix.Addax.PlantsManagement.Plants.Database
 
         public Plant GetPlantByCode(string code, NHibernate.ISession session)
         {
-            // No DistinctRootEntity here, so the joined rows can repeat the plant and
-            // SingleOrDefault may throw for a plant with several related rows.
+            // The lists load when removeRedundantObjects reads them, as in GetPlantById.
             var plantList = session.QueryOver<Plant>().Where(pl => pl.Code == code)
-                .Fetch(pl => pl.FlowerTimeList).Eager
-                .Fetch(o => o.FruitTimeList).Eager
-                .Fetch(pl => pl.PositionList).Eager
-                .Fetch(o => o.SoilTypeList).Eager
-                .Fetch(o => o.Pictures).Eager
                 .SingleOrDefault();
 
             removeRedundantObjects(plantList);
