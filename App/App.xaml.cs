@@ -44,6 +44,7 @@ namespace CalteNix.Addax.App
             Constants.PlantImageFilesPath = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(XmlConfiguration.get(Constants.DatabasePath))), "Plants") + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(Constants.TempFilesPath);
             Directory.CreateDirectory(Constants.BackupFolder);
+            Directory.CreateDirectory(Constants.ImageFilesPath);
 
             var builder = new ContainerBuilder();
             builder.RegisterModule(new BasicModule());

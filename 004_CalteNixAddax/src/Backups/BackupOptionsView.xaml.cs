@@ -17,7 +17,7 @@ namespace CalteNix.Addax.Backups
         public BackupOptionsView()
         {
             InitializeComponent();
-            FolderBox.Text = Constants.BackupFolder;
+            FolderBox.Text = Constants.ApplicationPath;
         }
 
         private void ChooseFolder(object sender, RoutedEventArgs e)

@@ -14,7 +14,7 @@ namespace CalteNix.Addax.Entities
         public const string RulesProperty = "Rules";
 
         private string name;
-        private string rules;
+        private string rules = "";
 
         public virtual string Name
         {

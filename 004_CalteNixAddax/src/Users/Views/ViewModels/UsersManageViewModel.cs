@@ -335,6 +335,8 @@ namespace CalteNix.Addax.Users.Views.ViewModels
 
             // This only changes the user in memory; it reaches the database when Save is run.
             CurrentUser.UserRoles.Add(CurrentRole);
+            // UserRoles is a plain list, so the list box is told to read it again.
+            System.Windows.Data.CollectionViewSource.GetDefaultView(CurrentUser.UserRoles).Refresh();
             RaisePropertyChanged(CurrentUserProperty);
         }
 
@@ -364,7 +366,10 @@ namespace CalteNix.Addax.Users.Views.ViewModels
         {
             // With a null CurrentUserRole nothing is removed, but the change is still raised.
             if (CurrentUserRole != null)
+            {
                 CurrentUser.UserRoles.Remove(CurrentUserRole);
+                System.Windows.Data.CollectionViewSource.GetDefaultView(CurrentUser.UserRoles).Refresh();
+            }
             RaisePropertyChanged(CurrentUserProperty);
         }
 
