@@ -55,9 +55,7 @@ namespace CalteNix.Addax.Plus.Stocks.Views.ViewModels
             {
                 PlantAdditionalFilteringControl = plantAdditionalFilter.FilterControl;
                 this.additionalFilter = plantAdditionalFilter;
-                additionalFilter.UsedView = CurrentView;
             }
-            this.categoriesFilter.UsedView = this.CurrentView;
         }
 
         protected PlantAdditionalFilter additionalFilter;
@@ -76,11 +74,19 @@ namespace CalteNix.Addax.Plus.Stocks.Views.ViewModels
         /// </summary>
         internal void SetStockConstraint(Stock usedStockElement)
         {
+            this.usedStock = usedStockElement;
             this.CurrentList = new EntityList<DocumentPosition>()
             {
                 Items = new System.Collections.ObjectModel.ObservableCollection<DocumentPosition>(stockService.GetPositionsForStock(usedStockElement))
             };
+            // The filters refresh the view made for this list, so they get it only once it exists.
+            if (additionalFilter != null)
+                additionalFilter.UsedView = CurrentView;
+            this.categoriesFilter.UsedView = this.CurrentView;
         }
+
+        // Every listed position is of this stock; its offer item is the one loaded with its product.
+        private Stock usedStock;
 
         public override string ControlName
         {
@@ -90,7 +96,8 @@ namespace CalteNix.Addax.Plus.Stocks.Views.ViewModels
 
         /// <summary>
         /// With the quantity-change option on, positions whose StockChangeFactor is 0 are hidden;
-        /// the rest pass only if their text matches the search term.
+        /// the rest pass only if the stock's offer item passes the plant-type and category filters
+        /// and their text matches the search term.
         /// </summary>
         protected override void ViewFilter(object sender, FilterEventArgs e)
         {
@@ -102,6 +109,12 @@ namespace CalteNix.Addax.Plus.Stocks.Views.ViewModels
                     e.Accepted = false;
                     return;
                 }
+            }
+            if ((PlantAdditionalFilteringControl != null && !additionalFilter.AdditionalFilterAction(PlantAdditionalFilteringControl, usedStock.OfferItem))
+                || !categoriesFilter.AdditionalFilterAction(CategoryFilteringControl, usedStock.OfferItem))
+            {
+                e.Accepted = false;
+                return;
             }
             // item is dereferenced here even when the null check above skipped it, so a null item
             // throws at this point.

@@ -21,6 +21,7 @@ using CalteNix.Addax.Exports.Helpers;
 using System.Collections.ObjectModel;
 using CalteNix.Addax.Views;
 using CalteNix.Addax.Documents;
+using CalteNix.Addax.Documents.Entities;
 using CalteNix.Addax.Offers.Entities;
 using System.Xml.Linq;
 using System.Globalization;
@@ -30,7 +31,7 @@ namespace CalteNix.Addax.Views.TopMenuItems
     internal class ImportDocumentFromXmlMenuItem : TopMenuItem
     {
         Func<ExportHelper> createExportHelper;
-        Func<DocumentEditorView> createDocumentEditor;
+        DocumentEditorFactory documentEditorFactory;
         OfferItemList offerList;
         IStockService stockService;
               
@@ -38,10 +39,10 @@ namespace CalteNix.Addax.Views.TopMenuItems
             OfferItemList offerList,
             IStockService stockService,
             Func<ExportHelper> createExportHelper, 
-            Func<DocumentEditorView> createDocumentEditor)
+            DocumentEditorFactory documentEditorFactory)
         {
             this.createExportHelper = createExportHelper;
-            this.createDocumentEditor = createDocumentEditor;
+            this.documentEditorFactory = documentEditorFactory;
             this.offerList = offerList;
             this.stockService = stockService;
         }
@@ -78,7 +79,7 @@ namespace CalteNix.Addax.Views.TopMenuItems
             if (document == null) return;
 
             //Create new document editor View with specified document.
-            DocumentEditorView documentEditorView = createDocumentEditor();
+            DocumentEditorView documentEditorView = documentEditorFactory.GetViewForDocument(DocumentHelpers.GetCounterNumber((DocumentTypes)document.DocumentType, document.DocumentSubtype));
             ((DocumentEditorViewModel)documentEditorView.DataContext).SetEntityForEdit(document);
             documentEditorView.Show();
         }
