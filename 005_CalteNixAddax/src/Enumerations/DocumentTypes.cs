@@ -3,7 +3,7 @@ namespace CalteNix.Addax.Enumerations
     /// <summary>
     /// Document kinds; the numbers are stored in DOCUMENT.DOCUMENT_TYPE and make the counter
     /// numbers (type * 100 + subtype), so they must not change. Sales documents lie below 20,
-    /// warehouse documents from 20, payments are 50.
+    /// warehouse documents from 20, payments are 1.
     /// </summary>
     public enum DocumentTypes
     {
@@ -21,7 +21,7 @@ namespace CalteNix.Addax.Enumerations
         ProductionReception = 23,
         ProductionRemoval = 24,
         WarehouseSurplus = 25,
-        Payment = 50,
+        Payment = 1,
 
         // Other names the code uses for the kinds above.
         InvoiceVat = Invoice,

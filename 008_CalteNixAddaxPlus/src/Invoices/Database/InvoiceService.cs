@@ -34,12 +34,12 @@ namespace CalteNix.Addax.Plus.Invoices.Database
         }
 
         /// <summary>
-        /// Merges bills with universal documents of subtype 3; the result is unordered, so callers
+        /// Merges invoices with universal documents of subtype 3; the result is unordered, so callers
         /// sort it.
         /// </summary>
         public override IList<Document> GetDocuments()
         {
-            var docs = GetDocuments(DocumentTypes.Bill).ToList();
+            var docs = GetDocuments(DocumentTypes.Invoice).ToList();
             docs.AddRange(GetDocuments(DocumentTypes.UniversalDocument).Where(doc => doc.DocumentSubtype == 3));
             return docs;
         }
@@ -49,7 +49,7 @@ namespace CalteNix.Addax.Plus.Invoices.Database
         /// </summary>
         public override IList<Document> GetDocumentsByContractor(Contractor contractor)
         {
-            var docs = GetDocumentsByContractor(contractor, DocumentTypes.Bill).ToList();
+            var docs = GetDocumentsByContractor(contractor, DocumentTypes.Invoice).ToList();
             docs.AddRange(GetDocumentsByContractor(contractor, DocumentTypes.UniversalDocument).Where(doc => doc.DocumentSubtype == 3));
             return docs;
         }
@@ -59,8 +59,8 @@ namespace CalteNix.Addax.Plus.Invoices.Database
             // The session is disposed on return, so the returned documents are detached from it.
             using (ISession session = NewSession())
             {
-                // Only bills are queried here; universal documents of subtype 3 are not included.
-                return baseDocumentsDao.GetDocumentsFromMonth((int)DocumentTypes.Bill, 0, selectedDate, session);
+                // Only invoices are queried here; universal documents of subtype 3 are not included.
+                return baseDocumentsDao.GetDocumentsFromMonth((int)DocumentTypes.Invoice, 0, selectedDate, session);
             }
         }
     }
