@@ -70,6 +70,7 @@ namespace CalteNix.Addax.Entities
         private IList<Document> documents = new List<Document>();
         private List<PossiblePaymentValue> paymentsValues = new List<PossiblePaymentValue>();
 
+        [LocalizedDescription(typeof(EntityStrings), "Document_DocumentNumber", Order = 1)]
         public virtual string DocumentNumber
         {
             get { return documentNumber; }
@@ -147,6 +148,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "Document_CreationTime", Order = 2)]
         public virtual DateTime CreationTime
         {
             get { return creationTime; }
@@ -158,6 +160,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "SaleTime", Order = 3)]
         public virtual DateTime SaleTime
         {
             get { return saleTime; }
@@ -169,6 +172,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "Document_TotalValue", Order = 8)]
         public virtual decimal TotalValue
         {
             get { return totalValue; }
@@ -191,6 +195,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "Document_TotalPaidValue", Order = 10)]
         public virtual decimal TotalPaidValue
         {
             get { return totalPaidValue; }
@@ -202,6 +207,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "Document_NetTotalValue", Order = 7)]
         public virtual decimal NetTotalValue
         {
             get { return netTotalValue; }
@@ -224,6 +230,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "Document_PaymentTime", Order = 13)]
         public virtual DateTime? PaymentTime
         {
             get { return paymentTime; }
@@ -257,6 +264,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "Document_PrintTime", Order = 16)]
         public virtual DateTime? PrintTime
         {
             get { return printTime; }
@@ -268,6 +276,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "Document_StockModificationTime", Order = 17)]
         public virtual DateTime? StockModificationTime
         {
             get { return stockModificationTime; }
@@ -295,6 +304,7 @@ namespace CalteNix.Addax.Entities
         /// <summary>
         /// The stored form of PaymentType; unparseable text is ignored.
         /// </summary>
+        [LocalizedDescription(typeof(EntityStrings), "Document_PaymentType", Order = 14)]
         public virtual string PaymentTypeAsString
         {
             get { return PaymentType.ToString(); }
@@ -306,6 +316,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "Document_TotalPurchaseValue", Order = 9)]
         public virtual decimal TotalPurchaseValue
         {
             get { return totalPurchaseValue; }
@@ -317,6 +328,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "Document_Remarks", Order = 18)]
         public virtual string Remarks
         {
             get { return remarks; }
@@ -328,6 +340,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "Document_ReceiptInvoice", Order = 15)]
         public virtual bool ReceiptInvoice
         {
             get { return receiptInvoice; }
@@ -350,6 +363,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "Document_ContractorRegistryNumber", Order = 6)]
         public virtual string ContractorRegistryNumber
         {
             get { return contractorRegistryNumber; }
@@ -394,6 +408,7 @@ namespace CalteNix.Addax.Entities
         /// <summary>
         /// What remains to be paid: the total value less all payments made
         /// </summary>
+        [LocalizedDescription(typeof(EntityStrings), "Document_LeftToPay", Order = 11)]
         public virtual decimal LeftToPay
         {
             get { return TotalValue - TotalPaidValue; }
@@ -402,16 +417,19 @@ namespace CalteNix.Addax.Entities
         /// <summary>
         /// What remains to be paid on a purchase: the purchase value less all payments made
         /// </summary>
+        [LocalizedDescription(typeof(EntityStrings), "Document_LeftToPayPurchase", Order = 12)]
         public virtual decimal LeftToPayPurchase
         {
             get { return TotalPurchaseValue - TotalPaidValue; }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "Document_ReceiverContractorName", Order = 4)]
         public virtual string ReceiverContractorName
         {
             get { return ReceiverContractor == null ? null : ReceiverContractor.Name; }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "Contractor_Nip", Order = 5)]
         public virtual string ReceiverContractorNip
         {
             get { return ReceiverContractor == null ? null : ReceiverContractor.Nip; }

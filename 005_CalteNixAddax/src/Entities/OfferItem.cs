@@ -51,6 +51,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "OfferItem_Container", Order = 2)]
         public virtual string Container
         {
             get { return container; }
@@ -62,6 +63,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "OfferItem_Size", Order = 3)]
         public virtual string Size
         {
             get { return size; }
@@ -73,6 +75,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "OfferItem_BulkPrice", Order = 6)]
         public virtual decimal BulkPrice
         {
             get { return bulkPrice; }
@@ -84,6 +87,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "OfferItem_RetailPrice", Order = 4)]
         public virtual decimal RetailPrice
         {
             get { return retailPrice; }
@@ -106,6 +110,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "OfferItem_ActivityStatus", Order = 8)]
         public virtual OfferActiveTypes ActivityStatus
         {
             get { return activityStatus; }
@@ -133,6 +138,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "OfferItem_BulkGrossPrice", Order = 7)]
         public virtual decimal BulkGrossPrice
         {
             get { return bulkGrossPrice; }
@@ -144,6 +150,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "OfferItem_RetailGrossPrice", Order = 5)]
         public virtual decimal RetailGrossPrice
         {
             get { return retailGrossPrice; }
@@ -199,6 +206,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [LocalizedDescription(typeof(EntityStrings), "OfferItem_ProductName", Order = 1)]
         public virtual string ProductName
         {
             get { return Product == null ? null : Product.ProductName; }

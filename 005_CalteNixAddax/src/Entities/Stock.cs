@@ -26,6 +26,7 @@ namespace CalteNix.Addax.Entities
         private short activeStatus;
         private OfferItem offerItem;
 
+        [Enumerations.LocalizedDescription(typeof(EntityStrings), "Stock_Quantity", Order = 2)]
         public virtual decimal Quantity
         {
             get { return quantity; }
@@ -37,6 +38,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [Enumerations.LocalizedDescription(typeof(EntityStrings), "Stock_ModificationTime", Order = 8)]
         public virtual DateTime? ModificationTime
         {
             get { return modificationTime; }
@@ -48,6 +50,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [Enumerations.LocalizedDescription(typeof(EntityStrings), "Stock_MinimalQuantity", Order = 3)]
         public virtual decimal? MinimalQuantity
         {
             get { return minimalQuantity; }
@@ -59,6 +62,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [Enumerations.LocalizedDescription(typeof(EntityStrings), "Stock_OptimalQuantity", Order = 4)]
         public virtual decimal? OptimalQuantity
         {
             get { return optimalQuantity; }
@@ -70,6 +74,7 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [Enumerations.LocalizedDescription(typeof(EntityStrings), "Stock_LowQuantity", Order = 5)]
         public virtual decimal? LowQuantity
         {
             get { return lowQuantity; }
@@ -103,16 +108,19 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        [Enumerations.LocalizedDescription(typeof(EntityStrings), "Stock_ProductName", Order = 1)]
         public virtual string ProductName
         {
             get { return OfferItem == null ? null : OfferItem.ProductName; }
         }
 
+        [Enumerations.LocalizedDescription(typeof(EntityStrings), "Stock_ProductRetailNetPrice", Order = 6)]
         public virtual decimal ProductRetailNetPrice
         {
             get { return OfferItem == null ? decimal.Zero : OfferItem.RetailPrice; }
         }
 
+        [Enumerations.LocalizedDescription(typeof(EntityStrings), "Stock_ProductRetailGrossPrice", Order = 7)]
         public virtual decimal ProductRetailGrossPrice
         {
             get { return OfferItem == null ? decimal.Zero : OfferItem.RetailGrossPrice; }

@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Threading;
+using CalteNix.Addax.Entities;
+using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Exports.Data;
 using CalteNix.Addax.Exports.Excel;
 using CalteNix.Addax.Exports.Helpers;
@@ -101,6 +104,26 @@ namespace CalteNix.Tests.Core
                 Assert.That(sheet.Cells[2, 2].Style.Numberformat.Format, Is.EqualTo("# ##0.00"));
                 Assert.That(sheet.Cells[2, 3].Style.Numberformat.Format, Is.EqualTo("yyyy-mm-dd, HH:mm:ss"));
             }
+        }
+
+        /// <summary>
+        /// ExportHelper exports the properties that carry a LocalizedDescription, in its Order,
+        /// each named by its resource text; it finds a column's width by that name with Single.
+        /// </summary>
+        [Test]
+        public void DocumentListExportsTheBrowsersColumnsInItsOrder()
+        {
+            var columns = typeof(Document).GetProperties()
+                .Select(prop => (LocalizedDescriptionAttribute)prop.GetCustomAttributes(typeof(LocalizedDescriptionAttribute), false).FirstOrDefault())
+                .Where(desc => desc != null)
+                .OrderBy(desc => desc.Order)
+                .Select(LocalizedEnumSource<string>.GetStringResource)
+                .ToList();
+            var billBrowser = new[] { "Numer dokumentu", "Data wystawienia", "Data sprzedaży", "Nabywca", "Wartość netto", "Wartość brutto",
+                "Pozostało do zapłaty", "Termin płatności", "Forma płatności", "Mag.", "Uwagi" };
+
+            Assert.That(columns.Where(billBrowser.Contains), Is.EqualTo(billBrowser));
+            Assert.That(columns, Is.Unique);
         }
 
         private class PassThroughFormatter : IBrowserCellsFormatter
