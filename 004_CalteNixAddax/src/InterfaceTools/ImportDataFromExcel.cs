@@ -153,10 +153,7 @@ namespace CalteNix.Addax.InterfaceTools
                             // an empty string.
                             if (cell != null)
                             {
-                                // Forcing the string type makes numeric and other cells readable
-                                // through StringCellValue.
-                                cell.SetCellType(CellType.String);
-                                dataRow[columnCollectionIndex] = cell.StringCellValue;
+                                dataRow[columnCollectionIndex] = getCellValueAsString(cell);
                             }
                             columnCollectionIndex++;
                         }
@@ -183,6 +180,19 @@ namespace CalteNix.Addax.InterfaceTools
             return worksheet.Cells[rowIndex, columnIndex].Value == null
                 ? null
                 : worksheet.Cells[rowIndex, columnIndex].Value.ToString();
+        }
+
+        /// <summary>
+        /// The .xls counterpart: numbers are written in the current culture, as the xlsx reader
+        /// writes them, so the importers parse them. Forcing the string type makes the other cells
+        /// readable through StringCellValue.
+        /// </summary>
+        public static string getCellValueAsString(ICell cell)
+        {
+            if (cell.CellType == CellType.Numeric)
+                return cell.NumericCellValue.ToString();
+            cell.SetCellType(CellType.String);
+            return cell.StringCellValue;
         }
     }
 }

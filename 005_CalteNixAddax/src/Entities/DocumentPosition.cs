@@ -431,6 +431,20 @@ namespace CalteNix.Addax.Entities
             }
         }
 
+        /// <summary>
+        /// Compared as Entity compares, but without Document, as PlantPicture leaves out its plant:
+        /// positions are compared from their document, so comparing the document again would
+        /// never end.
+        /// </summary>
+        public override bool BusinessEquals(Entity other)
+        {
+            return other is DocumentPosition && GetType().GetProperties()
+                .Where(pi => pi.Name != IdProperty && pi.Name != DocumentProperty && pi.PropertyType.GetGenericArguments().Length == 0)
+                .All(pi => typeof(Entity).IsAssignableFrom(pi.PropertyType)
+                    ? (pi.GetValue(this, null) == null ? pi.GetValue(other, null) == null : ((Entity)pi.GetValue(this, null)).BusinessEquals((Entity)pi.GetValue(other, null)))
+                    : Equals(pi.GetValue(this, null), pi.GetValue(other, null)));
+        }
+
     }
 }
 

@@ -112,6 +112,18 @@ namespace CalteNix.Addax.Entities
             set { combinedAccessRights = value; }
         }
 
+        /// <summary>
+        /// Users are compared on their stored values. The roles (and the rights drawn from them)
+        /// are left out: they load lazily, and the documents that the backup import compares
+        /// fetch their user without them.
+        /// </summary>
+        public override bool BusinessEquals(Entity other)
+        {
+            var user = other as User;
+            return user != null && UserName == user.UserName && UserSurname == user.UserSurname
+                   && UserLogin == user.UserLogin && UserPassword == user.UserPassword;
+        }
+
     }
 }
 

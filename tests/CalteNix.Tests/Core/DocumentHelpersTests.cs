@@ -1,17 +1,21 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
+using System.Threading;
 using CalteNix.Addax.Documents.Import;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Helpers;
+using CalteNix.Addax.InterfaceTools;
+using NPOI.HSSF.UserModel;
 using NUnit.Framework;
 
 namespace CalteNix.Tests.Core
 {
     /// <summary>
     /// The numbering rules documents are counted and printed by, and the Excel import of a
-    /// document position. The VAT summaries read ApplicationContext (WPF windows) and cannot run
-    /// under Mono.
+    /// document position (an .xls cell as ImportDataFromExcel reads it). The VAT summaries read
+    /// ApplicationContext (WPF windows) and cannot run under Mono.
     /// </summary>
     [TestFixture]
     public class DocumentHelpersTests
@@ -63,6 +67,30 @@ namespace CalteNix.Tests.Core
             Assert.That(position.Container, Is.EqualTo("C2"));
             Assert.That(position.Price, Is.EqualTo(12m));
             Assert.That(position.Quantity, Is.EqualTo(0m), "text that is no number gives 0");
+        }
+
+        [Test]
+        public void XlsNumberCellsReachThePositionAsNumbers()
+        {
+            var previousCulture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pl-PL");
+            try
+            {
+                var cell = new HSSFWorkbook().CreateSheet().CreateRow(0).CreateCell(0);
+                cell.SetCellValue(7.02);
+                var table = new DataTable();
+                table.Columns.Add("price");
+                table.Rows.Add(ImportDataFromExcel.getCellValueAsString(cell));
+
+                var position = DocumentHelpers.GenerateDocumentPositionFromRow(table,
+                    new List<ColumnDataType> { new ColumnDataType { DataType = DocumentPositionDataType.GrossPrice } });
+
+                Assert.That(position.GrossPrice, Is.EqualTo(7.02m));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = previousCulture;
+            }
         }
     }
 }

@@ -549,7 +549,7 @@ namespace CalteNix.Addax.Documents.Database
 
         /// <summary>
         /// Method to convert object instance with numeric value to decimal value.
-        /// As Nhibernate return numeric value as short,int,double or float.
+        /// As Nhibernate return numeric value as short,int,long,double or float (Firebird's COUNT is a long).
         /// </summary>
         /// <param name="objectInstance">Object instance to cast</param>
         /// <returns>Decimal representation of object instance</returns>
@@ -568,6 +568,10 @@ namespace CalteNix.Addax.Documents.Database
             {
                 return (int) objectInstance;
 
+            }
+            if (objectInstance is long)
+            {
+                return (long) objectInstance;
             }
             if (objectInstance is float)
             {
@@ -601,6 +605,10 @@ namespace CalteNix.Addax.Documents.Database
                     else if (singleValue is int)
                     {
                         singleRecordList.Add((decimal)(int)singleValue);
+                    }
+                    else if (singleValue is long)
+                    {
+                        singleRecordList.Add((decimal)(long)singleValue);
                     }
                     else if (singleValue is float )
                     {

@@ -426,7 +426,9 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                 CreatedDocumentPosition.PositionName = ((ImportDocumentEditorView)DisplayingWindow).NameAutoCompleteBox.Text;
                 CreatedDocumentPosition.PositionCode = ((ImportDocumentEditorView)DisplayingWindow).CodeAutoCompleteBox.Text;
             }
-            else
+            // A product proposed without an offer item (PrepareItemsForAutoFill) has no id and no
+            // stock, so no stock is linked for it either.
+            else if (SelectedOfferItem.Id != null)
             {
                 CreatedDocumentPosition.Stock = stockService.GetStockByOfferId(SelectedOfferItem.Id.Value);
                 // A negative ActiveStatus marks stock that must not be linked.
