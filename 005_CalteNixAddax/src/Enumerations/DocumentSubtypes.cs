@@ -9,11 +9,11 @@ namespace CalteNix.Addax.Enumerations
         public const int None = 0;
         public const int ProFormaBill = 1;
         // Other names the code uses: the plain subtype of a receipt, an order or a correction,
-        // the cash payment (KP) and the correction of a bill (KR).
+        // the payment made with its document (ZD) and the correction of a bill (KR).
         public const int Receipt = None;
         public const int FiscalDocument = None;
         public const int Undefined = None;
-        public const int CashReceipt = (int)PaymentSubtypes.KP;
+        public const int CashReceipt = (int)PaymentSubtypes.WithDocument;
         public const int BillCorrection = 4;
     }
 }

@@ -2,8 +2,9 @@ namespace CalteNix.Addax.Enumerations
 {
     /// <summary>
     /// Document kinds; the numbers are stored in DOCUMENT.DOCUMENT_TYPE and make the counter
-    /// numbers (type * 100 + subtype), so they must not change. Sales documents lie below 20,
-    /// warehouse documents from 20, payments are 1.
+    /// numbers (type * 100 + subtype), so they must not change. Payments are 1, sales documents
+    /// lie below 20, warehouse documents from 20, corrections are 50 (as the summaries' SQL
+    /// reads them).
     /// </summary>
     public enum DocumentTypes
     {
@@ -12,7 +13,6 @@ namespace CalteNix.Addax.Enumerations
         Cash = 5,
         Purchase = 6,
         Order = 7,
-        Correction = 8,
         Withdrawal = 9,
         Specification = 13,
         WarehouseReception = 20,
@@ -22,16 +22,15 @@ namespace CalteNix.Addax.Enumerations
         ProductionRemoval = 24,
         WarehouseSurplus = 25,
         Payment = 1,
+        Correction = 50,
 
         // Other names the code uses for the kinds above.
         InvoiceVat = Invoice,
         Sale = Invoice,
-        ProformaInvoice = Invoice,
         Issue = Bill,
         SaleDocument = Bill,
         ProFormaBillDocument = Bill,
         Receipt = Cash,
-        CashRegister = Cash,
         PurchaseDelivery = Purchase,
         PurchaseDocument = Purchase,
         PurchaseInvoice = Purchase,
@@ -58,7 +57,6 @@ namespace CalteNix.Addax.Enumerations
         SpecificationDocument = Specification,
         GoodsReceived = WarehouseReception,
         SzmPz = WarehouseReception,
-        PZ = WarehouseReception,
         StockReceive = WarehouseReception,
         GoodsIssued = WarehouseRemoval,
         RchPz = WarehouseRemoval,
@@ -90,10 +88,17 @@ namespace CalteNix.Addax.Enumerations
 
         // Kinds the code asks about but this program never creates; they get numbers no
         // document carries.
-        AdvancedInvoice = 30,
-        SalesUsed = 31,
-        DZW = 32,
         IncomingOrder = 33,
-        WithoutInfluenceOnWarehouse = 34
+        WithoutInfluenceOnWarehouse = 34,
+        ProformaInvoice = 35,
+
+        // A correction: it replaces the stock effect and the payments of its source document.
+        PZ = Correction,
+        DZW = Correction,
+        AdvancedInvoice = Correction,
+        SalesUsed = Correction,
+
+        // Compared with a payment's subtype: the payment made together with its document.
+        CashRegister = (int)PaymentSubtypes.WithDocument
     }
 }

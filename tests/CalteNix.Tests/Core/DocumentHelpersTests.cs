@@ -25,10 +25,10 @@ namespace CalteNix.Tests.Core
         {
             Assert.That(DocumentHelpers.GetCounterNumber(DocumentTypes.Bill), Is.EqualTo(400));
             Assert.That(DocumentHelpers.GetCounterNumber(DocumentTypes.Bill, 1), Is.EqualTo(401));
-            Assert.That(DocumentHelpers.GetCounterNumber(DocumentTypes.Correction, 3), Is.EqualTo(803));
-            Assert.That(DocumentHelpers.GetCounterNumber(DocumentTypes.Correction, 4), Is.EqualTo(804));
-            Assert.That(DocumentHelpers.GetCounterNumber(DocumentTypes.Correction, 5), Is.EqualTo(805));
-            Assert.That(DocumentHelpers.GetCounterNumber(DocumentTypes.Correction, 1), Is.EqualTo(800));
+            Assert.That(DocumentHelpers.GetCounterNumber(DocumentTypes.Correction, 3), Is.EqualTo(5003));
+            Assert.That(DocumentHelpers.GetCounterNumber(DocumentTypes.Correction, 4), Is.EqualTo(5004));
+            Assert.That(DocumentHelpers.GetCounterNumber(DocumentTypes.Correction, 5), Is.EqualTo(5005));
+            Assert.That(DocumentHelpers.GetCounterNumber(DocumentTypes.Correction, 1), Is.EqualTo(5000));
         }
 
         [Test]

@@ -1,13 +1,19 @@
+using System;
+using System.Collections.Generic;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Enumerations;
+using CalteNix.Addax.InnerClasses;
+using CalteNix.Addax.Plus.Database;
 using CalteNix.Addax.Plus.Stocks.Database;
+using Moq;
+using NHibernate;
 using NUnit.Framework;
 
 namespace CalteNix.Tests.Plus
 {
     /// <summary>
-    /// The document position the stock actions build from a stock row (stocktaking, write-offs);
-    /// the database-backed actions themselves are not run here.
+    /// The document position the stock actions build from a stock row (stocktaking, write-offs),
+    /// and the stock a saved document books, with the stock rows and the session stood in for.
     /// </summary>
     [TestFixture]
     public class AdditionalDocumentActionStockTests
@@ -71,6 +77,40 @@ namespace CalteNix.Tests.Plus
             Assert.AreEqual(0m, stock.Quantity + position.Quantity * position.StockChangeFactor);
             Assert.AreEqual(49.20m, position.TotalValue);
             Assert.AreEqual(40m, position.TotalNetValue);
+        }
+
+        [Test]
+        public void CorrectionReplacesTheStockEffectOfItsSource()
+        {
+            // An invoice sold 2 and left 37; its correction lowers the position to 1.
+            var stock = new Stock { Quantity = 37 };
+            var invoice = new Document { DocumentType = (int)DocumentTypes.Invoice, StockModificationTime = DateTime.Now,
+                Positions = new List<DocumentPosition> { new DocumentPosition { OfferItemId = 12, Quantity = 2, StockChangeFactor = -1 } } };
+            var correction = new Document { DocumentType = (int)DocumentTypes.Correction, SourceDocument = invoice, StockModificationTime = DateTime.Now,
+                Positions = new List<DocumentPosition> { new DocumentPosition { OfferItemId = 12, Quantity = 1, StockChangeFactor = -1 } } };
+
+            SaveWithStock(correction, stock);
+
+            Assert.AreEqual(38m, stock.Quantity);
+            Assert.IsNull(invoice.StockModificationTime, "the source's effect is undone once");
+        }
+
+        [Test]
+        public void GoodsReceivedWithoutSourceDocumentSaves()
+        {
+            var goodsReceived = new Document { DocumentType = (int)DocumentTypes.GoodsReceived, StockModificationTime = DateTime.Now,
+                Positions = new List<DocumentPosition>() };
+
+            Assert.DoesNotThrow(() => SaveWithStock(goodsReceived, new Stock()));
+        }
+
+        private static void SaveWithStock(Document document, Stock stock)
+        {
+            var stockDao = new Mock<IStockDao>();
+            stockDao.Setup(dao => dao.GetStockByOfferId(12, It.IsAny<ISession>())).Returns(stock);
+            var action = new AdditionalDocumentActionStock(null, stockDao.Object, null, null, null, null, null, null, null,
+                new AdditionalOfferItemAction());
+            action.SaveAction(document, new Mock<ISession>().Object);
         }
     }
 }

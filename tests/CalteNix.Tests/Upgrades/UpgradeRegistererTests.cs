@@ -87,7 +87,7 @@ namespace CalteNix.Tests.Upgrades
 
             Assert.That(found, Is.Unique);
             Assert.That(found, Is.EquivalentTo(expected));
-            Assert.That(registered[MainPriority].Count, Is.EqualTo(59));
+            Assert.That(registered[MainPriority].Count, Is.EqualTo(60));
             Assert.That(registered[PlantsPriority].Count, Is.EqualTo(14));
             Assert.That(registered[PlusPriority].Count, Is.EqualTo(22));
         }
