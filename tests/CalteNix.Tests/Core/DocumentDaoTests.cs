@@ -1,8 +1,6 @@
-using System;
 using System.Collections;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using CalteNix.Addax.Documents.Database;
+using Moq;
 using NHibernate;
 using NUnit.Framework;
 
@@ -16,26 +14,13 @@ namespace CalteNix.Tests.Core
     [TestFixture]
     public class DocumentDaoTests
     {
-        private class RowsSession : RealProxy
-        {
-            private readonly IList rows;
-
-            public RowsSession(Type type, IList rows) : base(type)
-            {
-                this.rows = rows;
-            }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                var result = call.MethodName == "List" ? rows : new RowsSession(typeof(ISQLQuery), rows).GetTransparentProxy();
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-            }
-        }
-
         private static ISession Session(params object[] row)
         {
-            return (ISession)new RowsSession(typeof(ISession), new ArrayList { row }).GetTransparentProxy();
+            var query = new Mock<ISQLQuery>();
+            query.Setup(q => q.List()).Returns(new ArrayList { row });
+            var session = new Mock<ISession>();
+            session.Setup(s => s.CreateSQLQuery(It.IsAny<string>())).Returns(query.Object);
+            return session.Object;
         }
 
         [Test]
