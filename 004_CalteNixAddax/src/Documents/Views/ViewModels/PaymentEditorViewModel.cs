@@ -161,7 +161,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
         {
             get
             {
-                // An advance invoice paid beyond its total becomes a refund: the entity stores a
+                // A correction paid beyond its total becomes a refund: the entity stores a
                 // negative amount while the editor shows and accepts a positive one, so entering
                 // 30 stores -30.
                 if (CurrentEntity != null
@@ -183,7 +183,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
         public void SetDocumentForNewPayment(Document paidDocument)
         {
             InCreateMode = true;
-            // An overpaid advance invoice gets a credit-note payment, matching the negated amounts
+            // An overpaid correction gets a credit-note payment, matching the negated amounts
             // used by PaidValue and UpdateLeftToPay.
             CurrentEntity = paymentService.CreateNew(paidDocument);
 
