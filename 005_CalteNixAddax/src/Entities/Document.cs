@@ -461,20 +461,12 @@ namespace CalteNix.Addax.Entities
         }
 
         /// <summary>
-        /// Compared as Entity compares, but without Documents: the documents made from this one
-        /// point back to it through SourceDocument, so comparing them would never end, and the
-        /// backup import neither loads nor imports them.
+        /// Documents are left out: the documents made from this one point back to it through
+        /// SourceDocument, and the backup import neither loads nor imports them.
         /// </summary>
-        public override bool BusinessEquals(Entity other)
+        protected override bool IsBusinessCompared(System.Reflection.PropertyInfo property)
         {
-            var document = other as Document;
-            return document != null && GetType().GetProperties()
-                       .Where(pi => pi.Name != IdProperty && pi.PropertyType.GetGenericArguments().Length == 0)
-                       .All(pi => typeof(Entity).IsAssignableFrom(pi.PropertyType)
-                           ? (pi.GetValue(this, null) == null ? pi.GetValue(document, null) == null : ((Entity)pi.GetValue(this, null)).BusinessEquals((Entity)pi.GetValue(document, null)))
-                           : Equals(pi.GetValue(this, null), pi.GetValue(document, null)))
-                   && CollectionsEqual(Positions, document.Positions)
-                   && CollectionsEqualSimple(PaymentsValues, document.PaymentsValues, typeof(PossiblePaymentValue));
+            return property.Name != DocumentsProperty;
         }
 
     }

@@ -432,17 +432,12 @@ namespace CalteNix.Addax.Entities
         }
 
         /// <summary>
-        /// Compared as Entity compares, but without Document, as PlantPicture leaves out its plant:
-        /// positions are compared from their document, so comparing the document again would
-        /// never end.
+        /// Document is left out, as PlantPicture leaves out its plant: positions are compared from
+        /// their document.
         /// </summary>
-        public override bool BusinessEquals(Entity other)
+        protected override bool IsBusinessCompared(System.Reflection.PropertyInfo property)
         {
-            return other is DocumentPosition && GetType().GetProperties()
-                .Where(pi => pi.Name != IdProperty && pi.Name != DocumentProperty && pi.PropertyType.GetGenericArguments().Length == 0)
-                .All(pi => typeof(Entity).IsAssignableFrom(pi.PropertyType)
-                    ? (pi.GetValue(this, null) == null ? pi.GetValue(other, null) == null : ((Entity)pi.GetValue(this, null)).BusinessEquals((Entity)pi.GetValue(other, null)))
-                    : Equals(pi.GetValue(this, null), pi.GetValue(other, null)));
+            return property.Name != DocumentProperty;
         }
 
     }

@@ -82,7 +82,7 @@ namespace CalteNix.Addax.Entities
 
             // Id and references to other entities are left out here; references are compared
             // recursively further down.
-            List<PropertyInfo> properties = GetType().GetProperties().Where(pr => !pr.Name.Equals(IdProperty)).
+            List<PropertyInfo> properties = GetType().GetProperties().Where(pr => !pr.Name.Equals(IdProperty)).Where(IsBusinessCompared).
                                                               Where(pr => !(typeof(Entity).IsAssignableFrom(pr.PropertyType))).ToList();
             // Plain values must both be null or be equal by Equals on this side's value.
             if (!properties.Where(pi => pi.PropertyType.GetGenericArguments().Length == 0).
@@ -92,7 +92,7 @@ namespace CalteNix.Addax.Entities
 
             // Referenced entities are compared by value through BusinessEquals, so two records
             // with different ids but equal contents still match.
-            List<PropertyInfo> entityProperties = t.GetProperties().Where(pr => !pr.Name.Equals(IdProperty)).
+            List<PropertyInfo> entityProperties = t.GetProperties().Where(pr => !pr.Name.Equals(IdProperty)).Where(IsBusinessCompared).
                                            Where(pr => (typeof(Entity).IsAssignableFrom(pr.PropertyType))).ToList();
             if (!entityProperties.
                 All(pi => pi.GetValue(this, null) == null && pi.GetValue(other, null) == null ||
@@ -139,6 +139,15 @@ namespace CalteNix.Addax.Entities
             }
             if (otherEnumerator.MoveNext())
                 return false;
+            return true;
+        }
+
+        /// <summary>
+        /// Whether BusinessEquals compares the property; an entity leaves out what points back to
+        /// the entity that compares it, or what loads only lazily.
+        /// </summary>
+        protected virtual bool IsBusinessCompared(PropertyInfo property)
+        {
             return true;
         }
 

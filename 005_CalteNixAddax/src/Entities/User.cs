@@ -113,15 +113,12 @@ namespace CalteNix.Addax.Entities
         }
 
         /// <summary>
-        /// Users are compared on their stored values. The roles (and the rights drawn from them)
-        /// are left out: they load lazily, and the documents that the backup import compares
-        /// fetch their user without them.
+        /// The roles (and the rights drawn from them) are left out: they load lazily, and the
+        /// documents that the backup import compares fetch their user without them.
         /// </summary>
-        public override bool BusinessEquals(Entity other)
+        protected override bool IsBusinessCompared(System.Reflection.PropertyInfo property)
         {
-            var user = other as User;
-            return user != null && UserName == user.UserName && UserSurname == user.UserSurname
-                   && UserLogin == user.UserLogin && UserPassword == user.UserPassword;
+            return property.Name != UserRolesProperty && property.Name != nameof(CombinedAccessRights);
         }
 
     }
