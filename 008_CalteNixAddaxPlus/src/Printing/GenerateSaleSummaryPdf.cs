@@ -151,17 +151,17 @@ namespace CalteNix.Addax.Plus.Printing
             headerColumn--;
             AddHeaderToRow(valueHeaderRow,DocumentStrings.ResourceManager.GetString("Vat", ApplicationContext.CurrentCulture), ref headerColumn);
 
-            AddHeaderToRow(headerRow,InvoiceStrings.ResourceManager.GetString("NetValueVat23", ApplicationContext.CurrentCulture), ref headerColumn);
+            AddHeaderToRow(headerRow,InvoiceStrings.ResourceManager.GetString("NetValueVat5", ApplicationContext.CurrentCulture), ref headerColumn);
             headerColumn--;
-            AddHeaderToRow(valueHeaderRow,InvoiceStrings.ResourceManager.GetString("Vat23Value", ApplicationContext.CurrentCulture), ref headerColumn);
+            AddHeaderToRow(valueHeaderRow,InvoiceStrings.ResourceManager.GetString("Vat5Value", ApplicationContext.CurrentCulture), ref headerColumn);
 
             AddHeaderToRow(headerRow,InvoiceStrings.ResourceManager.GetString("NetValueVat8", ApplicationContext.CurrentCulture), ref headerColumn);
             headerColumn--;
             AddHeaderToRow(valueHeaderRow,InvoiceStrings.ResourceManager.GetString("Vat8Value", ApplicationContext.CurrentCulture), ref headerColumn);
 
-            AddHeaderToRow(headerRow,InvoiceStrings.ResourceManager.GetString("NetValueVat5", ApplicationContext.CurrentCulture), ref headerColumn);
+            AddHeaderToRow(headerRow,InvoiceStrings.ResourceManager.GetString("NetValueVat23", ApplicationContext.CurrentCulture), ref headerColumn);
             headerColumn--;
-            AddHeaderToRow(valueHeaderRow,InvoiceStrings.ResourceManager.GetString("Vat5Value", ApplicationContext.CurrentCulture), ref headerColumn);
+            AddHeaderToRow(valueHeaderRow,InvoiceStrings.ResourceManager.GetString("Vat23Value", ApplicationContext.CurrentCulture), ref headerColumn);
 
             // With no documents, only the two header rows are emitted and no totals row is added.
             if (documentList.Count > 0)

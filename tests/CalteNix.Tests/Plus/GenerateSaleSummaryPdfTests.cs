@@ -1,22 +1,22 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Plus.Printing;
 using CalteNix.Addax.Users;
-using MigraDocCore.Rendering;
+using MigraDocCore.DocumentObjectModel.Tables;
 using NUnit.Framework;
 using MigraDocument = MigraDocCore.DocumentObjectModel.Document;
+using Paragraph = MigraDocCore.DocumentObjectModel.Paragraph;
+using Text = MigraDocCore.DocumentObjectModel.Text;
 
 namespace CalteNix.Tests.Plus
 {
     /// <summary>
-    /// The sales register table of the monthly sales summary PDF, rendered from in-memory invoices.
+    /// The sales register table of the monthly sales summary PDF, built from in-memory invoices.
     /// The generator reads the culture from ApplicationContext, which holds WPF windows, so this
     /// needs WPF (Windows) and is left out of the Mono run.
     /// </summary>
@@ -38,8 +38,14 @@ namespace CalteNix.Tests.Plus
             };
         }
 
+        private static string CellText(Table table, int row, int column)
+        {
+            return string.Concat(table.Rows[row].Cells[column].Elements.OfType<Paragraph>()
+                .SelectMany(paragraph => paragraph.Elements.OfType<Text>()).Select(text => text.Content));
+        }
+
         [Test]
-        public void AddMainTable_RendersRowsAndTotals()
+        public void AddMainTable_PutsEachRatesSumsUnderItsOwnHeader()
         {
             if (Type.GetType("System.Windows.Window, PresentationFramework, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") == null)
                 Assert.Ignore("The sales summary reads ApplicationContext, which needs WPF.");
@@ -48,10 +54,10 @@ namespace CalteNix.Tests.Plus
             var client = new Contractor { Name = "Ogrod Kowalski", Nip = "1234567890", PostCode = "00-001", City = "Warszawa", Street = "Kwiatowa 2" };
             var invoices = new List<Document>
             {
-                Invoice("FV/1/2024", client,
-                    new DocumentPosition { Quantity = 2, Price = 10m, GrossPrice = 12.30m, VatRate = VatRateTypes.Vat23Perc },
-                    new DocumentPosition { Quantity = 1, Price = 100m, GrossPrice = 108m, VatRate = VatRateTypes.Vat8Perc }),
-                Invoice("FV/2/2024", client,
+                Invoice("FV/1/12/2026", client,
+                    new DocumentPosition { Quantity = 1, Price = 100m, GrossPrice = 123m, VatRate = VatRateTypes.Vat23Perc }),
+                Invoice("FV/2/12/2026", client,
+                    new DocumentPosition { Quantity = 1, Price = 50m, GrossPrice = 54m, VatRate = VatRateTypes.Vat8Perc },
                     new DocumentPosition { Quantity = 1, Price = 20m, GrossPrice = 21m, VatRate = VatRateTypes.Vat5Perc })
             };
 
@@ -63,26 +69,22 @@ namespace CalteNix.Tests.Plus
                 .GetMethod("PrepareDocument", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(generator, new object[] { null, true, true });
             generator.AddMainTable(document);
+            var table = document.LastSection.Elements.OfType<Table>().Last();
 
-            var renderer = new PdfDocumentRenderer(false) { Document = document };
-            renderer.RenderDocument();
-            renderer.PdfDocument.Options.NoCompression = true;
-            byte[] pdf;
-            using (var stream = new MemoryStream())
+            // Two header rows, two rows for each invoice, then the two totals rows; the rates'
+            // net values stand in the first row of a pair and their VAT in the second.
+            var expected = new[]
             {
-                renderer.PdfDocument.Save(stream, false);
-                pdf = stream.ToArray();
+                new[] { "Wartość netto 5%", "VAT 5%", "0.00", "0.00", "20.00", "1.00", "20.00", "1.00" },
+                new[] { "Wartość netto 8%", "VAT 8%", "0.00", "0.00", "50.00", "4.00", "50.00", "4.00" },
+                new[] { "Wartość netto 23%", "VAT 23%", "100.00", "23.00", "0.00", "0.00", "100.00", "23.00" }
+            };
+            for (int rate = 0; rate < expected.Length; rate++)
+            {
+                var column = Enumerable.Range(0, table.Rows.Count).Select(row => CellText(table, row, 8 + rate));
+                Assert.That(column, Is.EqualTo(expected[rate]), expected[rate][0]);
             }
-
-            string text = Encoding.ASCII.GetString(pdf);
-            StringAssert.StartsWith("%PDF", text);
-            StringAssert.Contains("FV/1/2024", text);
-            StringAssert.Contains("FV/2/2024", text);
-            StringAssert.Contains("RAZEM:", text);
-            // Totals: gross 153.60 with 18.60 VAT; 23% net 20.00 / 4.60, 8% net 100.00 / 8.00, 5% net 20.00 / 1.00.
-            StringAssert.Contains("153.60", text);
-            StringAssert.Contains("18.60", text);
-            StringAssert.Contains("4.60", text);
+            Assert.That(CellText(table, 6, 7), Is.EqualTo("198.00"));
         }
     }
 }
