@@ -311,6 +311,7 @@ namespace CalteNix.Addax
             builder.RegisterType<BillCorrectionPrintGenerator>().As<IPrintGenerator>();
             builder.RegisterType<ProFormaBillPrintGenerator>().As<IPrintGenerator>();
             builder.RegisterType<PaymentPrintGenerator>().As<IPrintGenerator>();
+            builder.Register(c => new PaymentPrintGenerator(Enumerations.PaymentSubtypes.WithDocument)).As<IPrintGenerator>();
             builder.RegisterType<WithdrawalPrintGenerator>().As<IPrintGenerator>();
             builder.RegisterType<SpecificationPrintGenerator>().As<IPrintGenerator>();
             builder.RegisterType<ClientOrderPrintGenerator>().As<IPrintGenerator>();

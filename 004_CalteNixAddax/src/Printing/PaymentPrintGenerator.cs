@@ -33,9 +33,19 @@ namespace CalteNix.Addax.Printing
 
         private Entities.Document CurrentPayment { get; set; }
 
+        private readonly PaymentSubtypes handledSubtype;
+
+        /// <summary>
+        /// Prints the payments of one subtype: KP, or ZD for a payment made with its document.
+        /// </summary>
+        public PaymentPrintGenerator(PaymentSubtypes handledSubtype = PaymentSubtypes.KP)
+        {
+            this.handledSubtype = handledSubtype;
+        }
+
        public int HandledCounterNumber
         {
-            get { return DocumentHelpers.GetCounterNumber(DocumentTypes.Payment); }
+            get { return DocumentHelpers.GetCounterNumber(DocumentTypes.Payment, handledSubtype); }
         }
 
         public bool AddContractorRemarks { get; set; }

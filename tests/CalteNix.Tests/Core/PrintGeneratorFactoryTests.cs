@@ -37,6 +37,9 @@ namespace CalteNix.Tests.Core
                 var arguments = new object[constructor.GetParameters().Length];
                 generators.Add((IPrintGenerator)constructor.Invoke(arguments));
             }
+            // BasicModule registers the payment's generator once more for the payments made with
+            // their document (ZD).
+            generators.Add((IPrintGenerator)Activator.CreateInstance(BasicModuleGenerators[3], PaymentSubtypes.WithDocument));
             return new PrintGeneratorFactory(generators);
         }
 
@@ -50,6 +53,7 @@ namespace CalteNix.Tests.Core
                 Tuple.Create(DocumentTypes.Bill, 1, "ProFormaBillPrintGenerator"),
                 Tuple.Create(DocumentTypes.Correction, 4, "BillCorrectionPrintGenerator"),
                 Tuple.Create(DocumentTypes.Payment, 0, "PaymentPrintGenerator"),
+                Tuple.Create(DocumentTypes.Payment, (int)PaymentSubtypes.WithDocument, "PaymentPrintGenerator"),
                 Tuple.Create(DocumentTypes.Withdrawal, 0, "WithdrawalPrintGenerator"),
                 Tuple.Create(DocumentTypes.Specification, 0, "SpecificationPrintGenerator"),
                 Tuple.Create(DocumentTypes.Order, 0, "ClientOrderPrintGenerator"),

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Reflection;
 using System.Threading;
 using CalteNix.Addax.Entities;
+using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Printing;
 using NUnit.Framework;
 using MigraDocument = MigraDocCore.DocumentObjectModel.Document;
@@ -51,7 +52,7 @@ namespace CalteNix.Tests.Core
             };
             // The receipt generator is internal; its place and seller frames read Configuration.
             var type = typeof(BasePrintGenerator).Assembly.GetType("CalteNix.Addax.Printing.PaymentPrintGenerator");
-            var generator = Activator.CreateInstance(type, true);
+            var generator = Activator.CreateInstance(type, PaymentSubtypes.KP);
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             type.GetProperty("CurrentPayment", flags).SetValue(generator, receipt);
             var document = (MigraDocument)type.GetMethod("PrepareDocument", flags).Invoke(generator, null);
