@@ -217,6 +217,16 @@ namespace CalteNix.Addax.Entities
         /// </summary>
         public virtual double Similarity { get; set; }
 
+        /// <summary>
+        /// Product is left out and ProductName stays: the backup import joins an offer item to its
+        /// product by name and imports products on their own, and the stocks that it compares
+        /// fetch their plants without the plants' lists.
+        /// </summary>
+        protected override bool IsBusinessCompared(System.Reflection.PropertyInfo property)
+        {
+            return property.Name != ProductProperty;
+        }
+
     }
 }
 

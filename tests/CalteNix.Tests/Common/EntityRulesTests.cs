@@ -1,5 +1,8 @@
+using System;
 using CalteNix.Addax.Entities;
 using CalteNix.Addax.Enumerations;
+using CalteNix.Addax.PlantsManagement.Entities;
+using NHibernate.Collection.Generic;
 using NUnit.Framework;
 
 namespace CalteNix.Tests.Common
@@ -50,6 +53,28 @@ namespace CalteNix.Tests.Common
             var archived = new Contractor { Name = "Firma", Nip = "5260001246", ContractorType = ContractorTypes.Archiwalny };
 
             Assert.That(client.BusinessEquals(archived), Is.True);
+        }
+
+        /// <summary>
+        /// The stock import compares the stocks after their sessions closed, and their plants'
+        /// lists were never loaded: an offer item is compared on its product's name alone.
+        /// </summary>
+        [Test]
+        public void StocksAreComparedWithoutTheirPlantsUnloadedLists()
+        {
+            Func<ulong, string, Stock> stock = (id, name) => new Stock
+            {
+                Id = id,
+                Quantity = 4,
+                OfferItem = new OfferItem
+                {
+                    Id = id, OfferCode = "AP1", Size = "60-80", Container = "C5",
+                    Product = new Plant { Id = id, ProductName = name, FlowerTimeList = new PersistentGenericBag<int>(null) }
+                }
+            };
+
+            Assert.That(stock(1, "Acer palmatum").BusinessEquals(stock(2, "Acer palmatum")), Is.True);
+            Assert.That(stock(1, "Acer palmatum").BusinessEquals(stock(2, "Acer rubrum")), Is.False);
         }
     }
 }
