@@ -142,6 +142,8 @@ namespace CalteNix.Addax.AccessRights
             else
             {
                 active = newActive;
+                if (this.parent != null)
+                    this.parent.ChildValue(newActive);
                 RaisePropertyChanged(ActiveProperty);
             }
         }
