@@ -283,7 +283,7 @@ namespace CalteNix.Addax
             // The four blocks below join a range that ends in December with one that starts in
             // January, across the year end. Here 1, 2, 3, 10, 11, 12 gives "I-III,X-XII", then
             // ",X-III". The leading comma is dropped below, leaving "X-III".
-            if( result.EndsWith( "-XII" ) && result.StartsWith( "I-" ) )
+            if( result.EndsWith( "-XII" ) && result.StartsWith( "I-" ) && result.Contains( "," ) )
             {
                 var s = result.Substring( 1, result.Length - 1 );
 
@@ -304,7 +304,7 @@ namespace CalteNix.Addax
             // 1, 6, 12: "I,VI,XII" becomes "XII-I,VI".
             if( result.EndsWith( ",XII" ) && result.StartsWith( "I," ) )
             {
-                result = ("XII-I," + result.Substring( 2, result.Length - 6 ));
+                result = ("XII-I," + result.Substring( 2, Math.Max( 0, result.Length - 6 ) ));
             }
             result = result.Trim();
             if( result.EndsWith( "," ) )
