@@ -104,15 +104,18 @@ namespace CalteNix.Addax.Backups
                         {
                             backgroundWorker.ReportProgress(
                                 10, string.Format("Import zmienionych kontrahentów ({0}/{1})", counter, this.modifiedContractors.Count));
-                            // First() always finds a match here: AddSummaryItems only counted a
-                            // contractor as modified when a present, non-Historyczny contractor
-                            // with a non-blank equal Nip existed.
+                            // AddSummaryItems only counted a contractor as modified when a present,
+                            // non-Historyczny contractor with a non-blank equal Nip existed; no match
+                            // remains when an earlier contractor in this loop already archived it.
                             Contractor contractoprFromDb = this.listOfPresentContractors.Where(
-                                co => co.ContractorType != ContractorTypes.Historyczny && co.Nip != null && co.Nip.Equals(modifiedContractor.Nip)).First();
+                                co => co.ContractorType != ContractorTypes.Historyczny && co.Nip != null && co.Nip.Equals(modifiedContractor.Nip)).FirstOrDefault();
                             // The existing record is kept and marked Historyczny instead of being
                             // overwritten, and the backup version is then saved as a separate row.
-                            contractoprFromDb.ContractorType = ContractorTypes.Historyczny;
-                            contractorDao.UpdateContractor(contractoprFromDb, session);
+                            if (contractoprFromDb != null)
+                            {
+                                contractoprFromDb.ContractorType = ContractorTypes.Historyczny;
+                                contractorDao.UpdateContractor(contractoprFromDb, session);
+                            }
                             // Clearing Id makes NHibernate insert the backup object as a new row
                             // instead of updating the row with the backup's id.
                             modifiedContractor.Id = null;
