@@ -131,8 +131,10 @@ namespace CalteNix.Addax.Backups.Views
             this.PerformButton.IsEnabled = true;
 
             // Result is the bool returned by LoadBackup. False means the upgrade step failed and
-            // has already shown its message.
-            if (!(bool)runWorkerCompletedEventArgs.Result)
+            // has already shown its message; an error from reading the backup is shown here.
+            if (runWorkerCompletedEventArgs.Error != null)
+                InteractionHelper.ShowErrorMessage("Nie udało się odczytać kopii zapasowej: " + runWorkerCompletedEventArgs.Error.Message);
+            if (runWorkerCompletedEventArgs.Error != null || !(bool)runWorkerCompletedEventArgs.Result)
             {
                 this.Close();
             }
