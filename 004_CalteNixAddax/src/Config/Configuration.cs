@@ -50,8 +50,7 @@ namespace CalteNix.Addax.Config
                         {
                             configNodeDao = new ConfigNodeDao();
                             var rootNode = configNodeDao.GetAllConfigNodes();
-                            instance = new Configuration();
-                            instance.root = rootNode;
+                            instance = new Configuration { root = rootNode };
                             // At load time the flag is copied only when the node exists, so a
                             // missing node leaves the previous value untouched.
                             if (Root.HasChild("OfferItems"))
