@@ -80,8 +80,17 @@ namespace CalteNix.Addax.Config.Views.ViewModels
         {
             foreach (ConfigNode number in Config["DocumentsSettings"]["DocumentNumbers"].Children)
             {
+                ulong parsed;
+                if (!UInt64.TryParse(number.SimpleValue, out parsed))
+                {
+                    InteractionHelper.ShowErrorMessage(string.Format(ConfigStrings.SimpleValueException, number.Name, ConfigStrings.LongValueType));
+                    return false;
+                }
+            }
+            foreach (ConfigNode number in Config["DocumentsSettings"]["DocumentNumbers"].Children)
+            {
                 // The counter is only written when the edited value differs from the current one;
-                // a non-numeric value makes UInt64.Parse throw here.
+                // non-numeric values have been rejected above.
                 if (UInt64.Parse(number.SimpleValue) != counterService.GetCurrentValue(int.Parse(Encoding.UTF8.GetString(number.ExtendedValue))))
                     counterService.SetCurrentValue(int.Parse(Encoding.UTF8.GetString(number.ExtendedValue)), UInt64.Parse(number.SimpleValue));
                 number.SimpleValue = Encoding.UTF8.GetString(number.ExtendedValue);
@@ -123,8 +132,21 @@ namespace CalteNix.Addax.Config.Views.ViewModels
                 }
                 
                 InteractionHelper.ShowErrorMessage(string.Format(ConfigStrings.SimpleValueException, e.Source, expectedType));
-                // The nodes have already been put back into their stored form at this point, while
-                // the window stays open.
+                // The nodes were put into their stored form above; they are returned to their
+                // edited form since the window stays open.
+                foreach (ConfigNode number in Config["DocumentsSettings"]["DocumentNumbers"].Children)
+                {
+                    number.ExtendedValue = Encoding.UTF8.GetBytes(number.SimpleValue);
+                    number.SimpleValue = counterService.GetCurrentValue(int.Parse(Encoding.UTF8.GetString(number.ExtendedValue))).ToString();
+                }
+                foreach (ConfigNode type in Config["DocumentsSettings"]["ResetTypes"].Children)
+                {
+                    type.ExtendedValue = Encoding.UTF8.GetBytes(type.SimpleValue);
+                    type.SimpleValue = counterService.GetCurrentType(int.Parse(Encoding.UTF8.GetString(type.ExtendedValue))).ToString();
+                    type.ConfigValueType = typeof(ResetType).FullName;
+                }
+                Config["EmailConfiguration"]["EmailPassword"].ExtendedValue = Encoding.UTF8.GetBytes(Config["EmailConfiguration"]["EmailPassword"].SimpleValue);
+                Config["EmailConfiguration"]["EmailPassword"].SetValue(FileStreamEncryption.Decrypt((string)Config["EmailConfiguration"]["EmailPassword"].GetValue()));
                 return false;
             }
             // Only reached when every simple value matched its declared type.
