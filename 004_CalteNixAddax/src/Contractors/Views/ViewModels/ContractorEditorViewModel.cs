@@ -85,19 +85,27 @@ namespace CalteNix.Addax.Contractors.Views.ViewModels
                         InteractionHelper.ConfirmationType.Custom))
                         return false;
                 }
-                // Clearing the Id makes the edited data save as a new row, while the matching
-                // record is kept as an archived copy.
-                CurrentEntity.Id = null;
                 existingContractor.ContractorType = ContractorTypes.Archiwalny;
                 if (!InteractionHelper.
                          ShowConfirmationQuestion("", InteractionHelper.
                                                           ConfirmationType.Save))
                     return false;
+                // Clearing the Id makes the edited data save as a new row, while the matching
+                // record, and the edited one when it is another, are kept as archived copies.
+                var original = !InCreateMode && CurrentEntity.Id != existingContractor.Id
+                    ? contractorService.GetContractorById(CurrentEntity.Id.GetValueOrDefault()) : null;
+                CurrentEntity.Id = null;
                 // The insert and the archiving run in one transaction, so either both happen or
                 // neither does.
                 contractorService.SaveUpdateContractors(CurrentEntity, existingContractor);
                 UpdatesNotifier.PublishAdd(CurrentEntity);
                 UpdatesNotifier.PublishEdit((existingContractor));
+                if (original != null)
+                {
+                    original.ContractorType = ContractorTypes.Archiwalny;
+                    contractorService.UpdateContractor(original);
+                    UpdatesNotifier.PublishEdit(original);
+                }
             }
             else
             {
