@@ -262,6 +262,12 @@ namespace CalteNix.Addax.Contractors.Views.ViewModels
                 InteractionHelper.ShowErrorMessage(errorMessage);
                 return null;
             }
+            catch (IndexOutOfRangeException exception)
+            {
+                Log.Error(exception);
+                InteractionHelper.ShowErrorMessage(errorMessage);
+                return null;
+            }
             return import;
         }
 
