@@ -259,9 +259,9 @@ namespace CalteNix.Addax.Documents.Database
                     hPayment.DocumentType = (int)DocumentTypes.CashDocument;
                     hPayment.DocumentSubtype = (int)DocumentSubtypes.CashReceipt;
                     hPayment.DocumentNumber = counterDao.GetNextDocumentNumberAndMove((DocumentTypes)hPayment.DocumentType, hPayment.DocumentSubtype, session);
-                    // TotalPaidValue is still zero for the first payment type here, since the
-                    // running totals are increased only after the record is built.
-                    hPayment.TotalPaidValue = document.TotalPaidValue;
+                    // The running totals are increased only after the record is built, so this
+                    // payment type's amount is added here to include it.
+                    hPayment.TotalPaidValue = document.TotalPaidValue + paymentValue.PaymentValue;
                     
                     paymentDao.SavePayment(hPayment, session);
                     document.Documents.Add(hPayment);
