@@ -39,6 +39,8 @@ namespace CalteNix.Addax.Documents.Database
                 .Eager.Fetch(rec => rec.User)
                 .Eager.SingleOrDefault();
 
+            if (doc == null)
+                return null;
 
             // Documents derived from this one are loaded here, together with their own source
             // document, so they can be read outside the session.
@@ -208,8 +210,7 @@ namespace CalteNix.Addax.Documents.Database
                     .Fetch(pay => pay.SourceDocument).Eager
                     .Fetch(rec => rec.User).Eager
                     .OrderBy(re => re.CreationTime).Desc
-                    .JoinQueryOver<Contractor>(doc => doc.ReceiverContractor)
-                    .Where(con => con.Nip == contractor.Nip).List();
+                    .Where(re => re.ReceiverContractor == contractor).List();
 
                 return result;
             }
