@@ -157,9 +157,18 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
 
         public ICommand RefreshListCommand
         {
-            // Casts to BillList, so this only works while CurrentList is still the bill list and
-            // not the per-contractor list.
-            get { return new Microsoft.Expression.Interactivity.Core.ActionCommand(() => ((BillList)CurrentList).FetchBillsFromDb()); }
+            // The per-contractor list is refreshed by asking for the contractor's documents again.
+            get
+            {
+                return new Microsoft.Expression.Interactivity.Core.ActionCommand(() =>
+                {
+                    BillList bills = CurrentList as BillList;
+                    if (bills != null)
+                        bills.FetchBillsFromDb();
+                    else if (ConstraintContractor != null)
+                        ConstraintContractor = ConstraintContractor;
+                });
+            }
         }
 
         public ICommand CreateCorrectionCommand
