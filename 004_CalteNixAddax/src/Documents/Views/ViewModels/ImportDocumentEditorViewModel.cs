@@ -56,6 +56,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
         private ProductList productList;
         private IPlantService plantService;
         private IStockService stockService;
+        private Dictionary<int, DocumentPosition> positionsByRow = new Dictionary<int, DocumentPosition>();
 
         public ImportDocumentEditorViewModel(OfferItemList offerItemList, ProductList productList,
             DocumentEditorFactory documentEditorFactory, Func<OfferItemEditorView> createOfferItemEditor, IPlantService plantService, IStockService stockService)
@@ -454,6 +455,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             }
 
             CurrentEntity.Positions.Add(_position);
+            positionsByRow[CurrentRowNumber] = _position;
 
             // The discount carries over to the next position; everything else starts fresh.
             decimal discount = CreatedDocumentPosition.Discount;
@@ -524,9 +526,16 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             // A missing or non-positive quantity defaults to 1.
             CreatedDocumentPosition.Quantity = GeneratedDocumentPosition.Quantity > 0 ? GeneratedDocumentPosition.Quantity : 1;
 
-            // Needs at least two offer items; with fewer the index throws. A clear winner is
-            // selected, with up to 11 top matches as propositions.
-            if (_orderedList[0].Similarity > _orderedList[1].Similarity)
+            if (_orderedList.Count == 0)
+            {
+                SelectedOfferItem = null;
+                CurrentPropositions = _currentProposition;
+                return;
+            }
+
+            // A single offer item or a clear winner is selected, with up to 11 top matches as
+            // propositions.
+            if (_orderedList.Count == 1 || _orderedList[0].Similarity > _orderedList[1].Similarity)
             {
                 SelectedOfferItem = _orderedList[0];
                 for (int i = 0; i <= 10 && i < _orderedList.Count; i++)
@@ -586,10 +595,13 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             CurrentRowNumber--;
             AnalysedRowData.Rows.Clear();
             AnalysedRowData.Rows.Add(ImportedData.Rows[CurrentRowNumber].ItemArray);
+            GeneratedDocumentPosition = DocumentHelpers.GenerateDocumentPositionFromRow(AnalysedRowData, ColumnSchema);
+            GeneratedOfferItem = DocumentHelpers.GenerateOfferItem(AnalysedRowData, ColumnSchema, productList);
             AnalyseGeneratedDocumentPosition();
-            // Positions are indexed by row number, which holds only without a header row and with
-            // no skipped or ignored rows.
-            CopyValuesFromPosition(CurrentEntity.Positions[CurrentRowNumber]);
+            // The position confirmed for this row, if any, is loaded back.
+            DocumentPosition _rowPosition;
+            if (positionsByRow.TryGetValue(CurrentRowNumber, out _rowPosition))
+                CopyValuesFromPosition(_rowPosition);
         }
 
         /// <summary>
