@@ -66,6 +66,8 @@ namespace CalteNix.Addax.Exports.Helpers
                 var value = Enum.Parse(column.DataType, cellValue.ToString());
                 var enumName = value.ToString();
                 FieldInfo fi = column.DataType.GetField(enumName);
+                if (fi == null)
+                    return cellValue;
                 var localizedDescriptionAttributes = fi.GetCustomAttributes(typeof(LocalizedDescriptionAttribute), false);
                 var attribute = localizedDescriptionAttributes.OfType<LocalizedDescriptionAttribute>().FirstOrDefault();
                 // An enum member without a localized description keeps its raw value.
