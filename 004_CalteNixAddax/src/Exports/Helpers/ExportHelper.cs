@@ -199,7 +199,15 @@ namespace CalteNix.Addax.Exports.Helpers
                 string path = saveDoc.FileName;
                 if (File.Exists(path))
                 {
-                    File.Delete(path);
+                    try
+                    {
+                        File.Delete(path);
+                    }
+                    catch (IOException)
+                    {
+                        InteractionHelper.ShowErrorMessage("Nie można usunąć pliku. Sprawdź czy jest dostęp do pliku i czy nie jest on aktualnie używany.");
+                        return;
+                    }
                 }
 
                 ExportParameters exportParameters = new ExportParameters { Title = title };
@@ -365,12 +373,23 @@ namespace CalteNix.Addax.Exports.Helpers
         private void ExportToExcelCompleted(object sender, RunWorkerCompletedEventArgs runWorkerCompletedEventArgs)
         {
             InteractionHelper.HideProgressView();
+            if (runWorkerCompletedEventArgs.Error != null)
+            {
+                InteractionHelper.ShowErrorMessage("Eksport nie powiódł się: " + runWorkerCompletedEventArgs.Error.Message);
+                return;
+            }
             InteractionHelper.ShowStatusWindow("Eksport zakończony");
         }
 
         private void ExportToPdfCompleted(object sender, RunWorkerCompletedEventArgs runWorkerCompletedEventArgs)
         {
-            // The progress view is hidden only when a path came back.
+            if (runWorkerCompletedEventArgs.Error != null)
+            {
+                InteractionHelper.HideProgressView();
+                InteractionHelper.ShowErrorMessage("Eksport nie powiódł się: " + runWorkerCompletedEventArgs.Error.Message);
+                return;
+            }
+            // Otherwise the progress view is hidden only when a path came back.
             if (runWorkerCompletedEventArgs.Result != null)
             {
                 PrintPreviewView previewView = createPreviewPrintView();
