@@ -63,7 +63,7 @@ namespace CalteNix.Addax.Helpers
                 {
                     Console.Out.WriteLine(
                         "Nie można załadować pliku konfiguracyjnego. Sprawdź lokację pliku lub jego poprawność. Niektóre funkcje mogą nie działać poprawnie.");
-                    logger.Error("On init", ex);
+                    (logger ?? LogManager.GetLogger(typeof(DatabaseFunc))).Error("On init", ex);
                     throw;
                 }
             }
