@@ -40,7 +40,7 @@ namespace CalteNix.Addax.Helpers
             int size = photoImage.PixelHeight * stride;
             byte[] sourcePixelData = new byte[size];
             // Copy source image pixels to the data array
-            photoImage.CopyPixels(sourcePixelData, stride, 0);
+            new FormatConvertedBitmap(photoImage, PixelFormats.Pbgra32, null, 0).CopyPixels(sourcePixelData, stride, 0);
 
             int height = 250;
             if (photoImage.PixelHeight < height) height = photoImage.PixelHeight;
