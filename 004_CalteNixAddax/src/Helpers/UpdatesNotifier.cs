@@ -33,11 +33,9 @@ namespace CalteNix.Addax.Helpers
 		public static void PublishAdd<T>(T addedObject, bool notifyServer = true)
 			where T : Entity
 		{
-			if (!RegisteredAddActionsDictionary.ContainsKey(typeof(T)))
-				return;
-
 			// Subscribers run in registration order before the server call. An exception in one
 			// stops the rest and the server notice.
+			if (RegisteredAddActionsDictionary.ContainsKey(typeof(T)))
 			foreach (var item in RegisteredAddActionsDictionary[typeof(T)].OfType<NotifyItem<T>>())
 			{
 				item.CallbackAction.Invoke(addedObject, false);
@@ -87,9 +85,7 @@ namespace CalteNix.Addax.Helpers
 		public static void PublishEdit<T>(T editedObject, bool notifyServer = true, bool wholeList = false)
 			where T : Entity
 		{
-			if (!RegisteredEditActionsDictionary.ContainsKey(typeof(T)))
-				return;
-
+			if (RegisteredEditActionsDictionary.ContainsKey(typeof(T)))
 			foreach (var item in RegisteredEditActionsDictionary[typeof(T)].OfType<NotifyItem<T>>())
 			{
 				// Only edits pass wholeList through to the subscribers. Add and delete subscribers
@@ -121,9 +117,7 @@ namespace CalteNix.Addax.Helpers
 		public static void PublishDeleted<T>(T deletedObject, bool notifyServer = true)
 			where T : Entity
 		{
-			if (!RegisteredDeleteActionsDictionary.ContainsKey(typeof(T)))
-				return;
-
+			if (RegisteredDeleteActionsDictionary.ContainsKey(typeof(T)))
 			foreach (var item in RegisteredDeleteActionsDictionary[typeof(T)].OfType<NotifyItem<T>>())
 			{
 				item.CallbackAction.Invoke(deletedObject, false);
