@@ -20,9 +20,9 @@ namespace CalteNix.Addax.InterfaceTools
 
         public static DataTable LoadDataFromExcelFile(string fileToImport)
         {
-            // The comparison is case-sensitive, so ".XLS" and every other extension go to the xlsx
-            // reader.
-            if (Path.GetExtension(fileToImport) == ".xls")
+            // The comparison ignores case, so ".xls" in any case goes to the legacy reader and every
+            // other extension goes to the xlsx reader.
+            if (string.Equals(Path.GetExtension(fileToImport), ".xls", StringComparison.OrdinalIgnoreCase))
                 return LoadDataFromXlsFile(fileToImport);
             return LoadDataFromXlsxFile(fileToImport);
         }
@@ -108,6 +108,13 @@ namespace CalteNix.Addax.InterfaceTools
                 Log.Error(ex);
                 return null;
             }
+            catch (Exception ex)
+            {
+                InteractionHelper.ShowErrorMessage(
+                    "Nie można odczytać pliku. Wybierz poprawny plik arkusza kalkulacyjnego.");
+                Log.Error(ex);
+                return null;
+            }
             return dt;
         }
 
@@ -130,11 +137,13 @@ namespace CalteNix.Addax.InterfaceTools
                         HSSFRow row = (HSSFRow)rows.Current;
                         // Columns are built once, from the cell count of the first row the
                         // enumerator returns.
-                        if (columnIndex == 1)
+                        if (columnIndex == 1 && dt.Columns.Count == 0)
                         {
-                            // Throws if the first cell of that row is missing, and only
-                            // IOException is caught here.
-                            row.GetCell(columnIndex-1).SetCellType(CellType.String);
+                            // The first cell of that row may be missing, so it is only
+                            // converted when present.
+                            ICell firstCell = row.GetCell(columnIndex-1);
+                            if (firstCell != null)
+                                firstCell.SetCellType(CellType.String);
                             foreach (ICell unused in row.Cells)
                             {
                                 DataColumn column = new DataColumn() { Caption = columnIndex.ToString(), DataType = typeof(string) };
@@ -167,6 +176,13 @@ namespace CalteNix.Addax.InterfaceTools
                 Log.Error(ex);
                 InteractionHelper.ShowErrorMessage(
                     "Nie można otworzyć pliku. Sprawdź czy jest otwarty w innym programie i czy jest do niego dostęp.");
+                return null;
+            }
+            catch (Exception ex)
+            {
+                InteractionHelper.ShowErrorMessage(
+                    "Nie można odczytać pliku. Wybierz poprawny plik arkusza kalkulacyjnego.");
+                Log.Error(ex);
                 return null;
             }
             return dt;
