@@ -212,8 +212,8 @@ namespace CalteNix.Addax.Offers.Views.ViewModels {
                 }
                 // Names match case-insensitively, ignoring apostrophes and spaces, so "O'Brien X"
                 // equals "obrienx". SingleOrDefault throws InvalidOperationException when two
-                // catalogue names normalise to the same value, and that exception is not caught
-                // here.
+                // catalogue names normalise to the same value, and that exception is reported as
+                // an error for the row.
                 var product = productList.Items.SingleOrDefault(pr => pr.ProductName.ToLower().Replace("'", "").Replace(" ", "") == productName.ToLower().Replace("'", "").Replace(" ", ""));
                 if (product == null) { unknownProducts.Add(productName); continueImport = true; return null; }
                 offerItem.Product = product;
@@ -246,6 +246,16 @@ namespace CalteNix.Addax.Offers.Views.ViewModels {
             }
             catch (FormatException fe) {
                 Log.Error(fe);
+                InteractionHelper.ShowErrorMessage(imessage);
+                return null;
+            }
+            catch (InvalidOperationException ioe) {
+                Log.Error(ioe);
+                InteractionHelper.ShowErrorMessage(imessage);
+                return null;
+            }
+            catch (IndexOutOfRangeException ie) {
+                Log.Error(ie);
                 InteractionHelper.ShowErrorMessage(imessage);
                 return null;
             }
