@@ -72,6 +72,9 @@ namespace CalteNix.Addax.Offers.Views.ViewModels
                     {
                         RaisePropertyChanged(CurrentListProperty);
                         CurrentView = new CollectionViewSource { Source = CurrentList.Items };
+                        if (additionalFilter != null)
+                            additionalFilter.UsedView = CurrentView;
+                        categoriesFilter.UsedView = CurrentView;
                     }
 
                 };
@@ -87,8 +90,8 @@ namespace CalteNix.Addax.Offers.Views.ViewModels
             {
                 PlantAdditionalFilteringControl = plantAdditionalFilter.FilterControl;
                 additionalFilter = plantAdditionalFilter;
-                // The plant and category filters get the view that exists now; after a later Items
-                // swap they still hold this one.
+                // The plant and category filters get the view that exists now; a later Items
+                // swap hands them the new one.
                 additionalFilter.UsedView = CurrentView;
             }
             categoriesFilter.UsedView = CurrentView;
@@ -231,7 +234,7 @@ namespace CalteNix.Addax.Offers.Views.ViewModels
                     {
                         // In server mode, other clients are notified using the first item's id,
                         // which is sent only when the list is not empty.
-                        if (ApplicationContext.InServerMode && CurrentList.Items.Count > 0)
+                        if (a.Error == null && ApplicationContext.InServerMode && CurrentList.Items.Count > 0)
                         {
                             ServiceCallHelper.UpdatePerformed(EntityTypes.OfferItem, CurrentList.Items[0].Id.GetValueOrDefault(), false, false, true);
                         }
@@ -240,6 +243,12 @@ namespace CalteNix.Addax.Offers.Views.ViewModels
                 backWorker.RunWorkerCompleted += (send, conplArg) =>
                     {
                         InteractionHelper.HideProgressView();
+                        if (conplArg.Error != null)
+                        {
+                            IsOfferReadOnly = !IsOfferReadOnly;
+                            InteractionHelper.ShowErrorMessage("Nie udało się zapisać zmian: " + conplArg.Error.Message);
+                            return;
+                        }
                         InteractionHelper.ShowStatusWindow("Zapisano");
                     };
 
