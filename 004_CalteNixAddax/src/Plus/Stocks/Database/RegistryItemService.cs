@@ -33,6 +33,8 @@ namespace CalteNix.Addax.Plus.Stocks.Database
 			{
 				result = registryItemDao.GetRegistryItemByStock(stock, session);
 			}
+			if (result == null)
+				return null;
 			// Decryption runs after the session is closed, so the product must already be loaded;
 			// the name is read from the passed stock's product but written to the loaded one.
 			result.Stock.OfferItem.Product.ProductName = FileStreamEncryption.Decrypt(stock.OfferItem.Product.ProductName);
