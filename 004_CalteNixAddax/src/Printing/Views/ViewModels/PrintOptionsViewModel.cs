@@ -188,6 +188,8 @@ namespace CalteNix.Addax.Printing.Views.ViewModels
             if (this.CurrentEntity == null) //only if no document currently active (for instance open from warehouse panel)
                 this.CurrentEntity = this.billService.GetById(this.DocumentsToPrint.First().Id.GetValueOrDefault());
             var currentFileName = this.CreatePrintFile();
+            if (currentFileName == null)
+                return;
             // A null file name falls back to "dokument" as the suggested name.
             var filename = Path.GetFileNameWithoutExtension(currentFileName) ?? "dokument";
             var saveFileDialog = new Microsoft.Win32.SaveFileDialog()
@@ -291,12 +293,25 @@ namespace CalteNix.Addax.Printing.Views.ViewModels
         public void PrintPdfFile(string printFileName)
         {
             var backgroundWorker = new System.ComponentModel.BackgroundWorker { WorkerReportsProgress = false };
-            backgroundWorker.DoWork += this.BgPerformPrint;
+            Exception error = null;
+            backgroundWorker.DoWork += (s, e) =>
+            {
+                try
+                {
+                    this.BgPerformPrint(s, e);
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+            };
             backgroundWorker.RunWorkerAsync(printFileName);
 
             // Waits five seconds per copy so that copies go out one after another instead of
             // starting several reader processes at once; the caller's thread is blocked meanwhile.
             System.Threading.Thread.Sleep(5000);
+            if (error != null)
+                throw error;
         }
 
         private void BgPerformPrint(object sender, System.ComponentModel.DoWorkEventArgs doWorkEventArgs)
