@@ -17,6 +17,8 @@ namespace CalteNix.Addax.Tests
     {
         public ILifetimeScope Scope { get; set; }
 
+        private static bool languageMetadataOverridden;
+
         [SetUp]
         public void SetUp()
         {
@@ -26,11 +28,15 @@ namespace CalteNix.Addax.Tests
 
             var cultureXmlLanguage = XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag);
 
-            // Overriding this metadata is allowed only once per AppDomain, so a second SetUp in
-            // the same run throws here.
-            FrameworkElement.LanguageProperty.OverrideMetadata(
-                    typeof(FrameworkElement),
-                    new FrameworkPropertyMetadata(cultureXmlLanguage));
+            // Overriding this metadata is allowed only once per AppDomain, so it is done only on
+            // the first SetUp in the same run.
+            if (!languageMetadataOverridden)
+            {
+                FrameworkElement.LanguageProperty.OverrideMetadata(
+                        typeof(FrameworkElement),
+                        new FrameworkPropertyMetadata(cultureXmlLanguage));
+                languageMetadataOverridden = true;
+            }
 
             var builder = new ContainerBuilder();
 
