@@ -291,7 +291,7 @@ namespace CalteNix.Addax.Users
                 {
                     try
                     {
-                        var queryString = "Delete from Document_Position dp where dp.Document_ID=NULL";
+                        var queryString = "Delete from Document_Position dp where dp.Document_ID IS NULL";
                         var query = session.CreateSQLQuery( queryString );
                         query.UniqueResult();
 
