@@ -94,7 +94,7 @@ namespace CalteNix.Addax.Views.TopMenuItems
                         new XElement("ListaElementów")
                     );
                     // An exception thrown here ends the work and reaches ExportCompleted in its
-                    // Error property, which is not checked.
+                    // Error property, where it is reported.
                     xRoot.Save(fileName);
                 };
                 //Ustawienie akcji wykonywanej gdy praca zakończy się
@@ -109,12 +109,17 @@ namespace CalteNix.Addax.Views.TopMenuItems
 
        
         /// <summary>
-        /// Runs after the work ends, with or without error, and reports completion each time.
+        /// Runs after the work ends, with or without error, and reports the error or completion.
         /// </summary>
         private void ExportCompleted(object sender, RunWorkerCompletedEventArgs runWorkerCompletedEventArgs)
         {
             //Gdy proces zakończy się należy wizualny pasek ukryć
             InteractionHelper.HideProgressView();
+            if (runWorkerCompletedEventArgs.Error != null)
+            {
+                MessageBox.Show(runWorkerCompletedEventArgs.Error.Message);
+                return;
+            }
             //by wyświetlić komunikat o ukończeniu eksportu
             InteractionHelper.ShowStatusWindow("Eksport zakończony", null);
         }
