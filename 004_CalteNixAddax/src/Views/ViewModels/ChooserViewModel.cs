@@ -121,15 +121,25 @@ namespace CalteNix.Addax.Views.ViewModels
             get { return documentList; }
             set
             {
-                // Newest documents come first. The table is not cleared and no suffix is added, so
-                // a repeated display string, or one already in the table, makes Hashtable.Add
-                // throw.
+                // Newest documents come first; repeated display strings get the same numbered
+                // suffix as contractors.
                 documentList = value.OrderByDescending(doc => doc.CreationTime).ToList();
                 VisibleObjects = new List<string>();
+                objectsTable.Clear();
                 foreach (var doc in documentList)
                 {
-                    objectsTable.Add(doc + "", doc);
-                    visibleObjects.Add(doc + "");
+                    if (ObjectsTable.ContainsKey(doc + ""))
+                    {
+                        int i = 2;
+                        while (objectsTable.ContainsKey(doc + "(" + i + ")")) i++;
+                        objectsTable.Add(doc + "(" + i + ")", doc);
+                        visibleObjects.Add(doc + "(" + i + ")");
+                    }
+                    else
+                    {
+                        objectsTable.Add(doc + "", doc);
+                        visibleObjects.Add(doc + "");
+                    }
                 }
                 RaisePropertyChanged(DocumentListProperty);
                 RaisePropertyChanged(VisibleObjectsProperty);
@@ -141,14 +151,24 @@ namespace CalteNix.Addax.Views.ViewModels
             get { return documentPostitionList; }
             set
             {
-                // Positions are ordered by PositionNumber; as with documents, the table is not
-                // cleared and keys are not de-duplicated.
+                // Positions are ordered by PositionNumber and numbered like documents.
                 documentPostitionList = value.OrderBy(doc => doc.PositionNumber).ToList();
                 VisibleObjects = new List<string>();
+                objectsTable.Clear();
                 foreach (var doc in documentPostitionList)
                 {
-                    objectsTable.Add(doc + "", doc);
-                    visibleObjects.Add(doc + "");
+                    if (ObjectsTable.ContainsKey(doc + ""))
+                    {
+                        int i = 2;
+                        while (objectsTable.ContainsKey(doc + "(" + i + ")")) i++;
+                        objectsTable.Add(doc + "(" + i + ")", doc);
+                        visibleObjects.Add(doc + "(" + i + ")");
+                    }
+                    else
+                    {
+                        objectsTable.Add(doc + "", doc);
+                        visibleObjects.Add(doc + "");
+                    }
                 }
                 // This raises the name "DocumentPostitionList", not the property name
                 // DocumentPositionList.
@@ -272,15 +292,25 @@ namespace CalteNix.Addax.Views.ViewModels
             get { return productList; }
             set
             {
-                // Products are added without a suffix, so two products with the same display
-                // string make Hashtable.Add throw.
+                // Products with the same display string get the same numbered suffix as
+                // contractors.
                 productList = value.OrderBy(pl => pl.ProductName).ToList();
                 VisibleObjects = new List<string>();
                 objectsTable.Clear();
                 foreach (var product in productList)
                 {
-                    objectsTable.Add(product + "", product);
-                    visibleObjects.Add(product + "");
+                    if (ObjectsTable.ContainsKey(product + ""))
+                    {
+                        int i = 2;
+                        while (objectsTable.ContainsKey(product + "(" + i + ")")) i++;
+                        objectsTable.Add(product + "(" + i + ")", product);
+                        visibleObjects.Add(product + "(" + i + ")");
+                    }
+                    else
+                    {
+                        objectsTable.Add(product + "", product);
+                        visibleObjects.Add(product + "");
+                    }
                 }
                 RaisePropertyChanged(ProductListProperty);
                 RaisePropertyChanged(VisibleObjectsProperty);
