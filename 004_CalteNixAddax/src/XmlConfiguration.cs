@@ -22,9 +22,12 @@ namespace CalteNix.Addax
             var list = ((XmlElement)doc.GetElementsByTagName( "Properties" )[0]);
             parameters = new Dictionary<string, string>();
             // Children of the first Properties element become parameters. A duplicate name makes
-            // Add throw, and a comment node fails the XmlElement cast, so Init aborts.
-            foreach( XmlElement el in list.ChildNodes )
+            // Add throw, so Init aborts; comments and other non-element nodes are skipped.
+            foreach( XmlNode node in list.ChildNodes )
             {
+                XmlElement el = node as XmlElement;
+                if( el == null )
+                    continue;
                 parameters.Add( el.Name, el.InnerText );
             }
         }

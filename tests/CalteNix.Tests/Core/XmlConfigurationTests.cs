@@ -46,13 +46,14 @@ namespace CalteNix.Tests.Core
         }
 
         [Test]
-        public void DuplicateNamesAndCommentsStopInit()
+        public void DuplicateNamesStopInitAndCommentsAreSkipped()
         {
             File.WriteAllText(path, "<Configuration><Properties><ServerIp>a</ServerIp><ServerIp>b</ServerIp></Properties></Configuration>");
             Assert.Throws<ArgumentException>(() => XmlConfiguration.Init(path));
 
             File.WriteAllText(path, "<Configuration><Properties><!-- serwer --><ServerIp>a</ServerIp></Properties></Configuration>");
-            Assert.Throws<InvalidCastException>(() => XmlConfiguration.Init(path));
+            XmlConfiguration.Init(path);
+            Assert.That(XmlConfiguration.get(Constants.ServerIp), Is.EqualTo("a"));
         }
     }
 }
