@@ -85,7 +85,7 @@ namespace CalteNix.Addax.Entities
             List<PropertyInfo> properties = GetType().GetProperties().Where(pr => !pr.Name.Equals(IdProperty)).Where(IsBusinessCompared).
                                                               Where(pr => !(typeof(Entity).IsAssignableFrom(pr.PropertyType))).ToList();
             // Plain values must both be null or be equal by Equals on this side's value.
-            if (!properties.Where(pi => pi.PropertyType.GetGenericArguments().Length == 0).
+            if (!properties.Where(pi => pi.PropertyType.GetGenericArguments().Length == 0 || Nullable.GetUnderlyingType(pi.PropertyType) != null).
                 All(pi => pi.GetValue(this, null) == null && pi.GetValue(other, null) == null ||
                     pi.GetValue(this, null) != null && pi.GetValue(this, null).Equals(pi.GetValue(other, null))))
                 return false;
@@ -124,6 +124,8 @@ namespace CalteNix.Addax.Entities
             // The same instance, or two nulls, counts as equal.
             if (enumerable == otherEnumerable)
                 return true;
+            if (enumerable == null || otherEnumerable == null)
+                return false;
 
             var enumerator = enumerable.GetEnumerator();
             var otherEnumerator = otherEnumerable.GetEnumerator();
@@ -155,6 +157,11 @@ namespace CalteNix.Addax.Entities
         {
             IEnumerable<Entity> enumerable = collection as IEnumerable<Entity>;
             IEnumerable<Entity> otherEnumerable = otherCollection as IEnumerable<Entity>;
+
+            if (enumerable == otherEnumerable)
+                return true;
+            if (enumerable == null || otherEnumerable == null)
+                return false;
 
             // Counts are compared first, so the loop below can step the second sequence without
             // checking whether it ran out.

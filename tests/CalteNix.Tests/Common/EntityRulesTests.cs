@@ -76,5 +76,17 @@ namespace CalteNix.Tests.Common
             Assert.That(stock(1, "Acer palmatum").BusinessEquals(stock(2, "Acer palmatum")), Is.True);
             Assert.That(stock(1, "Acer palmatum").BusinessEquals(stock(2, "Acer rubrum")), Is.False);
         }
+
+        /// <summary>
+        /// The stock import finds changed stock levels through their nullable values, and an
+        /// entity whose list is missing differs from one that holds a list.
+        /// </summary>
+        [Test]
+        public void NullableValuesAndMissingListsMakeEntitiesDiffer()
+        {
+            Assert.That(new Stock { Quantity = 4, MinimalQuantity = 1 }.BusinessEquals(new Stock { Quantity = 4, MinimalQuantity = 5 }), Is.False);
+            Assert.That(new Plant { FlowerTimeList = new System.Collections.Generic.List<int> { 1 } }.BusinessEquals(new Plant()), Is.False);
+            Assert.That(new Document { Positions = null }.BusinessEquals(new Document()), Is.False);
+        }
     }
 }
