@@ -102,11 +102,12 @@ namespace CalteNix.Addax.PlantsManagement.Backups
                     // other handlers.
                     backgroundWorker.ReportProgress(80, string.Format("Import zmienionych projektów stron"));
 
+                    IList<PageProject> presentPageProjects = pageProjectService.GetAllProjects();
                     foreach (var pageProject in modifiedPageProjects)
                     {
-                        // Single throws if no backup project or more than one has this name, which
+                        // Single throws if no present project or more than one has this name, which
                         // rolls the whole batch back.
-                        var dboundPageProject = listOfPageProjects.Single(co => co.Name.Equals(pageProject.Name));
+                        var dboundPageProject = presentPageProjects.Single(co => co.Name.Equals(pageProject.Name));
                         // Reusing the stored Id makes the save overwrite the existing record
                         // instead of inserting a copy.
                         pageProject.Id = dboundPageProject.Id;
@@ -119,9 +120,10 @@ namespace CalteNix.Addax.PlantsManagement.Backups
 
                     backgroundWorker.ReportProgress(85, string.Format("Import zmienionych projektów etykiet"));
 
+                    IList<LabelProject> presentLabelProjects = labelProjectService.GetAllProjects();
                     foreach (var labelProject in modifiedLabelProjects)
                     {
-                        var dboundLabelProject = listOfLabelProjects.Single(co => co.Name.Equals(labelProject.Name));
+                        var dboundLabelProject = presentLabelProjects.Single(co => co.Name.Equals(labelProject.Name));
                         labelProject.Id = dboundLabelProject.Id;
                         ldao.SaveLabelProjectXml(labelProject, session);
                     }
