@@ -97,7 +97,17 @@ namespace CalteNix.Addax.Products.Views.ViewModels
                 currentlyParsedRow++;
             }
 
-            var product = CreateProduct(row);
+            Plant product;
+            try
+            {
+                product = CreateProduct(row);
+            }
+            catch (System.IndexOutOfRangeException ioORe)
+            {
+                Log.Error(ioORe);
+                InteractionHelper.ShowErrorMessage("Zadeklarowany numer kolumny wykroczył poza dostępną ilość kolumn. Należy sprawdzić numery kolumn w polach czy zostały wprowadzone poprawnie.");
+                return;
+            }
 
             var view = this.createProductEditorView();
             view.SetPlantForEdit(product);
@@ -116,6 +126,8 @@ namespace CalteNix.Addax.Products.Views.ViewModels
                 currentlyParsedRow++;
             }
 
+            try
+            {
             while (rowsEnumerator.MoveNext())
             {
                 var product = CreateProduct((DataRow) rowsEnumerator.Current);
@@ -127,6 +139,13 @@ namespace CalteNix.Addax.Products.Views.ViewModels
                 currentlyParsedRow++;
             }
             
+            }
+            catch (System.IndexOutOfRangeException ioORe)
+            {
+                Log.Error(ioORe);
+                InteractionHelper.ShowErrorMessage("Zadeklarowany numer kolumny wykroczył poza dostępną ilość kolumn. Należy sprawdzić numery kolumn w polach czy zostały wprowadzone poprawnie.");
+                return;
+            }
             if (!InteractionHelper.ShowConfirmationQuestion("Czy kontynuować import?", InteractionHelper.ConfirmationType.YesNo))
                 return;
 
