@@ -126,7 +126,7 @@ namespace CalteNix.Addax.PlantsManagement.Controls
             set { SetValue(NumOnSqrProperty, value); }
         }
         /// <summary>
-        /// Besides the count text, this also writes the count into distanceFrom and amountTopBlock,
+        /// Besides the count text, this also refreshes distanceFrom and amountTopBlock from DistanceFrom,
         /// without changing the top block's visibility.
         /// </summary>
         private static void UpdateNumOnSqr(DependencyObject obj, DependencyPropertyChangedEventArgs e)
@@ -137,7 +137,7 @@ namespace CalteNix.Addax.PlantsManagement.Controls
                 (obj as PlantPlacing).amountBlock.Text = (obj as PlantPlacing).numberOnArea.ToString();
             }
 
-            (obj as PlantPlacing).distanceFrom = (int)e.NewValue;
+            (obj as PlantPlacing).distanceFrom = (obj as PlantPlacing).DistanceFrom;
             (obj as PlantPlacing).amountTopBlock.Text = (obj as PlantPlacing).distanceFrom.ToString();
         }
     }
