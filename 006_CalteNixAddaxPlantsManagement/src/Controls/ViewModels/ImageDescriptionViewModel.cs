@@ -366,8 +366,11 @@ namespace CalteNix.Addax.PlantsManagement.Controls.ViewModels
                 RaisePropertyChanged(NumOnSqrProperty);
                 RaisePropertyChanged(ContentPlantProperty);
                 RaisePropertyChanged(ConfigurationProperty);
-                // The moisture icons (Dry, Wet, VeryWet, Flooded) are not raised here, so they
-                // refresh only when the configuration changes.
+                RaisePropertyChanged(DryProperty);
+                RaisePropertyChanged(WetProperty);
+                RaisePropertyChanged(VeryWetProperty);
+                RaisePropertyChanged(FloodedProperty);
+                RaisePropertyChanged(ShapeVisibilityProperty);
                 RaisePropertyChanged(ShapeImageProperty);
             }
         }
@@ -455,6 +458,7 @@ namespace CalteNix.Addax.PlantsManagement.Controls.ViewModels
                                                           if (args.PropertyName == "FlowerVisible") RaisePropertyChanged(FlowersProperty);
                                                           if (args.PropertyName == "FruitVisible") RaisePropertyChanged(FruitsProperty);
                                                           if (args.PropertyName == "DistanceVisible") RaisePropertyChanged(DistanceProperty);
+                                                          if (args.PropertyName == "ShapeVisible") RaisePropertyChanged(ShapeVisibilityProperty);
                                                           // The moisture icons and the general properties are
                                                           // raised for every configuration change, whatever
                                                           // property name came in.
