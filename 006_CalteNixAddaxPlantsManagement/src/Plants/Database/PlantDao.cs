@@ -30,8 +30,9 @@ namespace CalteNix.Addax.PlantsManagement.Plants.Database
                 .TransformUsing((IResultTransformer)Transformers.DistinctRootEntity)
                 .SingleOrDefault<Plant>();
 
-            // SingleOrDefault returns null when no plant has this id, and these calls would then
-            // throw.
+            // SingleOrDefault returns null when no plant has this id, and that null is returned
+            // as is.
+            if (plant == null) return null;
             plant.SortPictures();
             removeRedundantObjects(plant);
             return plant;
