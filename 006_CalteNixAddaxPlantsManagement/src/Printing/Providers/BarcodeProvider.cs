@@ -182,11 +182,12 @@ namespace CalteNix.Addax.PlantsManagement.Printing.Providers
                 data = value;
 
                 // Only an offer code of exactly 13 digits reaches the encoder; 12 digits, or any
-                // space or letter, keeps the current picture.
+                // space or letter, shows the placeholder.
                 System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("^[0-9]{13}$");
 
                 // Blank or whitespace codes skip encoding; both notifications are raised
                 // regardless.
+                ((Image)((Border)Content.Content).Child).Source = new BitmapImage(new Uri("pack://application:,,,/CalteNix.Addax;component/Images/barCode.png"));
                 if (!string.IsNullOrWhiteSpace(data.OfferCode))
                 {
                     if (regex.Match(data.OfferCode).Success)
