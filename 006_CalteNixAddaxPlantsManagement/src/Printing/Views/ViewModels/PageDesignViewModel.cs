@@ -134,6 +134,7 @@ namespace CalteNix.Addax.PlantsManagement.Printing.Views.ViewModels
 						InteractionHelper.ConfirmationType.YesNo))
 				{
 					pageProjectService.DeletePageProject(CurrentEntity.Name);
+					PageProjectNames = pageProjectService.GetListOfNames();
 					InteractionHelper.ShowStatusWindow(DisplayingWindow, InteractionHelper.ConfirmationType.Yes, null);
 					// Only the name is cleared. The other fields stay so they can be saved as a
 					// new sheet.
@@ -189,9 +190,11 @@ namespace CalteNix.Addax.PlantsManagement.Printing.Views.ViewModels
 			var doc = page_visual.CreateXmlDescription();
 			if (overwrite_warning)
 			{
-				// Overwriting looks up the record by Id, not by name. If the name belongs to
-				// another record and this entity has no Id, the lookup is for Id 0.
-				var page = pageProjectService.GetPageProject(CurrentEntity.Id ?? 0);
+				// Overwriting looks up the record by name when the name is taken, otherwise by Id.
+				// If no record has that Id any more, a new one is stored.
+				var page = pageProjectService.ExistProjectName(CurrentEntity.Name)
+					? pageProjectService.GetPageProject(CurrentEntity.Name)
+					: pageProjectService.GetPageProject(CurrentEntity.Id ?? 0) ?? new PageProject();
 				page.Xml = doc.OuterXml;
 				page.Name = CurrentEntity.Name;
 				pageProjectService.SavePageProject(page);
