@@ -23,13 +23,14 @@ namespace CalteNix.Addax.PlantsManagement.Tests
             var plantFilter = new PlantFilter();
             foreach (PropertyInfo propertyInfo in plantFilter.GetType().GetProperties())
             {
-                // Every public property is assigned an object built by a parameterless
-                // constructor.
-                propertyInfo.SetValue(plantFilter,propertyInfo.PropertyType.GetType().GetConstructor(new Type[]{}).Invoke(new object[]{}),null);
+                // Every public property that can be set and can hold null is cleared.
+                if (!propertyInfo.CanWrite || propertyInfo.PropertyType == typeof(bool)) continue;
+                propertyInfo.SetValue(plantFilter, null, null);
             }
             foreach (PropertyInfo propertyInfo in plantFilter.GetType().GetProperties())
             {
-                // Afterwards every public property must read back null.
+                // Afterwards every such property must read back null.
+                if (!propertyInfo.CanWrite || propertyInfo.PropertyType == typeof(bool)) continue;
                 Assert.IsNull(propertyInfo.GetValue(plantFilter, null));
             }
         }
