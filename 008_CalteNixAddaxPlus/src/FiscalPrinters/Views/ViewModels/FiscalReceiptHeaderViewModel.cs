@@ -34,22 +34,21 @@ namespace CalteNix.Addax.Plus.FiscalPrinters.Views.ViewModels
             ReceiptHeader = CurrentEntity.GetHeader();
             string[] splitLines = ReceiptHeader.Split('\n');
 
-            // GetHeaderLine already sets Line2Text to Line5Text with 0x0E removed, but the
-            // assignments below then overwrite them with the raw split text, which may still
-            // contain 0x0E.
+            // GetHeaderLine already sets Line2Text to Line5Text with 0x0E removed, and the
+            // assignments below set the same values, also with 0x0E removed.
             GetHeaderLine(splitLines);
 
             if (splitLines.Length > 1)
-                Line2Text = splitLines[1];
+                Line2Text = splitLines[1].Replace("\x0E", "");
 
             if (splitLines.Length > 2)
-                Line3Text = splitLines[2];
+                Line3Text = splitLines[2].Replace("\x0E", "");
 
             if (splitLines.Length > 3)
-                Line4Text = splitLines[3];
+                Line4Text = splitLines[3].Replace("\x0E", "");
 
             if (splitLines.Length > 4)
-                Line5Text = splitLines[4];
+                Line5Text = splitLines[4].Replace("\x0E", "");
         }
         #endregion GetHeaderFromPrinter
         #endregion methods
