@@ -246,7 +246,14 @@ namespace CalteNix.Addax.Plus.Invoices.Views.ViewModels
         {
             get
             {
-                return new ActionCommand(() => ((InvoiceList)CurrentList).FetchBillsFromDb());
+                return new ActionCommand(() =>
+                {
+                    InvoiceList invoiceList = CurrentList as InvoiceList;
+                    if (invoiceList != null)
+                        invoiceList.FetchBillsFromDb();
+                    else if (ConstraintContractor != null)
+                        ConstraintContractor = ConstraintContractor;
+                });
             }
         }
 
