@@ -156,9 +156,12 @@ namespace CalteNix.Addax.Plus.Receipts.Views.ViewModels
                 return;
             }
 
-            // This exit skips Disconnect, unlike the other failure path above.
+            // This exit calls Disconnect, like the other failure path above.
             if (!fiscalPrinter.PreparePrinter())
+            {
+                fiscalPrinter.Disconnect();
                 return;
+            }
 
             // Reloads the receipt from the database so the saved PrintTime applies to current data
             // rather than the grid copy.
