@@ -269,7 +269,7 @@ namespace CalteNix.Addax.Plus.Stocks.Views.ViewModels
                             // In server mode other clients are notified through the id of the
                             // first item only; an empty list sends nothing, and a null id is sent
                             // as 0.
-                            if (ApplicationContext.InServerMode && CurrentList.Items.Count > 0)
+                            if (a.Error == null && ApplicationContext.InServerMode && CurrentList.Items.Count > 0)
                             {
                                 ServiceCallHelper.UpdatePerformed(EntityTypes.StockModification, CurrentList.Items[0].Id ?? 0, false, false, true);
                             }
@@ -280,6 +280,11 @@ namespace CalteNix.Addax.Plus.Stocks.Views.ViewModels
                 bw.RunWorkerCompleted += (send, conplArg) =>
                 {
                     InteractionHelper.HideProgressView();
+                    if (conplArg.Error != null)
+                    {
+                        InteractionHelper.ShowErrorMessage("Nie udało się zapisać zmian: " + conplArg.Error.Message);
+                        return;
+                    }
                     InteractionHelper.ShowStatusWindow("Zapisano");
                 };
 
