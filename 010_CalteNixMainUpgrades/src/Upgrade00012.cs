@@ -18,7 +18,7 @@ namespace CalteNix.MainUpgrades
             session.CreateSQLQuery(@"INSERT INTO contractor (name, nip, email, telephone1, telephone2, country,
 city, post_code, street, discount, contractor_type_as_string, contact_person_name, bank_account, web_page, regon_number,
 contact_street, contact_post_code, contact_city, Id) VALUES (:name, :nip, :email, :telephone1, :telephone2, :country, :city, :postCode, :street, :discount, :contractorType, :contactPersonName, :bankAccount, :webPage, :regonNumber,
-:contactStreet, :contactPostCode, :contactPostCode, 1)")
+:contactStreet, :contactPostCode, :contactCity, 1)")
                 .SetParameter("name", OwnerContractor.Name)
                 .SetParameter("nip", OwnerContractor.Nip)
                 .SetParameter("email", OwnerContractor.Email)
@@ -36,6 +36,7 @@ contact_street, contact_post_code, contact_city, Id) VALUES (:name, :nip, :email
                 .SetParameter("regonNumber", OwnerContractor.RegonNumber)
                 .SetParameter("contactStreet", OwnerContractor.ContactStreet)
                 .SetParameter("contactPostCode", OwnerContractor.ContactPostCode)
+                .SetParameter("contactCity", OwnerContractor.ContactCity)
                 .UniqueResult();
             // Moving the generator to 100 keeps generated ids off the fixed owner row. The next
             // increment yields 101, which leaves 2 to 100 unused by generated rows.
