@@ -115,7 +115,7 @@ namespace CalteNix.MainUpgrades.Upgrades.Database
 
                 // jesli jakis z upgradow tego wymaga (forceVersion) zrob startupdb
                 if(upgradesDictionary.Values.SelectMany(upgradesList => upgradesList).Where(upgr => upgr.UpgradeInfo.IsEnabled && upgr.UpgradeInfo.ForceNewVersion).Any((upgrade =>
-                    listOfExecutedUpgraders.Any(up => up.UpgradeType == upgrade.UpgradeInfo.UpgradeType && up.UpgradeNumber == upgrade.UpgradeInfo.UpgradeNumber && up.UpgradeVersion < upgrade.UpgradeInfo.UpgradeVersion))) )
+                    !listOfExecutedUpgraders.Any(up => up.UpgradeType == upgrade.UpgradeInfo.UpgradeType && up.UpgradeNumber == upgrade.UpgradeInfo.UpgradeNumber && up.UpgradeVersion >= upgrade.UpgradeInfo.UpgradeVersion))) )
                 {
                     // Also pending when an upgrade forcing a new version is recorded only with a
                     // lower version, e.g. stored 2 against declared 3.
