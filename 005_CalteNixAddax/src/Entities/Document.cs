@@ -469,6 +469,13 @@ namespace CalteNix.Addax.Entities
             return property.Name != DocumentsProperty;
         }
 
+        /// <summary>
+        /// The text a chooser shows and searches: the document's number.
+        /// </summary>
+        public override string ToString()
+        {
+            return DocumentNumber;
+        }
     }
 }
 

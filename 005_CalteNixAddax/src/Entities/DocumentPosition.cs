@@ -440,6 +440,13 @@ namespace CalteNix.Addax.Entities
             return property.Name != DocumentProperty;
         }
 
+        /// <summary>
+        /// The text a chooser shows and searches: the position's name.
+        /// </summary>
+        public override string ToString()
+        {
+            return PositionName;
+        }
     }
 }
 

@@ -227,6 +227,13 @@ namespace CalteNix.Addax.Entities
             return property.Name != ProductProperty;
         }
 
+        /// <summary>
+        /// The text a chooser shows and searches: its product's name.
+        /// </summary>
+        public override string ToString()
+        {
+            return ProductName;
+        }
     }
 }
 

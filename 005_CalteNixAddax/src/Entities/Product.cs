@@ -329,6 +329,13 @@ namespace CalteNix.Addax.Entities
         /// </summary>
         public virtual bool Decrypted { get; set; }
 
+        /// <summary>
+        /// The text a chooser shows and searches: the product's name.
+        /// </summary>
+        public override string ToString()
+        {
+            return ProductName;
+        }
     }
 }
 

@@ -127,6 +127,13 @@ namespace CalteNix.Addax.Entities
             get { return OfferItem == null ? decimal.Zero : OfferItem.RetailGrossPrice; }
         }
 
+        /// <summary>
+        /// The text a chooser shows and searches: its product's name.
+        /// </summary>
+        public override string ToString()
+        {
+            return ProductName;
+        }
     }
 }
 
