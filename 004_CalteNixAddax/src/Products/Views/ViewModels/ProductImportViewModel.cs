@@ -203,6 +203,12 @@ namespace CalteNix.Addax.Products.Views.ViewModels
                 InteractionHelper.ShowErrorMessage(message);
                 return null;
             }
+            catch (IndexOutOfRangeException ex)
+            {
+                Log.Error(ex);
+                InteractionHelper.ShowErrorMessage(message);
+                return null;
+            }
             return product;
         }
 
