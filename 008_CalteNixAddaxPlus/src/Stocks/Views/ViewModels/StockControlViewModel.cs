@@ -145,6 +145,13 @@ namespace CalteNix.Addax.Plus.Stocks.Views.ViewModels
             }
 
             categoriesFilter.UsedView = CurrentView;
+            // Reloading the list builds a new view, which the filters are then given.
+            PropertyChanged += (s, a) =>
+            {
+                if (a.PropertyName != CurrentViewProperty) return;
+                if (additionalFilter != null) additionalFilter.UsedView = CurrentView;
+                categoriesFilter.UsedView = CurrentView;
+            };
         }
 
         #endregion
