@@ -219,7 +219,15 @@ namespace CalteNix.Addax.Exports.Views.ViewModels
                 // shorter new workbook would otherwise leave trailing bytes from the old file.
                 if (File.Exists(filePath))
                 {
-                    File.Delete(filePath);
+                    try
+                    {
+                        File.Delete(filePath);
+                    }
+                    catch (IOException)
+                    {
+                        InteractionHelper.ShowErrorMessage("Nie można usunąć pliku. Sprawdź czy jest dostęp do pliku i czy nie jest on aktualnie używany.");
+                        return;
+                    }
                 }
 
                 // Save document
