@@ -188,8 +188,9 @@ namespace CalteNix.Addax.PlantsManagement.Printing.Providers
                 // Code 128 with checksum, drawn 60 units high from SerialNumber.
                 Code128BarcodeDraw barcodeDraw = BarcodeDrawFactory.Code128WithChecksum;
 
-                // A blank or whitespace serial number keeps the previous picture, whether the
-                // placeholder or an earlier barcode; notifications are raised either way.
+                // A blank or whitespace serial number shows the placeholder; notifications are
+                // raised either way.
+                ((Image)((Border)Content.Content).Child).Source = new BitmapImage(new Uri("pack://application:,,,/CalteNix.Addax;component/Images/barCode.png"));
                 if (!string.IsNullOrWhiteSpace(data.SerialNumber))
                 {
                     ((Image)((Border)Content.Content).Child).Source = AdditionalTools.GetImageSourceFromDrawingImage(barcodeDraw.Draw(data.SerialNumber, height));

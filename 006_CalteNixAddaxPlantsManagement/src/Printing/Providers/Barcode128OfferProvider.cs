@@ -187,8 +187,9 @@ namespace CalteNix.Addax.PlantsManagement.Printing.Providers
                 // Code 128 with checksum, 60 units high, from OfferCode.
                 Code128BarcodeDraw barcodeDraw = BarcodeDrawFactory.Code128WithChecksum;
 
-                // A blank or whitespace offer code keeps the current picture, whether placeholder
-                // or earlier barcode; both notifications still fire.
+                // A blank or whitespace offer code shows the placeholder; both notifications still
+                // fire.
+                ((Image)((Border)Content.Content).Child).Source = new BitmapImage(new Uri("pack://application:,,,/CalteNix.Addax;component/Images/barCode.png"));
                 if (!string.IsNullOrWhiteSpace(data.OfferCode))
                 {
                     ((Image)((Border)Content.Content).Child).Source = AdditionalTools.GetImageSourceFromDrawingImage(barcodeDraw.Draw(data.OfferCode, height));
