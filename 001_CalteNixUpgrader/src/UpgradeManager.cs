@@ -46,14 +46,14 @@ namespace CalteNix.Upgrader
             //and now loop each upgrade number
             foreach (var upgradeKey in availableUpgradeKeys)
             {
-                var managersOfUpgrades = availableUpgrades[upgradeKey].OrderBy(upg => upg.UpgradeInfo.UpgradeNumber);
+                var upgrades = availableUpgrades[upgradeKey].OrderBy(upg => upg.UpgradeInfo.UpgradeNumber);
 
-                foreach (var managerOfUpgrade in managersOfUpgrades)
+                foreach (var upgrade in upgrades)
                 {
-                    if(ExecuteUpgrade(managerOfUpgrade))
+                    if(ExecuteUpgrade(upgrade))
                     {
-                        Console.Out.WriteLine("Executed upgrade number {0} of type {1} version {2}", managerOfUpgrade.UpgradeInfo.UpgradeNumber, managerOfUpgrade.UpgradeInfo.UpgradeType, managerOfUpgrade.UpgradeInfo.UpgradeVersion);
-                        logger.Warn(string.Format("Executed upgrade number {0} of type {1} version {2}", managerOfUpgrade.UpgradeInfo.UpgradeNumber, managerOfUpgrade.UpgradeInfo.UpgradeType, managerOfUpgrade.UpgradeInfo.UpgradeVersion));
+                        Console.Out.WriteLine("Executed upgrade number {0} of type {1} version {2}", upgrade.UpgradeInfo.UpgradeNumber, upgrade.UpgradeInfo.UpgradeType, upgrade.UpgradeInfo.UpgradeVersion);
+                        logger.Warn(string.Format("Executed upgrade number {0} of type {1} version {2}", upgrade.UpgradeInfo.UpgradeNumber, upgrade.UpgradeInfo.UpgradeType, upgrade.UpgradeInfo.UpgradeVersion));
                     }
                 }
                 

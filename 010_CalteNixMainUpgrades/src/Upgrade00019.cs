@@ -13,8 +13,8 @@ namespace CalteNix.MainUpgrades
 		public override void Execute(ISession session)
 		{
 			// Width 510; rows that already exist get NULL.
-			ISQLQuery grpRemarksColumnInContractorTable = session.CreateSQLQuery(@"ALTER TABLE CONTRACTOR ADD REMARKS VARCHAR(510) COLLATE UTF8;");
-			grpRemarksColumnInContractorTable.UniqueResult();
+			ISQLQuery remarksColumnInContractorTable = session.CreateSQLQuery(@"ALTER TABLE CONTRACTOR ADD REMARKS VARCHAR(510) COLLATE UTF8;");
+			remarksColumnInContractorTable.UniqueResult();
 		}
     }
 }

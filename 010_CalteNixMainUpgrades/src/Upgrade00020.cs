@@ -13,8 +13,8 @@ namespace CalteNix.MainUpgrades
 		public override void Execute(ISession session)
 		{
 			// Width 100; rows that already exist get NULL.
-			ISQLQuery grpRemarksColumnInContractorTable = session.CreateSQLQuery(@"ALTER TABLE DOCUMENT_POSITION ADD DESCRIPTION VARCHAR(100) COLLATE UTF8;");
-			grpRemarksColumnInContractorTable.UniqueResult();
+			ISQLQuery descriptionColumnInDocumentPositionTable = session.CreateSQLQuery(@"ALTER TABLE DOCUMENT_POSITION ADD DESCRIPTION VARCHAR(100) COLLATE UTF8;");
+			descriptionColumnInDocumentPositionTable.UniqueResult();
 		}
     }
 }

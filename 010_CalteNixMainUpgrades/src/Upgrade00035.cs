@@ -12,10 +12,8 @@ namespace CalteNix.MainUpgrades
         public override void Execute(ISession session)
         {
             var root = Addax.Config.Configuration.Root;
-            // This node comes from OfferItems, not DocumentsSettings, even though the variable is
-            // named docSets.
-            var docSets = root[@"OfferItems"];
-            docSets.AddChild
+            var offerItems = root[@"OfferItems"];
+            offerItems.AddChild
                 (new Addax.Entities.ConfigNode 
                     { Name = "DefaultProductVatRate" }.SetValue(VatRateTypes.Vat23Perc));
             Addax.Config.Configuration.Save();
