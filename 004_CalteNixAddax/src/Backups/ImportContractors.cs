@@ -107,14 +107,14 @@ namespace CalteNix.Addax.Backups
                             // AddSummaryItems only counted a contractor as modified when a present,
                             // non-Historyczny contractor with a non-blank equal Nip existed; no match
                             // remains when an earlier contractor in this loop already archived it.
-                            Contractor contractoprFromDb = this.listOfPresentContractors.Where(
+                            Contractor contractorFromDb = this.listOfPresentContractors.Where(
                                 co => co.ContractorType != ContractorTypes.Historyczny && co.Nip != null && co.Nip.Equals(modifiedContractor.Nip)).FirstOrDefault();
                             // The existing record is kept and marked Historyczny instead of being
                             // overwritten, and the backup version is then saved as a separate row.
-                            if (contractoprFromDb != null)
+                            if (contractorFromDb != null)
                             {
-                                contractoprFromDb.ContractorType = ContractorTypes.Historyczny;
-                                contractorDao.UpdateContractor(contractoprFromDb, session);
+                                contractorFromDb.ContractorType = ContractorTypes.Historyczny;
+                                contractorDao.UpdateContractor(contractorFromDb, session);
                             }
                             // Clearing Id makes NHibernate insert the backup object as a new row
                             // instead of updating the row with the backup's id.

@@ -231,7 +231,7 @@ namespace CalteNix.Addax.Printing
         /// Title with the document number (the duplicate title when printing a duplicate), place
         /// and date of issue and, if asked, the sale date; placed on the right of the first line.
         /// </summary>
-        public void AddHeaderTable(Document document, string documentHader, string documentDuplicateHeader, bool addSaleTime = false)
+        public void AddHeaderTable(Document document, string documentHeader, string documentDuplicateHeader, bool addSaleTime = false)
         {
             var textFrame = document.LastSection.AddTextFrame();
             textFrame.Left = Unit.FromCentimeter(9);
@@ -246,7 +246,7 @@ namespace CalteNix.Addax.Printing
             var row = table.AddRow();
             row.Shading.Color = TableHeaderShading;
             var header = row.Cells[0].AddParagraph(string.Format("{0}: {1}",
-                (PrintDuplicate ? documentDuplicateHeader : documentHader).ToUpper(), CurrentDocument.DocumentNumber));
+                (PrintDuplicate ? documentDuplicateHeader : documentHeader).ToUpper(), CurrentDocument.DocumentNumber));
             header.Style = TopHeaderStyle;
             row.Cells[0].MergeRight = 1;
 

@@ -74,7 +74,7 @@ namespace CalteNix.Addax.Printing
         /// The header is placed in a text frame 9 cm from the left, positioned relative to the
         /// current line, and holds a two-column table 10 cm wide.
         /// </summary>
-        public void AddCorrectionHeaderTable(Document document, string documentHader, string documentDuplicateHeader, bool addSaleTime)
+        public void AddCorrectionHeaderTable(Document document, string documentHeader, string documentDuplicateHeader, bool addSaleTime)
         {
             var textFrame = document.LastSection.AddTextFrame ();
             textFrame.Left = Unit.FromCentimeter (9);
@@ -97,7 +97,7 @@ namespace CalteNix.Addax.Printing
             Paragraph 
             corrText = PrintDuplicate
                 ? row.Cells[0].AddParagraph (string.Format ("{0}: {1}", documentDuplicateHeader.ToUpper (), CurrentDocument.DocumentNumber))
-                : row.Cells[0].AddParagraph (string.Format ("{0}: {1}", documentHader.ToUpper (), CurrentDocument.DocumentNumber));
+                : row.Cells[0].AddParagraph (string.Format ("{0}: {1}", documentHeader.ToUpper (), CurrentDocument.DocumentNumber));
 
             corrText.Style = TopHeaderStyle;
             // The title cell spans both columns.

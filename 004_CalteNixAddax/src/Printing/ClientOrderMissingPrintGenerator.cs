@@ -60,7 +60,7 @@ namespace CalteNix.Addax.Printing
         /// </summary>
         public override void CreateDocumentContent(Document document)
         {
-            AddSepcialHeader(document, DocumentStrings.ResourceManager.GetString("ClientOrderMissing", ApplicationContext.CurrentCulture), DocumentStrings.ResourceManager.GetString("ClientOrderMissing", ApplicationContext.CurrentCulture), true);
+            AddSpecialHeader(document, DocumentStrings.ResourceManager.GetString("ClientOrderMissing", ApplicationContext.CurrentCulture), DocumentStrings.ResourceManager.GetString("ClientOrderMissing", ApplicationContext.CurrentCulture), true);
             // Set again here, so a change made to the flag after construction does not drop the
             // phones from this form.
             AddContractorTelephone = true;
@@ -113,7 +113,7 @@ namespace CalteNix.Addax.Printing
         /// Same header layout as the order form. A duplicate prints today's date; the place cell
         /// spans two rows, so a third row is always added.
         /// </summary>
-        public void AddSepcialHeader(Document document, string documentHader, string documentDuplicateHeader, bool addSaleTime)
+        public void AddSpecialHeader(Document document, string documentHeader, string documentDuplicateHeader, bool addSaleTime)
         {
             var sellerDataFrame = document.LastSection.AddTextFrame();
             sellerDataFrame.Left = Unit.FromCentimeter(9);
@@ -126,16 +126,16 @@ namespace CalteNix.Addax.Printing
             sellerDataTable.AddColumn(Unit.FromCentimeter(5));
             var sellerDataRow = sellerDataTable.AddRow();
             sellerDataRow.Shading.Color = TableHeaderShading;
-            var headerParagrpah = PrintDuplicate
+            var headerParagraph = PrintDuplicate
                                       ? sellerDataRow.Cells[0].AddParagraph(string.Format(
                                           "{0}: {1}",
                                           documentDuplicateHeader.ToUpper(),
                                           CurrentDocument.DocumentNumber))
                                       : sellerDataRow.Cells[0].AddParagraph(string.Format(
                                           "{0}: {1}",
-                                          documentHader.ToUpper(),
+                                          documentHeader.ToUpper(),
                                           CurrentDocument.DocumentNumber));
-            headerParagrpah.Style = TopHeaderStyle;
+            headerParagraph.Style = TopHeaderStyle;
 
             sellerDataRow.Cells[0].MergeRight = 1;
 
@@ -174,15 +174,15 @@ namespace CalteNix.Addax.Printing
                 usedDocument = CurrentDocument;
             // The name column gets 12.9 - 7.5 = 5.4 cm, less 2 cm when the container is shown, and
             // less 4 cm with a position description.
-            var reminingWidth = 12.9;
-            reminingWidth -= 7.5;
+            var remainingWidth = 12.9;
+            remainingWidth -= 7.5;
             if (AddProductContainer)
-                reminingWidth -= 2;
+                remainingWidth -= 2;
             if (AddPositionDescription)
-                reminingWidth -= 4;
+                remainingWidth -= 4;
 
             table.AddColumn(Unit.FromCentimeter(0.7d));
-            table.AddColumn(Unit.FromCentimeter(reminingWidth));
+            table.AddColumn(Unit.FromCentimeter(remainingWidth));
             table.AddColumn(Unit.FromCentimeter(5.6));
             table.AddColumn(Unit.FromCentimeter(1d));
             table.AddColumn(Unit.FromCentimeter(1.5));

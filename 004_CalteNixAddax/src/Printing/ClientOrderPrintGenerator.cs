@@ -62,7 +62,7 @@ namespace CalteNix.Addax.Printing
         /// </summary>
         public override void CreateDocumentContent(Document document)
         {
-            AddSepcialHeader(document, DocumentStrings.ResourceManager.GetString("ClientOrder", ApplicationContext.CurrentCulture), DocumentStrings.ResourceManager.GetString("ClientOrder", ApplicationContext.CurrentCulture), true);
+            AddSpecialHeader(document, DocumentStrings.ResourceManager.GetString("ClientOrder", ApplicationContext.CurrentCulture), DocumentStrings.ResourceManager.GetString("ClientOrder", ApplicationContext.CurrentCulture), true);
             // Set again here, so a change made to the flag after construction does not drop the
             // phones from this form.
             AddContractorTelephone = true;
@@ -120,7 +120,7 @@ namespace CalteNix.Addax.Printing
         /// Builds the right-hand header table: a shaded title row across both columns, then place,
         /// issue date and, if asked, pickup date.
         /// </summary>
-        public void AddSepcialHeader(Document document, string documentHader, string documentDuplicateHeader, bool addSaleTime)
+        public void AddSpecialHeader(Document document, string documentHeader, string documentDuplicateHeader, bool addSaleTime)
         {
             var sellerDataFrame = document.LastSection.AddTextFrame();
             sellerDataFrame.Left = Unit.FromCentimeter(9);
@@ -135,16 +135,16 @@ namespace CalteNix.Addax.Printing
             sellerDataRow.Shading.Color = TableHeaderShading;
             // A duplicate uses the duplicate title; both callers pass the same string for both
             // titles, so only the date below changes.
-            var headerParagrpah = PrintDuplicate
+            var headerParagraph = PrintDuplicate
                                       ? sellerDataRow.Cells[0].AddParagraph(string.Format(
                                           "{0}: {1}",
                                           documentDuplicateHeader.ToUpper(),
                                           CurrentDocument.DocumentNumber))
                                       : sellerDataRow.Cells[0].AddParagraph(string.Format(
                                           "{0}: {1}",
-                                          documentHader.ToUpper(),
+                                          documentHeader.ToUpper(),
                                           CurrentDocument.DocumentNumber));
-            headerParagrpah.Style = TopHeaderStyle;
+            headerParagraph.Style = TopHeaderStyle;
 
             sellerDataRow.Cells[0].MergeRight = 1;
 
@@ -189,15 +189,15 @@ namespace CalteNix.Addax.Printing
                 usedDocument = CurrentDocument;
             // The name column gets what is left of 12.9 cm. Example: 12.9 - 7.5 - 2 (container) =
             // 3.4 cm; with a position description as well it would be 3.4 - 4 = -0.6 cm.
-            var reminingWidth = 12.9;
-            reminingWidth -= 7.5;
+            var remainingWidth = 12.9;
+            remainingWidth -= 7.5;
             if (AddProductContainer)
-                reminingWidth -= 2;
+                remainingWidth -= 2;
             if (AddPositionDescription)
-                reminingWidth -= 4;
+                remainingWidth -= 4;
 
             table.AddColumn(Unit.FromCentimeter(0.7d));
-            table.AddColumn(Unit.FromCentimeter(reminingWidth));
+            table.AddColumn(Unit.FromCentimeter(remainingWidth));
             table.AddColumn(Unit.FromCentimeter(5.6));
             table.AddColumn(Unit.FromCentimeter(1d));
             table.AddColumn(Unit.FromCentimeter(1.5));

@@ -37,7 +37,7 @@ namespace CalteNix.Addax.Documents.Views
         /// This works like SetDocumentForConstraint, but passes the contractor on to both view
         /// models.
         /// </summary>
-        public void SerContractorForConstraint(Contractor selectedContractor)
+        public void SetContractorForConstraint(Contractor selectedContractor)
         {
             ((PaymentsControlViewModel)((PaymentsControl)BrowserContent.Content).DataContext).ConstraintContractor = selectedContractor;
             ((PaymentBrowserViewModel)DataContext).SelectedContractor = selectedContractor;

@@ -150,7 +150,7 @@ namespace CalteNix.Addax.Exports.Excel
         /// Uses columns 6 to 10 for four merged rows, then moves down five rows to leave one blank
         /// row; when the header is off, nothing is skipped.
         /// </summary>
-        public void AddHeaderTable(string documentHader)
+        public void AddHeaderTable(string documentHeader)
         {
             if (!parameters.AddHeader) return;
 
@@ -160,7 +160,7 @@ namespace CalteNix.Addax.Exports.Excel
             sheet.Cells[currentCellRow + 3, 6, currentCellRow + 3, 10].Merge = true;
             // The label is upper-cased with the current thread culture, not the application
             // culture.
-            sheet.Cells[currentCellRow, 6].Value = String.Format("{0}: {1}", documentHader.ToUpper(), currentDocument.DocumentNumber);
+            sheet.Cells[currentCellRow, 6].Value = String.Format("{0}: {1}", documentHeader.ToUpper(), currentDocument.DocumentNumber);
             sheet.Cells[currentCellRow + 1, 6].Value = String.Format("Miejsce wystawienia: {0}, PL", Configuration.Root["DocumentsSettings"]["Location"].SimpleValue);
             sheet.Cells[currentCellRow + 2, 6].Value = String.Format("Data wystawienia: {0}", currentDocument.CreationTime.Date.ToString("yyyy-MM-dd"));
             sheet.Cells[currentCellRow + 3, 6].Value = String.Format("Data sprzedaży: {0}", currentDocument.SaleTime.Date.ToString("yyyy-MM-dd"));

@@ -193,15 +193,15 @@ namespace CalteNix.Addax.PlantsManagement.Printing.Providers
         {
             var result = doc.CreateElement(this.Name);
             
-            XmlAttribute storchAttribute = doc.CreateAttribute("Stretch");
-            storchAttribute.Value = ((Image)(this.Content.Content as Border).Child).Stretch.ToString();
+            XmlAttribute stretchAttribute = doc.CreateAttribute("Stretch");
+            stretchAttribute.Value = ((Image)(this.Content.Content as Border).Child).Stretch.ToString();
 
             XmlAttribute numberAttribute = doc.CreateAttribute("Number");
             numberAttribute.Value = configuration.PictureNumber.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
            
 
-            result.Attributes.Append(storchAttribute);
+            result.Attributes.Append(stretchAttribute);
             result.Attributes.Append(numberAttribute);
            
             result.AppendChild(ProjectSerializationHelper.GetPositionElement(this.Content, doc));

@@ -82,7 +82,7 @@ namespace CalteNix.Addax.Plus.Invoices.PrintGenerators
         /// Requires CurrentDocument.SourceDocument to be set, because its number and creation date
         /// are printed in the last row.
         /// </summary>
-        public void AddCorrectionHeaderTable(Document document, string documentHader,
+        public void AddCorrectionHeaderTable(Document document, string documentHeader,
             string documentDuplicateHeader, bool addSaleTime)
         {
             var frame = document.LastSection.AddTextFrame();
@@ -105,12 +105,12 @@ namespace CalteNix.Addax.Plus.Invoices.PrintGenerators
             row.Shading.Color = TableHeaderShading;
             // The duplicate header is used only when PrintDuplicate is exactly true; false and
             // null both print the original header.
-            var paraphape = PrintDuplicate == true
+            var headerParagraph = PrintDuplicate == true
                 ? row.Cells[0].AddParagraph(string.Format("{0}: {1}", documentDuplicateHeader.ToUpper(),
                                                           CurrentDocument.DocumentNumber))
-                : row.Cells[0].AddParagraph(string.Format("{0}: {1}", documentHader.ToUpper(),
+                : row.Cells[0].AddParagraph(string.Format("{0}: {1}", documentHeader.ToUpper(),
                                                           CurrentDocument.DocumentNumber));
-            paraphape.Style = TopHeaderStyle;
+            headerParagraph.Style = TopHeaderStyle;
             // The title cell spans both columns.
             row.Cells[0].MergeRight = 1;
 

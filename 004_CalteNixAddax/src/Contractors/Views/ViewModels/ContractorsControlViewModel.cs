@@ -143,7 +143,7 @@ namespace CalteNix.Addax.Contractors.Views.ViewModels
             if (SelectedEntity == null) return;
 
             var paymentBrowserView = createPaymentBrowserView.Invoke();
-            paymentBrowserView.SerContractorForConstraint(SelectedEntity);
+            paymentBrowserView.SetContractorForConstraint(SelectedEntity);
             paymentBrowserView.Show();
         }
         private void ShowBills()

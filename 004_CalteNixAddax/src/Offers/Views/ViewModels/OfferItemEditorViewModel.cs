@@ -73,7 +73,7 @@ namespace CalteNix.Addax.Offers.Views.ViewModels
 
         public override bool SaveCommandAction()
         {
-            if (!VeirfyOfferItem())
+            if (!VerifyOfferItem())
                 return false;
 
             offerItemService.SaveOfferItem(CurrentEntity);
@@ -83,7 +83,7 @@ namespace CalteNix.Addax.Offers.Views.ViewModels
         /// <summary>
         /// The only rule is that a product must be chosen; saving is refused without one.
         /// </summary>
-        bool VeirfyOfferItem()
+        bool VerifyOfferItem()
         {
             if (CurrentEntity.Product == null)
             {
