@@ -19,11 +19,11 @@ namespace CalteNix.Addax
             // Without a resolver, no external DTDs or entities are fetched while loading.
             doc.XmlResolver = null;
             doc.Load( filePath );
-            var list = ((XmlElement)doc.GetElementsByTagName( "Properties" )[0]);
+            var propertiesElement = ((XmlElement)doc.GetElementsByTagName( "Properties" )[0]);
             parameters = new Dictionary<string, string>();
             // Children of the first Properties element become parameters. A duplicate name makes
             // Add throw, so Init aborts; comments and other non-element nodes are skipped.
-            foreach( XmlNode node in list.ChildNodes )
+            foreach( XmlNode node in propertiesElement.ChildNodes )
             {
                 XmlElement el = node as XmlElement;
                 if( el == null )
@@ -53,8 +53,8 @@ namespace CalteNix.Addax
         {
             if( parameters != null )
             {
-                XmlElement list = ((XmlElement)doc.GetElementsByTagName( "Properties" )[0]);
-                var nodes = list.GetElementsByTagName( paramName );
+                XmlElement propertiesElement = ((XmlElement)doc.GetElementsByTagName( "Properties" )[0]);
+                var nodes = propertiesElement.GetElementsByTagName( paramName );
                 // istnieje parametr
                 if( nodes.Count > 0 )
                 {
@@ -65,7 +65,7 @@ namespace CalteNix.Addax
                 {
                     XmlElement newElement = doc.CreateElement( paramName );
                     newElement.InnerText = paramValue;
-                    list.AppendChild( newElement );
+                    propertiesElement.AppendChild( newElement );
                 }
                 doc.Save( configurationPath );
                 parameters[paramName] = paramValue;

@@ -81,14 +81,14 @@ namespace CalteNix.Addax.Controls
         /// </summary>
         private void ClearBuildedCommands()
         {
-            foreach (var button in registeredStackPanels.Values)
+            foreach (var panel in registeredStackPanels.Values)
             {
                 // Takes a snapshot, because removing from Children while enumerating it throws.
                 // Only Buttons are removed, and other children of the panel stay.
-                var buttons = button.Children.OfType<Button>().ToList();
-                foreach (var c in buttons)
+                var buttons = panel.Children.OfType<Button>().ToList();
+                foreach (var button in buttons)
                 {
-                    button.Children.Remove(c);
+                    panel.Children.Remove(button);
                 }
             }
         }

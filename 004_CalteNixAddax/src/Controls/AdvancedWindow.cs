@@ -105,12 +105,12 @@ namespace CalteNix.Addax.Controls
         /// </summary>
         private void ClearBuildedCommands()
         {
-            foreach (var button in registeredStackPanels.Values)
+            foreach (var panel in registeredStackPanels.Values)
             {
-                var buttons = button.Children.OfType<Button>().ToList();
-                foreach (var c in buttons)
+                var buttons = panel.Children.OfType<Button>().ToList();
+                foreach (var button in buttons)
                 {
-                    button.Children.Remove(c);
+                    panel.Children.Remove(button);
                 }
             }
         }

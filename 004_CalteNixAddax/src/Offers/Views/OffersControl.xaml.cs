@@ -65,17 +65,17 @@ namespace CalteNix.Addax.Offers.Views
         {
             var result = new Button { Style = basicStyle };
             result.Click += onOffToggle_Click;
-            var greenButton = new Image { Source = Application.Current.Resources["GreenDot"] as BitmapImage, Height = 15 };
-            var redButton = new Image { Source = Application.Current.Resources["RedDot"] as BitmapImage, Height = 15 };
+            var greenDot = new Image { Source = Application.Current.Resources["GreenDot"] as BitmapImage, Height = 15 };
+            var redDot = new Image { Source = Application.Current.Resources["RedDot"] as BitmapImage, Height = 15 };
 
-            greenButton.SetBinding(VisibilityProperty, new Binding("IsOfferReadOnly")
+            greenDot.SetBinding(VisibilityProperty, new Binding("IsOfferReadOnly")
                 {
                     Mode = BindingMode.OneWay,
                     UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
                     Converter = new BoolToVisibilityConverter { IsReversed = true }
                 });
 
-            redButton.SetBinding(VisibilityProperty, new Binding("IsOfferReadOnly")
+            redDot.SetBinding(VisibilityProperty, new Binding("IsOfferReadOnly")
             {
                 Mode = BindingMode.OneWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
@@ -86,8 +86,8 @@ namespace CalteNix.Addax.Offers.Views
 
             var panelForImageAndText = new StackPanel { Orientation = Orientation.Horizontal };
             panelForImageAndText.Children.Add(textBlock);
-            panelForImageAndText.Children.Add(greenButton);
-            panelForImageAndText.Children.Add(redButton);
+            panelForImageAndText.Children.Add(greenDot);
+            panelForImageAndText.Children.Add(redDot);
             result.Content = panelForImageAndText;
             return result;
         }

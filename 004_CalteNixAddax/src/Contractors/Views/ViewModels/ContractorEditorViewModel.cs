@@ -120,18 +120,18 @@ namespace CalteNix.Addax.Contractors.Views.ViewModels
                 }
                 // In edit mode with no NIP match, the stored version is reloaded to decide between
                 // an in-place update and archiving.
-                var ex = contractorService.GetContractorById(CurrentEntity.Id.GetValueOrDefault());
-                if (CurrentEntity.BusinessEquals(ex))
+                var storedContractor = contractorService.GetContractorById(CurrentEntity.Id.GetValueOrDefault());
+                if (CurrentEntity.BusinessEquals(storedContractor))
                 {
                     contractorService.UpdateContractor(CurrentEntity);
                     return true;
                 }
 
-                ex.ContractorType = ContractorTypes.Archiwalny;
+                storedContractor.ContractorType = ContractorTypes.Archiwalny;
                 CurrentEntity.Id = null;
-                contractorService.SaveUpdateContractors(CurrentEntity, ex);
+                contractorService.SaveUpdateContractors(CurrentEntity, storedContractor);
                 UpdatesNotifier.PublishAdd(CurrentEntity);
-                UpdatesNotifier.PublishEdit(ex);
+                UpdatesNotifier.PublishEdit(storedContractor);
             }
             return true;
         }

@@ -180,8 +180,8 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                 return;
             }
 
-            var payment = paymentService.GetPaymentsByDocumentId(SelectedEntity.Id.Value);
-            if (payment.Count > 0)
+            var payments = paymentService.GetPaymentsByDocumentId(SelectedEntity.Id.Value);
+            if (payments.Count > 0)
             {
                 InteractionHelper.ShowInformationMessage("Aby usunąć zamówienie należy najpierw usunąć wszystkie jego płatności, oraz wycofać jego skutek magazynowy.");
                 return;

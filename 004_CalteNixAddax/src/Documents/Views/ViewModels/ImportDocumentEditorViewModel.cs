@@ -486,7 +486,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                 if (ImportedData.Rows.Count <= CurrentRowNumber)
                 {
 
-                    var _documentEditorViewModel =
+                    var documentEditorView =
                         documentEditorFactory.GetViewForDocument(
                             DocumentHelpers.GetCounterNumber((DocumentTypes)CurrentEntity.DocumentType,
                                                             CurrentEntity.DocumentSubtype));
@@ -494,11 +494,11 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                     {
                         // Every position takes the stock change factor of the opened editor,
                         // replacing the factor set for each position here.
-                        _documentPosition.StockChangeFactor = ((DocumentEditorViewModel)_documentEditorViewModel.DataContext).UsedStockChangeFactor;
+                        _documentPosition.StockChangeFactor = ((DocumentEditorViewModel)documentEditorView.DataContext).UsedStockChangeFactor;
                     }
-                    ((DocumentEditorViewModel)_documentEditorViewModel.DataContext).SetEntityForEdit(CurrentEntity);
-                    ((DocumentEditorViewModel)_documentEditorViewModel.DataContext).InCreateMode = true;
-                    _documentEditorViewModel.Show();
+                    ((DocumentEditorViewModel)documentEditorView.DataContext).SetEntityForEdit(CurrentEntity);
+                    ((DocumentEditorViewModel)documentEditorView.DataContext).InCreateMode = true;
+                    documentEditorView.Show();
                     CloseAction();
                     return;
                 }
