@@ -95,24 +95,24 @@ namespace CalteNix.Addax.Plus.Jpk
         /// Called with the sales documents. Rows are numbered from 1 in issue-date order, and the
         /// counter doubles as LiczbaWierszySprzedazy.
         /// </summary>
-        private XElement[] CreateSellNodes(List<Document> purchaseDocuments)
+        private XElement[] CreateSellNodes(List<Document> salesDocuments)
         {
             // The sort builds a new list, so the caller's list keeps its own order.
-            purchaseDocuments = purchaseDocuments.OrderBy(doc => doc.CreationTime).ToList();
-            int purchaseDocumentsCounter = 0;
-            decimal totalPurchaseVatValue = decimal.Zero;
+            salesDocuments = salesDocuments.OrderBy(doc => doc.CreationTime).ToList();
+            int salesRowCounter = 0;
+            decimal totalSalesVatValue = decimal.Zero;
             var tagList = new List<XElement>();
-            foreach (Document doc in purchaseDocuments)
+            foreach (Document doc in salesDocuments)
             {
-                purchaseDocumentsCounter++;
+                salesRowCounter++;
 
-                decimal vatExempteNetValue = decimal.Zero;
-                decimal vatExempteValue = decimal.Zero;
-                decimal vatHigherNetValue = decimal.Zero;
-                decimal vatHigherValue = decimal.Zero;
-                decimal vatLowNetValue = decimal.Zero;
-                decimal vatLowValue = decimal.Zero;
-                decimal vatZeroNetValue = decimal.Zero;
+                decimal vat23NetValue = decimal.Zero;
+                decimal vat23Value = decimal.Zero;
+                decimal vat8NetValue = decimal.Zero;
+                decimal vat8Value = decimal.Zero;
+                decimal vat5NetValue = decimal.Zero;
+                decimal vat5Value = decimal.Zero;
+                decimal vatExemptNetValue = decimal.Zero;
                 
                 // Net amounts and tax are summed per rate across the document's positions. Tax for
                 // each position is gross minus net, so a position of 100.00 net and 123.00 gross
@@ -121,22 +121,22 @@ namespace CalteNix.Addax.Plus.Jpk
                 {
                     if (pos.VatRate == VatRateTypes.Vat23Perc)
                     {
-                        vatExempteNetValue += pos.TotalNetValue;
-                        vatExempteValue += pos.TotalValue - pos.TotalNetValue;
+                        vat23NetValue += pos.TotalNetValue;
+                        vat23Value += pos.TotalValue - pos.TotalNetValue;
                     }
                     else if (pos.VatRate == VatRateTypes.Vat8Perc)
                     {
-                        vatHigherNetValue += pos.TotalNetValue;
-                        vatHigherValue += pos.TotalValue - pos.TotalNetValue;
+                        vat8NetValue += pos.TotalNetValue;
+                        vat8Value += pos.TotalValue - pos.TotalNetValue;
                     }
                     else if (pos.VatRate == VatRateTypes.VatFree)
                     {
-                        vatZeroNetValue += pos.TotalNetValue;
+                        vatExemptNetValue += pos.TotalNetValue;
                     }
                     else if (pos.VatRate == VatRateTypes.Vat5Perc)
                     {
-                        vatLowNetValue += pos.TotalNetValue;
-                        vatLowValue += pos.TotalValue - pos.TotalNetValue;
+                        vat5NetValue += pos.TotalNetValue;
+                        vat5Value += pos.TotalValue - pos.TotalNetValue;
                     }
                     else
                     {
@@ -149,7 +149,7 @@ namespace CalteNix.Addax.Plus.Jpk
                 // A blank or whitespace NIP is written as "brak", so NrKontrahenta is never empty.
                 var tag = new XElement(
                                         basicNs + "SprzedazWiersz",
-                                        new XElement(basicNs + "LpSprzedazy", purchaseDocumentsCounter),
+                                        new XElement(basicNs + "LpSprzedazy", salesRowCounter),
                     // dokumenty gotówkowe maja nip = "", aby tego uniknąć sprawdz i jeśli pusty to "brak"
                                         new XElement(basicNs + "NrKontrahenta", string.IsNullOrWhiteSpace(doc.ReceiverContractor.Nip) ? "brak" : doc.ReceiverContractor.Nip),
                                         new XElement(basicNs + "NazwaKontrahenta", doc.ReceiverContractor.Name),
@@ -162,34 +162,34 @@ namespace CalteNix.Addax.Plus.Jpk
                 // A rate's fields are written only when its net sum is above zero. A document
                 // whose positions net to zero or below at that rate, such as one with negative
                 // amounts, gets no K_ field for it.
-                if (vatZeroNetValue > decimal.Zero)
+                if (vatExemptNetValue > decimal.Zero)
                 {
-                    tag.Add(new XElement(basicNs + "K_10", vatZeroNetValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_10", vatExemptNetValue.ToString(CultureInfo.InvariantCulture)));
                 }
 
-                if (vatLowNetValue > decimal.Zero)
+                if (vat5NetValue > decimal.Zero)
                 {
-                    tag.Add(new XElement(basicNs + "K_15", vatLowNetValue.ToString(CultureInfo.InvariantCulture)));
-                    tag.Add(new XElement(basicNs + "K_16", vatLowValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_15", vat5NetValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_16", vat5Value.ToString(CultureInfo.InvariantCulture)));
                 }
 
-                if (vatHigherNetValue > decimal.Zero)
+                if (vat8NetValue > decimal.Zero)
                 {
-                    tag.Add(new XElement(basicNs + "K_17", vatHigherNetValue.ToString(CultureInfo.InvariantCulture)));
-                    tag.Add(new XElement(basicNs + "K_18", vatHigherValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_17", vat8NetValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_18", vat8Value.ToString(CultureInfo.InvariantCulture)));
                 }
 
                 // The 23% net and its gross-minus-net difference go to K_19 and K_20.
-                if (vatExempteNetValue > decimal.Zero)
+                if (vat23NetValue > decimal.Zero)
                 {
-                    tag.Add(new XElement(basicNs + "K_19", vatExempteNetValue.ToString(CultureInfo.InvariantCulture)));
-                    tag.Add(new XElement(basicNs + "K_20", vatExempteValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_19", vat23NetValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_20", vat23Value.ToString(CultureInfo.InvariantCulture)));
                 }
 
                 // The control sum uses the document totals, not the per-rate sums above. If
                 // position totals do not add up to the document totals, PodatekNalezny will not
                 // equal the sum of the row tax fields.
-                totalPurchaseVatValue += doc.TotalValue - doc.NetTotalValue;
+                totalSalesVatValue += doc.TotalValue - doc.NetTotalValue;
                 tagList.Add(tag);
             }
 
@@ -197,8 +197,8 @@ namespace CalteNix.Addax.Plus.Jpk
             var tagSell = new XElement(
                                     basicNs + "SprzedazCtrl",
 
-                                    new XElement(basicNs + "LiczbaWierszySprzedazy", purchaseDocumentsCounter),
-                                    new XElement(basicNs + "PodatekNalezny", totalPurchaseVatValue.ToString(CultureInfo.InvariantCulture))
+                                    new XElement(basicNs + "LiczbaWierszySprzedazy", salesRowCounter),
+                                    new XElement(basicNs + "PodatekNalezny", totalSalesVatValue.ToString(CultureInfo.InvariantCulture))
                                 );
             tagList.Add(tagSell);
 
@@ -209,18 +209,18 @@ namespace CalteNix.Addax.Plus.Jpk
         /// Called with the purchase documents. Rows are numbered in issue-date order, and each row
         /// takes its supplier data from ReceiverContractor.
         /// </summary>
-        private XElement[] CreatePurchaseNodes(List<Document> saleDocuments)
+        private XElement[] CreatePurchaseNodes(List<Document> purchaseDocuments)
         {
-            saleDocuments = saleDocuments.OrderBy(doc => doc.CreationTime).ToList();
-            int doCounter = 0;
-            decimal doTotalVatValue = decimal.Zero;
+            purchaseDocuments = purchaseDocuments.OrderBy(doc => doc.CreationTime).ToList();
+            int purchaseRowCounter = 0;
+            decimal totalPurchaseVatValue = decimal.Zero;
             var tagList = new List<XElement>();
-            foreach (Document doc in saleDocuments)
+            foreach (Document doc in purchaseDocuments)
             {
-                doCounter++;
+                purchaseRowCounter++;
                 var tag = new XElement(
                                         basicNs + "ZakupWiersz",
-                                        new XElement(basicNs + "LpZakupu", doCounter),
+                                        new XElement(basicNs + "LpZakupu", purchaseRowCounter),
                                         new XElement(basicNs + "NrDostawcy", doc.ReceiverContractor.Nip),
                                         new XElement(basicNs + "NazwaDostawcy", doc.ReceiverContractor.Name),
                                         new XElement(basicNs + "AdresDostawcy", doc.ReceiverContractor.Address),
@@ -234,20 +234,20 @@ namespace CalteNix.Addax.Plus.Jpk
                 tag.Add(new XElement(basicNs + "K_45", doc.NetTotalValue.ToString(CultureInfo.InvariantCulture)));
                 tag.Add(new XElement(basicNs + "K_46", (doc.TotalValue - doc.NetTotalValue).ToString(CultureInfo.InvariantCulture)));
 
-                doTotalVatValue += doc.TotalValue - doc.NetTotalValue;
+                totalPurchaseVatValue += doc.TotalValue - doc.NetTotalValue;
 
                 tagList.Add(tag);
             }
 
             // ZakupCtrl is left out when there are no purchase rows. This differs from
             // SprzedazCtrl, which is always written.
-            if (doCounter > 0)
+            if (purchaseRowCounter > 0)
             {
                 var summary = new XElement(
                                         basicNs + "ZakupCtrl",
 
-                                        new XElement(basicNs + "LiczbaWierszyZakupow", doCounter),
-                                        new XElement(basicNs + "PodatekNaliczony", doTotalVatValue.ToString(CultureInfo.InvariantCulture))
+                                        new XElement(basicNs + "LiczbaWierszyZakupow", purchaseRowCounter),
+                                        new XElement(basicNs + "PodatekNaliczony", totalPurchaseVatValue.ToString(CultureInfo.InvariantCulture))
                                     );
                 tagList.Add(summary);
             }

@@ -106,22 +106,22 @@ namespace CalteNix.Addax.Plus.Jpk
         /// Called with the sales documents. Unlike variant 3, rows keep the order of the given list
         /// and are not sorted by date.
         /// </summary>
-        private XElement[] CreateSellNodes(List<Document> purchaseDocuments)
+        private XElement[] CreateSellNodes(List<Document> salesDocuments)
         {
-            int purchaseDocumentsCounter = 0;
-            decimal totalPurchaseVatValue = decimal.Zero;
+            int salesRowCounter = 0;
+            decimal totalSalesVatValue = decimal.Zero;
             var tagList = new List<XElement>();
-            foreach (Document doc in purchaseDocuments)
+            foreach (Document doc in salesDocuments)
             {
-                purchaseDocumentsCounter++;
+                salesRowCounter++;
 
-                decimal vatExempteNetValue = decimal.Zero;
-                decimal vatExempteValue = decimal.Zero;
-                decimal vatHigherNetValue = decimal.Zero;
-                decimal vatHigherValue = decimal.Zero;
-                decimal vatLowNetValue = decimal.Zero;
-                decimal vatLowValue = decimal.Zero;
-                decimal vatZeroNetValue = decimal.Zero;
+                decimal vat23NetValue = decimal.Zero;
+                decimal vat23Value = decimal.Zero;
+                decimal vat8NetValue = decimal.Zero;
+                decimal vat8Value = decimal.Zero;
+                decimal vat5NetValue = decimal.Zero;
+                decimal vat5Value = decimal.Zero;
+                decimal vatExemptNetValue = decimal.Zero;
                 
                 // Tax for each rate is the sum of gross minus net over that rate's positions.
                 // Zero-rated positions add only net.
@@ -129,22 +129,22 @@ namespace CalteNix.Addax.Plus.Jpk
                 {
                     if (pos.VatRate == VatRateTypes.Vat23Perc)
                     {
-                        vatExempteNetValue += pos.TotalNetValue;
-                        vatExempteValue += pos.TotalValue - pos.TotalNetValue;
+                        vat23NetValue += pos.TotalNetValue;
+                        vat23Value += pos.TotalValue - pos.TotalNetValue;
                     }
                     else if (pos.VatRate == VatRateTypes.Vat8Perc)
                     {
-                        vatHigherNetValue += pos.TotalNetValue;
-                        vatHigherValue += pos.TotalValue - pos.TotalNetValue;
+                        vat8NetValue += pos.TotalNetValue;
+                        vat8Value += pos.TotalValue - pos.TotalNetValue;
                     }
                     else if (pos.VatRate == VatRateTypes.VatFree)
                     {
-                        vatZeroNetValue += pos.TotalNetValue;
+                        vatExemptNetValue += pos.TotalNetValue;
                     }
                     else if (pos.VatRate == VatRateTypes.Vat5Perc)
                     {
-                        vatLowNetValue += pos.TotalNetValue;
-                        vatLowValue += pos.TotalValue - pos.TotalNetValue;
+                        vat5NetValue += pos.TotalNetValue;
+                        vat5Value += pos.TotalValue - pos.TotalNetValue;
                     }
                     else
                     {
@@ -160,7 +160,7 @@ namespace CalteNix.Addax.Plus.Jpk
                 var tag = new XElement(
                                         basicNs + "SprzedazWiersz",
                                         new XAttribute("typ", "G"),
-                                        new XElement(basicNs + "LpSprzedazy", purchaseDocumentsCounter),
+                                        new XElement(basicNs + "LpSprzedazy", salesRowCounter),
                                         new XElement(basicNs + "NrKontrahenta", doc.ReceiverContractor.Nip),
                                         new XElement(basicNs + "NazwaKontrahenta", doc.ReceiverContractor.Name),
                                         new XElement(basicNs + "AdresKontrahenta", doc.ReceiverContractor.Address),
@@ -171,32 +171,32 @@ namespace CalteNix.Addax.Plus.Jpk
 
                 // As in variant 3, a rate is written only when its net sum is positive. Zero or
                 // negative totals leave the fields out.
-                if (vatZeroNetValue > decimal.Zero)
+                if (vatExemptNetValue > decimal.Zero)
                 {
-                    tag.Add(new XElement(basicNs + "K_10", vatZeroNetValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_10", vatExemptNetValue.ToString(CultureInfo.InvariantCulture)));
                 }
 
-                if (vatLowNetValue > decimal.Zero)
+                if (vat5NetValue > decimal.Zero)
                 {
-                    tag.Add(new XElement(basicNs + "K_15", vatLowNetValue.ToString(CultureInfo.InvariantCulture)));
-                    tag.Add(new XElement(basicNs + "K_16", vatLowValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_15", vat5NetValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_16", vat5Value.ToString(CultureInfo.InvariantCulture)));
                 }
 
-                if (vatHigherNetValue > decimal.Zero)
+                if (vat8NetValue > decimal.Zero)
                 {
-                    tag.Add(new XElement(basicNs + "K_17", vatHigherNetValue.ToString(CultureInfo.InvariantCulture)));
-                    tag.Add(new XElement(basicNs + "K_18", vatHigherValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_17", vat8NetValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_18", vat8Value.ToString(CultureInfo.InvariantCulture)));
                 }
 
-                if (vatExempteNetValue > decimal.Zero)
+                if (vat23NetValue > decimal.Zero)
                 {
-                    tag.Add(new XElement(basicNs + "K_19", vatExempteNetValue.ToString(CultureInfo.InvariantCulture)));
-                    tag.Add(new XElement(basicNs + "K_20", vatExempteValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_19", vat23NetValue.ToString(CultureInfo.InvariantCulture)));
+                    tag.Add(new XElement(basicNs + "K_20", vat23Value.ToString(CultureInfo.InvariantCulture)));
                 }
 
                 // The control tax comes from the document totals, not the per-rate sums, so it
                 // matches the rows only if the positions add up to the document totals.
-                totalPurchaseVatValue += doc.TotalValue - doc.NetTotalValue;
+                totalSalesVatValue += doc.TotalValue - doc.NetTotalValue;
                 tagList.Add(tag);
             }
 
@@ -204,8 +204,8 @@ namespace CalteNix.Addax.Plus.Jpk
             var tagSell = new XElement(
                                     basicNs + "SprzedazCtrl",
 
-                                    new XElement(basicNs + "LiczbaWierszySprzedazy", purchaseDocumentsCounter),
-                                    new XElement(basicNs + "PodatekNalezny", totalPurchaseVatValue.ToString(CultureInfo.InvariantCulture))
+                                    new XElement(basicNs + "LiczbaWierszySprzedazy", salesRowCounter),
+                                    new XElement(basicNs + "PodatekNalezny", totalSalesVatValue.ToString(CultureInfo.InvariantCulture))
                                 );
             tagList.Add(tagSell);
 
@@ -216,18 +216,18 @@ namespace CalteNix.Addax.Plus.Jpk
         /// Called with the purchase documents, in the given order. The supplier fields are filled
         /// from ReceiverContractor.
         /// </summary>
-        private XElement[] CreatePurchaseNodes(List<Document> saleDocuments)
+        private XElement[] CreatePurchaseNodes(List<Document> purchaseDocuments)
         {
-            int doCounter = 0;
-            decimal doTotalVatValue = decimal.Zero;
+            int purchaseRowCounter = 0;
+            decimal totalPurchaseVatValue = decimal.Zero;
             var tagList = new List<XElement>();
-            foreach (Document doc in saleDocuments)
+            foreach (Document doc in purchaseDocuments)
             {
-                doCounter++;
+                purchaseRowCounter++;
                 var tag = new XElement(
                                         basicNs + "ZakupWiersz",
                                         new XAttribute("typ", "G"),
-                                        new XElement(basicNs + "LpZakupu", doCounter),
+                                        new XElement(basicNs + "LpZakupu", purchaseRowCounter),
                                         new XElement(basicNs + "NrDostawcy", doc.ReceiverContractor.Nip),
                                         new XElement(basicNs + "NazwaDostawcy", doc.ReceiverContractor.Name),
                                         new XElement(basicNs + "AdresDostawcy", doc.ReceiverContractor.Address),
@@ -240,19 +240,19 @@ namespace CalteNix.Addax.Plus.Jpk
                 tag.Add(new XElement(basicNs + "K_45", doc.NetTotalValue.ToString(CultureInfo.InvariantCulture)));
                 tag.Add(new XElement(basicNs + "K_46", (doc.TotalValue - doc.NetTotalValue).ToString(CultureInfo.InvariantCulture)));
 
-                doTotalVatValue += doc.TotalValue - doc.NetTotalValue;
+                totalPurchaseVatValue += doc.TotalValue - doc.NetTotalValue;
 
                 tagList.Add(tag);
             }
 
             // ZakupCtrl is written only when at least one purchase row exists.
-            if (doCounter > 0)
+            if (purchaseRowCounter > 0)
             {
                 var summary = new XElement(
                                         basicNs + "ZakupCtrl",
 
-                                        new XElement(basicNs + "LiczbaWierszyZakupow", doCounter),
-                                        new XElement(basicNs + "PodatekNaliczony", doTotalVatValue.ToString(CultureInfo.InvariantCulture))
+                                        new XElement(basicNs + "LiczbaWierszyZakupow", purchaseRowCounter),
+                                        new XElement(basicNs + "PodatekNaliczony", totalPurchaseVatValue.ToString(CultureInfo.InvariantCulture))
                                     );
                 tagList.Add(summary);
             }
