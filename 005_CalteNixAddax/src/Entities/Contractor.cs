@@ -566,11 +566,11 @@ namespace CalteNix.Addax.Entities
             }
 
             //compare simple prop
-            var infos = type.GetProperties().Where(pr => !pr.Name.Equals(Entity.IdProperty) && !pr.Name.Equals(ContractorTypeProperty) && !pr.Name.Equals(ContractorTypeAsStringProperty)
+            var comparedProperties = type.GetProperties().Where(pr => !pr.Name.Equals(Entity.IdProperty) && !pr.Name.Equals(ContractorTypeProperty) && !pr.Name.Equals(ContractorTypeAsStringProperty)
                 && !typeof(Entity).IsAssignableFrom(pr.PropertyType)).ToList();
             // properties without generic and entity
-            bool resultSHSimpleProperties =
-                infos.Where(pi => pi.PropertyType.GetGenericArguments().Length == 0).All(
+            bool simplePropertiesEqual =
+                comparedProperties.Where(pi => pi.PropertyType.GetGenericArguments().Length == 0).All(
                     pi =>
                     !((pi.GetValue(this, null) != null || pi.GetValue(other, null) != null) &&
                     (pi.GetValue(this, null) == null || !pi.GetValue(this, null).Equals(pi.GetValue(other, null)))));
@@ -581,23 +581,23 @@ namespace CalteNix.Addax.Entities
             // and so does null against "A". Address is included, so it repeats the PostCode, City
             // and Street comparison. Properties whose type has generic arguments, Nullable<T>
             // included, are not compared in this pass and go to the generic passes below.
-            if (!resultSHSimpleProperties)
+            if (!simplePropertiesEqual)
             {
                 return false;
             }
 
             // Entity-typed properties are compared recursively with BusinessEquals rather than by
             // reference or Id, with the same null rule as simple values.
-            var infosbusiness = type.GetProperties().Where(pr => !pr.Name.Equals(Entity.IdProperty) && typeof(Entity).IsAssignableFrom(pr.PropertyType)).ToList();
-            bool resultSHbusinessProperties =
-                infosbusiness.All(
+            var entityProperties = type.GetProperties().Where(pr => !pr.Name.Equals(Entity.IdProperty) && typeof(Entity).IsAssignableFrom(pr.PropertyType)).ToList();
+            bool entitiesEqual =
+                entityProperties.All(
                     pi =>
                     !((pi.GetValue(this, null) != null || pi.GetValue(other, null) != null) &&
                     (pi.GetValue(this, null) == null || !((Entity)pi.GetValue(this, null)).BusinessEquals((Entity)pi.GetValue(other, null)))));
 
             // The passes run in this order and stop at the first failure, so each later pass runs
             // only when all earlier ones matched.
-            if (!resultSHbusinessProperties)
+            if (!entitiesEqual)
             {
                 return false;
             }
@@ -605,20 +605,20 @@ namespace CalteNix.Addax.Entities
             // Generic properties whose first type argument is an Entity go to CollectionsEqual.
             // Those with any other first type argument go to CollectionsEqualSimple below, which
             // also receives that argument as the element type.
-            var infosc = infos.Where(pi => pi.PropertyType.GetGenericArguments().Length > 0 && typeof(Entity).IsAssignableFrom(pi.PropertyType.GetGenericArguments().First())).ToList();
-            bool resultSHcollbusinessProperties = infosc.All(
+            var entityCollectionProperties = comparedProperties.Where(pi => pi.PropertyType.GetGenericArguments().Length > 0 && typeof(Entity).IsAssignableFrom(pi.PropertyType.GetGenericArguments().First())).ToList();
+            bool entityCollectionsEqual = entityCollectionProperties.All(
                 pi => CollectionsEqual(pi.GetValue(this, null), pi.GetValue(other, null)));
 
-            if (!resultSHcollbusinessProperties)
+            if (!entityCollectionsEqual)
             {
                 return false;
             }
 
-            var infoscs = infos.Where(pi => pi.PropertyType.GetGenericArguments().Length > 0 && !typeof(Entity).IsAssignableFrom(pi.PropertyType.GetGenericArguments().First())).ToList();
-            bool resultSHcollSimpleproperties = infoscs.All(
+            var simpleCollectionProperties = comparedProperties.Where(pi => pi.PropertyType.GetGenericArguments().Length > 0 && !typeof(Entity).IsAssignableFrom(pi.PropertyType.GetGenericArguments().First())).ToList();
+            bool simpleCollectionsEqual = simpleCollectionProperties.All(
                 pi => CollectionsEqualSimple(pi.GetValue(this, null), pi.GetValue(other, null), pi.PropertyType.GetGenericArguments().First()));
 
-            return resultSHcollSimpleproperties ? true : false;
+            return simpleCollectionsEqual;
         }
 
         #endregion

@@ -215,8 +215,8 @@ namespace CalteNix.Addax.Plus.Stocks.Views.ViewModels
         /// </summary>
         internal bool SaveAllStocks()
         {
-            var quest = InteractionHelper.ShowConfirmationDialog("Czy zapisać wprowadzone zmiany w magazynie?", InteractionHelper.ConfirmationType.YesNoCancel);
-            if (quest == MessageBoxResult.Yes)
+            var answer = InteractionHelper.ShowConfirmationDialog("Czy zapisać wprowadzone zmiany w magazynie?", InteractionHelper.ConfirmationType.YesNoCancel);
+            if (answer == MessageBoxResult.Yes)
             {
                 // Toggling ends the edit mode that was started before this call; Yes and No both
                 // leave it, while Cancel keeps the grid editable and returns false.
@@ -245,7 +245,7 @@ namespace CalteNix.Addax.Plus.Stocks.Views.ViewModels
                 stockDocumentsBrowserView.Show();
                 return true;
             }
-            if (quest == MessageBoxResult.No)
+            if (answer == MessageBoxResult.No)
             {
                 IsStockReadOnly = !IsStockReadOnly;
                 ((StockList)CurrentList).FetchStocksFromDb();
@@ -257,8 +257,8 @@ namespace CalteNix.Addax.Plus.Stocks.Views.ViewModels
 
         internal bool SaveOrderNumberChanges()
         {
-            var quest = InteractionHelper.ShowConfirmationDialog("Czy zapisać wprowadzone zmiany w ilościach dla zamówień?", InteractionHelper.ConfirmationType.YesNoCancel);
-            if (quest == MessageBoxResult.Yes)
+            var answer = InteractionHelper.ShowConfirmationDialog("Czy zapisać wprowadzone zmiany w ilościach dla zamówień?", InteractionHelper.ConfirmationType.YesNoCancel);
+            if (answer == MessageBoxResult.Yes)
             {
                 IsOrderingColumnsReadOnly = !IsOrderingColumnsReadOnly;
 
@@ -300,7 +300,7 @@ namespace CalteNix.Addax.Plus.Stocks.Views.ViewModels
 
                 return true;
             }
-            if (quest == MessageBoxResult.No)
+            if (answer == MessageBoxResult.No)
             {
                 IsOrderingColumnsReadOnly = !IsOrderingColumnsReadOnly;
                 ((StockList)CurrentList).FetchStocksFromDb();
