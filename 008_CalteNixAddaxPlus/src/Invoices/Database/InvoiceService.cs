@@ -24,7 +24,7 @@ namespace CalteNix.Addax.Plus.Invoices.Database
         public override Document CreateNew()
         {
             Document doc = base.CreateNew();
-            doc.DocumentType = 3;
+            doc.DocumentType = (int)DocumentTypes.Invoice;
             return doc;
         }
 

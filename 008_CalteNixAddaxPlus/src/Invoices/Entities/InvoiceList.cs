@@ -1,4 +1,5 @@
 using CalteNix.Addax.Entities;
+using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Plus.Database;
 using System.Collections.ObjectModel;
@@ -84,10 +85,10 @@ namespace CalteNix.Addax.Plus.Invoices.Entities
         {
             // Only types 3 and 50 are accepted, and type 50 only with subtype 3; these match what
             // InvoiceService.GetDocuments returns.
-            if (newItem.DocumentType != 3 && newItem.DocumentType != 50)
+            if (newItem.DocumentType != (int)DocumentTypes.Invoice && newItem.DocumentType != (int)DocumentTypes.Correction)
                 return true;
 
-            if (newItem.DocumentType == 50 && newItem.DocumentSubtype != 3)
+            if (newItem.DocumentType == (int)DocumentTypes.Correction && newItem.DocumentSubtype != (int)DocumentTypes.Invoice)
                 return true;
             return false;
         }

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Windows;
 using CalteNix.Addax.Entities;
+using CalteNix.Addax.Enumerations;
 using CalteNix.Addax.Helpers;
 using CalteNix.Addax.Plus.Database;
 
@@ -53,7 +54,7 @@ namespace CalteNix.Addax.Plus.Receipts.Entities
         private static bool DifferentDocument(Document newItem)
         {
             // Compares the raw type code with the receipt value.
-            return newItem.DocumentType != 5; // 5 = receipt
+            return newItem.DocumentType != (int)DocumentTypes.Receipt;
         }
     }
 }

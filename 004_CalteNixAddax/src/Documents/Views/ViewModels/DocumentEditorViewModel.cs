@@ -187,7 +187,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                 if ((value != null))
                 {
                     if ((CurrentEntity == null) || !(CurrentEntity.Positions.Count > 0)) CurrentEntity = value.CreateNew();
-                    if(CurrentEntity.DocumentType == 6)
+                    if(CurrentEntity.DocumentType == (int)DocumentTypes.Purchase)
                     {
                         SendActionPossible = true;
                     }
@@ -438,7 +438,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                     InEditMode = false;
                 }
 
-                if (CurrentEntity.DocumentType == 6)
+                if (CurrentEntity.DocumentType == (int)DocumentTypes.Purchase)
                 {
                     SendActionPossible = true;
                 }
@@ -462,7 +462,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             else
             {
                 DocumentHelpers.AddPaymentTypesFromConfiguration(CurrentEntity);
-                if(CurrentEntity.DocumentType == 50)
+                if(CurrentEntity.DocumentType == (int)DocumentTypes.Correction)
                 {
                     if(CurrentEntity.SourceDocument != null)
                     {
@@ -539,7 +539,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             }
             else
             {
-                if ((CurrentEntity.DocumentType == 3 || CurrentEntity.DocumentType == 4) && CurrentEntity.ReceiverContractor == null)
+                if ((CurrentEntity.DocumentType == (int)DocumentTypes.Invoice || CurrentEntity.DocumentType == (int)DocumentTypes.Bill) && CurrentEntity.ReceiverContractor == null)
                 {
                     if((bool)Configuration.Root["DocumentsSettings"]["BlockPositionInputWithoutContractor"].GetValue())
                     {
@@ -549,7 +549,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                 }
             }
             if (CurrentEntity.DocumentType == (int)DocumentTypes.InvoiceVat &&
-                (CurrentEntity.DocumentSubtype == 4))
+                (CurrentEntity.DocumentSubtype == (int)InvoiceTypes.RR))
                 position.VatRate = VatRateTypes.Var0Perc;
 
             if (ApplicationContext.PlusModuleLoaded && position.OfferItemId != null)
@@ -987,9 +987,9 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                     DocumentHelpers.GetCounterNumber(selectedDocumentType.DocumentType, selectedDocumentType.DocumentSubtype));
                 CurrentEntity.DocumentType = (int)selectedDocumentType.DocumentType;
                 CurrentEntity.DocumentSubtype = selectedDocumentType.DocumentSubtype;
-                if ((CurrentEntity.DocumentType == (int)DocumentTypes.InvoiceVat && CurrentEntity.DocumentSubtype == 4) ||
-                    (CurrentEntity.DocumentType == 6 &&
-                     CurrentEntity.DocumentSubtype == 0))
+                if ((CurrentEntity.DocumentType == (int)DocumentTypes.InvoiceVat && CurrentEntity.DocumentSubtype == (int)InvoiceTypes.RR) ||
+                    (CurrentEntity.DocumentType == (int)DocumentTypes.Purchase &&
+                     CurrentEntity.DocumentSubtype == (int)PurchaseSybtypes.Document))
                     EditDocumentNumberEnabled = true;
                 else
                 {
@@ -1781,8 +1781,8 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             AssignOfferIdToPositions();
             if (!VerifyDocument()) return false;
             if (!InteractionHelper.ShowConfirmationQuestion("", InteractionHelper.ConfirmationType.Save)) return false;
-            CurrentEntity.DocumentType = 13;
-            CurrentEntity.DocumentSubtype = 0;
+            CurrentEntity.DocumentType = (int)DocumentTypes.Specification;
+            CurrentEntity.DocumentSubtype = DocumentSubtypes.None;
             bool result = PerformDocumentSave();
             return result;
         }
