@@ -31,19 +31,19 @@ namespace CalteNix.Addax.Documents.Views
             // Each button carries the access rights it needs; the null argument requests the
             // general right rather than one tied to a particular bill.
             RegisterButtonInRegion("BillPanel", "NewBillButtonCommand", DocumentStrings.NewBill, buttonStyle, new AccessRight[] { BillAccessRights.GetBillEditAccessRight(null) });
-            RegisterButtonInRegion("BillPanel", "ShowPaymentsCommand", (string)DocumentStrings.ResourceManager.GetString("PaymentHistory", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { PaymentsAccessRights.GetPaymentBrowseAccessRight(null) });
-            RegisterButtonInRegion("BillPanel", "NewDocumentCommand", (string)DocumentStrings.ResourceManager.GetString("CreateDocument", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { BillAccessRights.GetBillEditAccessRight(null) });
-            RegisterButtonInRegion("BillPanel", "PrintDuplicateCommand", (string)DocumentStrings.ResourceManager.GetString("PrintDuplicate", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { BillAccessRights.GetBillPrintDuplicateAccessRight(null) });
-            RegisterButtonInRegion("BillPanel", "ExportToExcelCommand", (string)SharedStrings.ResourceManager.GetString("ExportToExcel", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { BillAccessRights.GetBillBrowseAccessRight(null) });
-            RegisterButtonInRegion("BillPanel", "PrintManyDocumentsCommand", (string)DocumentStrings.ResourceManager.GetString("PrintDocuments", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { BillAccessRights.GetBillPrintAccessRight(null) });
+            RegisterButtonInRegion("BillPanel", "ShowPaymentsCommand", DocumentStrings.ResourceManager.GetString("PaymentHistory", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { PaymentsAccessRights.GetPaymentBrowseAccessRight(null) });
+            RegisterButtonInRegion("BillPanel", "NewDocumentCommand", DocumentStrings.ResourceManager.GetString("CreateDocument", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { BillAccessRights.GetBillEditAccessRight(null) });
+            RegisterButtonInRegion("BillPanel", "PrintDuplicateCommand", DocumentStrings.ResourceManager.GetString("PrintDuplicate", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { BillAccessRights.GetBillPrintDuplicateAccessRight(null) });
+            RegisterButtonInRegion("BillPanel", "ExportToExcelCommand", SharedStrings.ResourceManager.GetString("ExportToExcel", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { BillAccessRights.GetBillBrowseAccessRight(null) });
+            RegisterButtonInRegion("BillPanel", "PrintManyDocumentsCommand", DocumentStrings.ResourceManager.GetString("PrintDocuments", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { BillAccessRights.GetBillPrintAccessRight(null) });
             // Registers the new-bill command globally under "NewBillCommand" so it can be invoked
             // from outside this tab.
             CommandHelper.RegisterCommand("NewBillCommand", billControlViewModel.NewBillButtonCommand);
-            RegisterButtonInRegion("BillPanel", "CreateCorrectionCommand", (string)DocumentStrings.ResourceManager.GetString("Correction", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { BillAccessRights.GetBillEditAccessRight(null) });
+            RegisterButtonInRegion("BillPanel", "CreateCorrectionCommand", DocumentStrings.ResourceManager.GetString("Correction", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { BillAccessRights.GetBillEditAccessRight(null) });
             // Buttons in BillPanelRight dock to the right of the toolbar, apart from the left-hand
             // document actions.
-            RegisterButtonInRegion("BillPanelRight", "EditBillCommand", (string)DocumentStrings.ResourceManager.GetString("Open", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { BillAccessRights.GetBillBrowseAccessRight(null) });
-            RegisterButtonInRegion("BillPanelRight", "RefreshListCommand", (string)DocumentStrings.ResourceManager.GetString("RefreshList", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { BillAccessRights.GetBillBrowseAccessRight(null) });
+            RegisterButtonInRegion("BillPanelRight", "EditBillCommand", DocumentStrings.ResourceManager.GetString("Open", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { BillAccessRights.GetBillBrowseAccessRight(null) });
+            RegisterButtonInRegion("BillPanelRight", "RefreshListCommand", DocumentStrings.ResourceManager.GetString("RefreshList", Users.ApplicationContext.CurrentCulture), buttonStyle, new AccessRight[] { BillAccessRights.GetBillBrowseAccessRight(null) });
         }
 
         /// <summary>

@@ -18,12 +18,11 @@ namespace CalteNix.Addax.Roles.Views
         {
             InitializeComponent();
             
-            var viewModel1 = viewModel;
-            DataContext = viewModel1;
+            DataContext = viewModel;
 
             // The tree binds directly to the view model's root right, so the tree always shows the
             // same objects that are saved.
-            Tree.Model = viewModel1.AllAccessRights;
+            Tree.Model = viewModel.AllAccessRights;
             
             // Top-level nodes are expanded here; deeper levels are handled by the recursive walk.
             foreach (var node in Tree.Nodes)

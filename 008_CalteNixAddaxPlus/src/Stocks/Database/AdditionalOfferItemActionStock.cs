@@ -204,9 +204,7 @@ namespace CalteNix.Addax.Plus.Stocks.Database
             var stockRemoveCandidates = new List<Stock>();
             foreach (var offerItem in selectedOfferItems)
             {
-                // Copied into a local so the query expression captures this iteration's item.
-                var itemWorkaround = offerItem;
-                Stock stockitem = session.QueryOver<Stock>().Where(st=>st.OfferItem == itemWorkaround).SingleOrDefault();
+                Stock stockitem = session.QueryOver<Stock>().Where(st=>st.OfferItem == offerItem).SingleOrDefault();
                 if (stockitem != null)
                 {
                     if (stockitem.Quantity > 0)

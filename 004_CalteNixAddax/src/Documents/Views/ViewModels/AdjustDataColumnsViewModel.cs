@@ -47,35 +47,35 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             DocumentTypesAvailable = new  Dictionary<string, Document>();
             // Each choice is a separate new document from the bill service, set only by type and
             // subtype, so the chosen one can go straight to the import editor.
-            var tmpDocument = (Document) billService.CreateNew();
+            var tmpDocument = billService.CreateNew();
             tmpDocument.DocumentType = (short) DocumentTypes.Invoice;
             tmpDocument.DocumentSubtype = (short) InvoiceTypes.Vat;
             DocumentTypesAvailable.Add("Faktura Vat",tmpDocument);
-            tmpDocument = (Document) billService.CreateNew();
+            tmpDocument = billService.CreateNew();
             tmpDocument.DocumentType = (short) DocumentTypes.Invoice;
             tmpDocument.DocumentSubtype = (short) InvoiceTypes.ProForma;
             DocumentTypesAvailable.Add("Faktura Pro Forma", tmpDocument);
 
-            tmpDocument = (Document)billService.CreateNew();
+            tmpDocument = billService.CreateNew();
             tmpDocument.DocumentType = (short)DocumentTypes.Bill;
             tmpDocument.DocumentSubtype = (short) BillTypes.Normal;
             DocumentTypesAvailable.Add("Rachunek Sprzedaży", tmpDocument);
-            tmpDocument = (Document)billService.CreateNew();
+            tmpDocument = billService.CreateNew();
             tmpDocument.DocumentType = (short)DocumentTypes.Bill;
             tmpDocument.DocumentSubtype = (short)BillTypes.ProForma;
             DocumentTypesAvailable.Add("Rachunek Pro Forma", tmpDocument);
 
-            tmpDocument = (Document)billService.CreateNew();
+            tmpDocument = billService.CreateNew();
             tmpDocument.DocumentType = (short) DocumentTypes.StockReceive;
             tmpDocument.DocumentSubtype =(short) DocumentSubtypes.None;
             DocumentTypesAvailable.Add("Przyjęcie zwnętrzne",tmpDocument);
 
-            tmpDocument = (Document)billService.CreateNew();
+            tmpDocument = billService.CreateNew();
             tmpDocument.DocumentType = (short) DocumentTypes.StockExternalFade;
             tmpDocument.DocumentSubtype = (short) DocumentSubtypes.None;
             DocumentTypesAvailable.Add("Wydanie zwnętrzne", tmpDocument);
 
-            tmpDocument = (Document)billService.CreateNew();
+            tmpDocument = billService.CreateNew();
             tmpDocument.DocumentType = (short) DocumentTypes.StockInternalFade;
             tmpDocument.DocumentSubtype = (short) DocumentSubtypes.None;
             DocumentTypesAvailable.Add("Rozchód wewnętrzny", tmpDocument);
