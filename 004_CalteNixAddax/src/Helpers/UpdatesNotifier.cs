@@ -36,10 +36,10 @@ namespace CalteNix.Addax.Helpers
 			// Subscribers run in registration order before the server call. An exception in one
 			// stops the rest and the server notice.
 			if (RegisteredAddActionsDictionary.ContainsKey(typeof(T)))
-			foreach (var item in RegisteredAddActionsDictionary[typeof(T)].OfType<NotifyItem<T>>())
-			{
-				item.CallbackAction.Invoke(addedObject, false);
-			}
+				foreach (var item in RegisteredAddActionsDictionary[typeof(T)].OfType<NotifyItem<T>>())
+				{
+					item.CallbackAction.Invoke(addedObject, false);
+				}
 
 			// The server is told only in server mode and only for the types that GetEntityType
 			// maps. An entity with no Id is sent as 0.
@@ -86,12 +86,12 @@ namespace CalteNix.Addax.Helpers
 			where T : Entity
 		{
 			if (RegisteredEditActionsDictionary.ContainsKey(typeof(T)))
-			foreach (var item in RegisteredEditActionsDictionary[typeof(T)].OfType<NotifyItem<T>>())
-			{
-				// Only edits pass wholeList through to the subscribers. Add and delete subscribers
-				// always get false.
-				item.CallbackAction.Invoke(editedObject, wholeList);
-			}
+				foreach (var item in RegisteredEditActionsDictionary[typeof(T)].OfType<NotifyItem<T>>())
+				{
+					// Only edits pass wholeList through to the subscribers. Add and delete subscribers
+					// always get false.
+					item.CallbackAction.Invoke(editedObject, wholeList);
+				}
 
 			if (ApplicationContext.InServerMode && notifyServer)
 			{
@@ -118,10 +118,10 @@ namespace CalteNix.Addax.Helpers
 			where T : Entity
 		{
 			if (RegisteredDeleteActionsDictionary.ContainsKey(typeof(T)))
-			foreach (var item in RegisteredDeleteActionsDictionary[typeof(T)].OfType<NotifyItem<T>>())
-			{
-				item.CallbackAction.Invoke(deletedObject, false);
-			}
+				foreach (var item in RegisteredDeleteActionsDictionary[typeof(T)].OfType<NotifyItem<T>>())
+				{
+					item.CallbackAction.Invoke(deletedObject, false);
+				}
 
 			if (ApplicationContext.InServerMode && notifyServer)
 			{
