@@ -81,6 +81,22 @@ namespace CalteNix.Addax.Views.ViewModels
 
         #region [ Constructed Properties ]
 
+        /// <summary>
+        /// Display strings must be unique keys; repeats get a numbered suffix, e.g. three
+        /// contractors shown as "Smith" become "Smith", "Smith(2)" and "Smith(3)".
+        /// </summary>
+        private void AddUnderUniqueName(string displayString, object entity)
+        {
+            if (ObjectsTable.ContainsKey(displayString))
+            {
+                int i = 2;
+                while (objectsTable.ContainsKey(displayString + "(" + i + ")")) i++;
+                displayString = displayString + "(" + i + ")";
+            }
+            objectsTable.Add(displayString, entity);
+            visibleObjects.Add(displayString);
+        }
+
         public virtual IList<Contractor> ContractorList
         {
             get { return contractorList; }
@@ -95,21 +111,7 @@ namespace CalteNix.Addax.Views.ViewModels
                 objectsTable.Clear();
                 foreach (var contractor in contractorList)
                 {
-                    // Display strings must be unique keys; repeats get a numbered suffix, e.g.
-                    // three contractors shown as "Smith" become "Smith", "Smith(2)" and
-                    // "Smith(3)".
-                    if (ObjectsTable.ContainsKey(contractor + ""))
-                    {
-                        int i = 2;
-                        while (objectsTable.ContainsKey(contractor + "(" + i + ")")) i++;
-                        objectsTable.Add(contractor + "(" + i + ")", contractor);
-                        visibleObjects.Add(contractor + "(" + i + ")");
-                    }
-                    else
-                    {
-                        objectsTable.Add(contractor + "", contractor);
-                        visibleObjects.Add(contractor + "");
-                    }
+                    AddUnderUniqueName(contractor + "", contractor);
                 }
                 RaisePropertyChanged(ContractorListProperty);
                 RaisePropertyChanged(VisibleObjectsProperty);
@@ -128,18 +130,7 @@ namespace CalteNix.Addax.Views.ViewModels
                 objectsTable.Clear();
                 foreach (var doc in documentList)
                 {
-                    if (ObjectsTable.ContainsKey(doc + ""))
-                    {
-                        int i = 2;
-                        while (objectsTable.ContainsKey(doc + "(" + i + ")")) i++;
-                        objectsTable.Add(doc + "(" + i + ")", doc);
-                        visibleObjects.Add(doc + "(" + i + ")");
-                    }
-                    else
-                    {
-                        objectsTable.Add(doc + "", doc);
-                        visibleObjects.Add(doc + "");
-                    }
+                    AddUnderUniqueName(doc + "", doc);
                 }
                 RaisePropertyChanged(DocumentListProperty);
                 RaisePropertyChanged(VisibleObjectsProperty);
@@ -157,18 +148,7 @@ namespace CalteNix.Addax.Views.ViewModels
                 objectsTable.Clear();
                 foreach (var doc in documentPostitionList)
                 {
-                    if (ObjectsTable.ContainsKey(doc + ""))
-                    {
-                        int i = 2;
-                        while (objectsTable.ContainsKey(doc + "(" + i + ")")) i++;
-                        objectsTable.Add(doc + "(" + i + ")", doc);
-                        visibleObjects.Add(doc + "(" + i + ")");
-                    }
-                    else
-                    {
-                        objectsTable.Add(doc + "", doc);
-                        visibleObjects.Add(doc + "");
-                    }
+                    AddUnderUniqueName(doc + "", doc);
                 }
                 // This raises the name "DocumentPostitionList", not the property name
                 // DocumentPositionList.
@@ -226,18 +206,7 @@ namespace CalteNix.Addax.Views.ViewModels
 
                     // Same suffix numbering as for contractors, applied to the full display
                     // string.
-                    if (ObjectsTable.ContainsKey(displayString))
-                    {
-                        int i = 2;
-                        while (objectsTable.ContainsKey(displayString + "(" + i + ")")) i++;
-                        objectsTable.Add(displayString + "(" + i + ")", offerItem);
-                        visibleObjects.Add(displayString + "(" + i + ")");
-                    }
-                    else
-                    {
-                        objectsTable.Add(displayString, offerItem);
-                        visibleObjects.Add(displayString);
-                    }
+                    AddUnderUniqueName(displayString, offerItem);
                 }
                 RaisePropertyChanged(OffersListProperty);
                 RaisePropertyChanged(VisibleObjectsProperty);
@@ -267,18 +236,7 @@ namespace CalteNix.Addax.Views.ViewModels
                         displayString = stock + "";
                     }
 
-                    if (ObjectsTable.ContainsKey(displayString))
-                    {
-                        int i = 2;
-                        while (objectsTable.ContainsKey(displayString + "(" + i + ")")) i++;
-                        objectsTable.Add(displayString + "(" + i + ")", stock);
-                        visibleObjects.Add(displayString + "(" + i + ")");
-                    }
-                    else
-                    {
-                        objectsTable.Add(displayString, stock);
-                        visibleObjects.Add(displayString);
-                    }
+                    AddUnderUniqueName(displayString, stock);
                 }
                 // Stock changes raise the OffersList notification; there is no separate StockList
                 // notification.
@@ -299,18 +257,7 @@ namespace CalteNix.Addax.Views.ViewModels
                 objectsTable.Clear();
                 foreach (var product in productList)
                 {
-                    if (ObjectsTable.ContainsKey(product + ""))
-                    {
-                        int i = 2;
-                        while (objectsTable.ContainsKey(product + "(" + i + ")")) i++;
-                        objectsTable.Add(product + "(" + i + ")", product);
-                        visibleObjects.Add(product + "(" + i + ")");
-                    }
-                    else
-                    {
-                        objectsTable.Add(product + "", product);
-                        visibleObjects.Add(product + "");
-                    }
+                    AddUnderUniqueName(product + "", product);
                 }
                 RaisePropertyChanged(ProductListProperty);
                 RaisePropertyChanged(VisibleObjectsProperty);
