@@ -9,6 +9,7 @@ using System.Windows;
 using CalteNix.Addax.InterfaceTools;
 using CalteNix.Addax.AccessRights;
 using CalteNix.Addax.AccessRights.AccesRightsObjects;
+using CalteNix.Addax.PlantsManagement.Plants;
 
 #endregion
 
@@ -29,9 +30,9 @@ namespace CalteNix.Addax.PlantsManagement.Views
             // The panel is registered under the key "PhotoPanel", which the two calls below use as
             // their region name, so the key and the region name must stay identical.
             registeredStackPanels.Add("PhotoPanel", PhotoPanel);
-            // The Save button is registered with a required edit access right.
+            // The Save button is registered with the plants edit right.
             RegisterButtonInRegion("PhotoPanel", "SaveCommand", SharedStrings.Save
-                    , buttonStyle, new AccessRight[] { PaymentsAccessRights.GetPaymentEditAccessRight() });
+                    , buttonStyle, new AccessRight[] { PlantsAccessRights.GetPlantsEditAccessRight() });
             // Cancel gets an empty rights array, so it requires no access right.
             RegisterButtonInRegion("PhotoPanel", "CancelCommand", SharedStrings.Cancel, buttonStyle, new AccessRight[0]);
         }

@@ -85,11 +85,11 @@ namespace CalteNix.Addax.Documents.Entities
                                                  {
                                                      ClientOrderAccessRights.GetClientOrderEditAccessRight(null)
                                                  };
-            // The second button also needs the specification print right.
+            // The second button also needs the client order print right.
             buttonsList[1].RequiredAccesRights = new[]
                                                  {
                                                      ClientOrderAccessRights.GetClientOrderEditAccessRight(null),
-                                                     SpecificationAccessRights.GetSpecificationPrintAccessRight(null)
+                                                     ClientOrderAccessRights.GetClientOrderPrintAccessRight(null)
                                                  };
             buttonsList[2].RequiredAccesRights = new[]
                                                  {

@@ -22,9 +22,9 @@ namespace CalteNix.Addax.Products.Views
             registeredStackPanels.Add("ImportPanel", ImportPanel);
 
             Style buttonStyle = ControlHelper.GetResource<Style>("/CalteNix.Addax;component/Controls/Styles/BasicButtonStyle.xaml");
-            // Both buttons are gated by the client edit right, not a product right.
-            RegisterButtonInRegion("ImportPanel", "PerformImport", GeneralViewStrings.ImportProductItems, buttonStyle, AccesRightsObjects.ClientsAccessRights.GetClientEditAccessRight());
-            RegisterButtonInRegion("ImportPanel", "PreviewCommand", ClientStrings.PreviewSample, buttonStyle, AccesRightsObjects.ClientsAccessRights.GetClientEditAccessRight());
+            // Both buttons are gated by the product edit right.
+            RegisterButtonInRegion("ImportPanel", "PerformImport", GeneralViewStrings.ImportProductItems, buttonStyle, AccesRightsObjects.ProductAccessRights.GetProductEditAccessRight());
+            RegisterButtonInRegion("ImportPanel", "PreviewCommand", ClientStrings.PreviewSample, buttonStyle, AccesRightsObjects.ProductAccessRights.GetProductEditAccessRight());
 
             // Lets the view model close this window without a reference to it.
             viewModel.CloseAction = Close;

@@ -57,7 +57,7 @@ namespace CalteNix.Addax.Plus.StockDocuments.Views
                 InvoiceAccessRights.GetInvoiceBrowseAccessRight());
             RegisterButtonInRegion("StockDocumentsPanel", "PrintDuplicateCommand",
                 Documents.DocumentStrings.PrintDuplicate,blueButtonStyle,
-                StockDocumentsAccessRights.GetStockDocumentsPrintAccessRight());
+                StockDocumentsAccessRights.GetStockDocumentsPrintDuplicateAccessRight());
 
             // This is the only button in the right-hand panel. The row double-click handler runs
             // the same command directly.
