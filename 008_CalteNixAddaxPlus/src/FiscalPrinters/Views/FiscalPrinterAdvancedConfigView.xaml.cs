@@ -35,9 +35,8 @@ namespace CalteNix.Addax.Plus.FiscalPrinters.Views
             registeredStackPanels.Add("PeriodicReportPanel", PeriodicReportPanel);
             
             // The region name must match the key added to registeredStackPanels, and the command
-            // names must match properties on the view model. Here SaveCommand is the one labelled
-            // as creating the periodic report.
-            RegisterButtonInRegion("PeriodicReportPanel", "SaveCommand", FiscalPrinterStrings.CreatePeriodicReport, style);
+            // names must match properties on the view model.
+            RegisterButtonInRegion("PeriodicReportPanel", "SaveCommand", SharedStrings.Save, style);
             RegisterButtonInRegion("PeriodicReportPanel", "CancelCommand", SharedStrings.Cancel, style);
         }
 
