@@ -113,10 +113,6 @@ namespace CalteNix.Addax.Controls
 
             if (DisplayingWindow != null)
                 InteractionHelper.ShowStatusWindow(DisplayingWindow, InteractionHelper.ConfirmationType.Save, null);
-
-            // CloseAction must have been assigned, normally by AdvancedWindow when it gets this
-            // DataContext, or this throws.
-            this.CloseAction();
         }
 
         public bool InEditMode
