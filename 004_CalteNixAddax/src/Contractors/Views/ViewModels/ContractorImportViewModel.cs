@@ -209,6 +209,8 @@ namespace CalteNix.Addax.Contractors.Views.ViewModels
                 errorMessage = string.Format("Niepoprawna wartość w polu NIP wiersz {0}", _currentlyParsedRow);
                 import.Nip = GetValueFromRow(row, GetColumnstFromInput(NipColumns));
                 import.Nip = import.Nip.Replace("-", "");
+                errorMessage = string.Format("Niepoprawna wartość w polu REGON wiersz {0}", _currentlyParsedRow);
+                import.RegonNumber = GetValueFromRow(row, GetColumnstFromInput(RegonNumberColumns));
                 errorMessage = string.Format("Niepoprawna wartość w polu Miasto wiersz {0}", _currentlyParsedRow);
                 import.City = GetValueFromRow(row, GetColumnstFromInput(CityColumns));
                 errorMessage = string.Format("Niepoprawna wartość w polu Ulica wiersz {0}", _currentlyParsedRow);
@@ -250,6 +252,8 @@ namespace CalteNix.Addax.Contractors.Views.ViewModels
                 import.Telephone1 = GetValueFromRow(row, GetColumnstFromInput(Telephone1Columns));
                 errorMessage = string.Format("Niepoprawna wartość w polu Telefon2 wiersz {0}", _currentlyParsedRow);
                 import.Telephone2 = GetValueFromRow(row, GetColumnstFromInput(Telephone2Columns));
+                errorMessage = string.Format("Niepoprawna wartość w polu E-mail wiersz {0}", _currentlyParsedRow);
+                import.Email = GetValueFromRow(row, GetColumnstFromInput(EmailColumns));
                 errorMessage = string.Format("Niepoprawna wartość w polu Osoba kontaktowa wiersz {0}", _currentlyParsedRow);
                 import.ContactPersonName = GetValueFromRow(row, GetColumnstFromInput(ContactPersonNameColumns));
                 errorMessage = string.Format("Niepoprawna wartość w polu Uwagi kontrahenta wiersz {0}", _currentlyParsedRow);
