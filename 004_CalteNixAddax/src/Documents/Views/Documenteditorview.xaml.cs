@@ -172,10 +172,10 @@ namespace CalteNix.Addax.Documents.Views
             DocumentPosition item = (DocumentPosition)discountPercentageEditor.DataContext;
 
             // The typed value is the discount amount, and it is turned into a percentage of the
-            // gross price. For example, 25 off a gross price of 200 gives 25 / 200 * 100 = 12.5. A
-            // zero gross price causes a divide-by-zero in decimal, and an empty editor gives a
-            // null value, so the cast throws.
-            item.Discount = (decimal) (discountPercentageEditor.Value/item.GrossPrice*discountMultiplicator);
+            // gross price. For example, 25 off a gross price of 200 gives 25 / 200 * 100 = 12.5. An
+            // empty editor means no discount; a zero gross price leaves the discount as it is.
+            if (item.GrossPrice != 0)
+                item.Discount = (discountPercentageEditor.Value ?? 0)/item.GrossPrice*discountMultiplicator;
 
             Binding binding = new Binding
                                   {
