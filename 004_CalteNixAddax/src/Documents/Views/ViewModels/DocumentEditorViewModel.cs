@@ -1509,6 +1509,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
             if (!SaveCommandAction())
             {
                 InteractionHelper.ShowErrorMessage("Nie udało się zapisać dokumentu. Wysyłka e-mail została anulowana.");
+                return;
             }
             if (string.IsNullOrWhiteSpace(CurrentEntity.ReceiverContractor.Email))
             {
