@@ -54,8 +54,8 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
         {
             // Clamps the amount once more right before validating, so a value entered without a
             // change notification still cannot go over what is owed.
-            UpdateLeftToPay(null, null);
             if (!InEditMode) return false;
+            UpdateLeftToPay(null, null);
             if (!ValidatePayment()) return false;
             // Cash payments are stored with the cash-receipt subtype; other payment types keep the
             // subtype they already have.
