@@ -238,7 +238,7 @@ namespace CalteNix.Addax.Products.Views.ViewModels
             if(SelectedEntity == null)
                 return;
             IList<OfferItem> check = offerItemService.GetOfferItemByProduct(SelectedEntity);
-            if(check.Count > 1 || check.Single().ActivityStatus != OfferActiveTypes.Deleted)
+            if(check.Count != 1 || check.Single().ActivityStatus != OfferActiveTypes.Deleted)
             {
                 InteractionHelper.ShowWarningMessage("Aby usunąć produkt należy usunąć najpierw wszystkie pozycje oferty z danym produktem.");
                 return;
