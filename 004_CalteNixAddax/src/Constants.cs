@@ -23,9 +23,11 @@ namespace CalteNix.Addax
         public static string BackupFolder = Path.Combine( ApplicationPath, "backups" );
 
         /// <summary>
-        /// These four hold key names, not the settings themselves.
+        /// These hold key names, not the settings themselves.
         /// </summary>
         public static string DatabasePath = "DatabasePath";
+        public static string DatabaseUser = "DatabaseUser";
+        public static string DatabasePassword = "DatabasePassword";
         public static string ImagesLocation = "ImagesLocation";
         public static string ServerIp = "ServerIp";
         public static string StayInLocalMode = "StayInLocalMode";

@@ -67,16 +67,19 @@ namespace CalteNix.Addax.Helpers
                     throw;
                 }
             }
-            var parameters = "user=sysdba;Password=masterkey;Database=" + XmlConfiguration.get(Constants.DatabasePath) + ";ServerType=1;Charset=UTF8";
+            // The account comes from the settings; without them the built-in SYSDBA account is used.
+            var databaseUser = XmlConfiguration.get(Constants.DatabaseUser);
+            var databasePassword = XmlConfiguration.get(Constants.DatabasePassword) ?? "masterkey";
+            var parameters = "user=" + (databaseUser ?? "sysdba") + ";Password=" + databasePassword + ";Database=" + XmlConfiguration.get(Constants.DatabasePath) + ";ServerType=1;Charset=UTF8";
 
             if (XmlConfiguration.get(Constants.ServerIp) != null)
             {
-                if (XmlConfiguration.get(Constants.StayInLocalMode) == null) parameters = "user=SYSDBA;Password=masterkey;Database=" + XmlConfiguration.get(Constants.DatabasePath) + ";DataSource=" + XmlConfiguration.get(Constants.ServerIp) + ";Port=3050;Dialect=3;Charset=UTF8;Role=;Connection lifetime=15;Pooling=false;Packet Size=8192;ServerType=0;";
+                if (XmlConfiguration.get(Constants.StayInLocalMode) == null) parameters = "user=" + (databaseUser ?? "SYSDBA") + ";Password=" + databasePassword + ";Database=" + XmlConfiguration.get(Constants.DatabasePath) + ";DataSource=" + XmlConfiguration.get(Constants.ServerIp) + ";Port=3050;Dialect=3;Charset=UTF8;Role=;Connection lifetime=15;Pooling=false;Packet Size=8192;ServerType=0;";
                 ApplicationContext.InServerMode = true;
                 Services.ServiceCallHelper.SubscribeForUpdates();
             }
             if(logger == null)             logger = LogManager.GetLogger(typeof(DatabaseFunc));
-            logger.Warn("CONNECTION STRING:" + parameters.Replace("Password=masterkey", "Password=***"));
+            logger.Warn("CONNECTION STRING:" + parameters.Replace("Password=" + databasePassword, "Password=***"));
 
             var s = Fluently.Configure().Database(new FirebirdConfiguration().ConnectionString(parameters)).Mappings(
                 m =>
