@@ -38,12 +38,12 @@ namespace CalteNix.MainUpgrades.Upgrades.Helpers
             ITransaction transaction = null;
             try
             {
-                using (session = upgradeDao.GetSession())
-                {
-                    transaction = session.BeginTransaction();
-                    executableUpgrade.Execute(session);
-                    transaction.Commit();
-                }
+                // The session stays open until the catch below has rolled back and closed it.
+                session = upgradeDao.GetSession();
+                transaction = session.BeginTransaction();
+                executableUpgrade.Execute(session);
+                transaction.Commit();
+                session.Close();
             }
             catch
             {
