@@ -21,6 +21,13 @@ namespace CalteNix.Addax.Plus.Stocks.Database
                                 .Fetch(pl => pl.Stock)
                                 .Eager.Fetch(pl => pl.DocumentPosition.Document)
                                 .Eager.SingleOrDefault();
+            // As in the lists below, a plant's product is swapped for its Plant entity.
+            if (item != null)
+            {
+                NHibernate.NHibernateUtil.Initialize(item.Stock.OfferItem);
+                if (item.Stock.OfferItem.Product.IsPlant > 0)
+                    item.Stock.OfferItem.Product = session.Get<Plant>(item.Stock.OfferItem.Product.Id);
+            }
             return item;
         }
 
