@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using CalteNix.Addax.Controls;
 using CalteNix.Addax.Entities;
+using Moq;
 using NUnit.Framework;
 
 namespace CalteNix.Tests.Core
@@ -12,29 +13,20 @@ namespace CalteNix.Tests.Core
     [TestFixture, Category("Wpf")]
     public class EntityViewModelTests
     {
-        private class PrintingEditor : EntityViewModel<Contractor>
-        {
-            public List<string> Steps = new List<string>();
-
-            public override bool PrintCommandAction()
-            {
-                Steps.Add("print");
-                return true;
-            }
-        }
-
         [Test]
         public void SavedDialogClosesOnceAndAfterPrinting()
         {
-            var editor = new PrintingEditor();
-            editor.CloseAction = () => editor.Steps.Add("close");
+            var steps = new List<string>();
+            var editor = new Mock<EntityViewModel<Contractor>> { CallBase = true };
+            editor.Setup(e => e.PrintCommandAction()).Returns(() => { steps.Add("print"); return true; });
+            editor.Object.CloseAction = () => steps.Add("close");
 
-            editor.SaveCommand.Execute(null);
-            Assert.That(editor.Steps, Is.EqualTo(new[] { "close" }));
+            editor.Object.SaveCommand.Execute(null);
+            Assert.That(steps, Is.EqualTo(new[] { "close" }));
 
-            editor.Steps.Clear();
-            editor.SaveAndPrintCommand.Execute(null);
-            Assert.That(editor.Steps, Is.EqualTo(new[] { "print", "close" }));
+            steps.Clear();
+            editor.Object.SaveAndPrintCommand.Execute(null);
+            Assert.That(steps, Is.EqualTo(new[] { "print", "close" }));
         }
     }
 }
