@@ -38,7 +38,7 @@ namespace CalteNix.MainUpgrades.Upgrades.Helpers
             ITransaction transaction = null;
             try
             {
-                // The session stays open until the catch below has rolled back and closed it.
+                // A failed upgrade's session stays open until the catch below has rolled back and closed it.
                 session = upgradeDao.GetSession();
                 transaction = session.BeginTransaction();
                 executableUpgrade.Execute(session);
