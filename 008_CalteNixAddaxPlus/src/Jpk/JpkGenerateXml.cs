@@ -159,28 +159,27 @@ namespace CalteNix.Addax.Plus.Jpk
                                         new XElement(basicNs + "DataSprzedazy", doc.SaleTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture))
                                     );
 
-                // A rate's fields are written only when its net sum is above zero. A document
-                // whose positions net to zero or below at that rate, such as one with negative
-                // amounts, gets no K_ field for it.
-                if (vatExemptNetValue > decimal.Zero)
+                // A rate's fields are written only when its net sum is not zero, so a correction
+                // with negative amounts reports them as negative.
+                if (vatExemptNetValue != decimal.Zero)
                 {
                     tag.Add(new XElement(basicNs + "K_10", vatExemptNetValue.ToString(CultureInfo.InvariantCulture)));
                 }
 
-                if (vat5NetValue > decimal.Zero)
+                if (vat5NetValue != decimal.Zero)
                 {
                     tag.Add(new XElement(basicNs + "K_15", vat5NetValue.ToString(CultureInfo.InvariantCulture)));
                     tag.Add(new XElement(basicNs + "K_16", vat5Value.ToString(CultureInfo.InvariantCulture)));
                 }
 
-                if (vat8NetValue > decimal.Zero)
+                if (vat8NetValue != decimal.Zero)
                 {
                     tag.Add(new XElement(basicNs + "K_17", vat8NetValue.ToString(CultureInfo.InvariantCulture)));
                     tag.Add(new XElement(basicNs + "K_18", vat8Value.ToString(CultureInfo.InvariantCulture)));
                 }
 
                 // The 23% net and its gross-minus-net difference go to K_19 and K_20.
-                if (vat23NetValue > decimal.Zero)
+                if (vat23NetValue != decimal.Zero)
                 {
                     tag.Add(new XElement(basicNs + "K_19", vat23NetValue.ToString(CultureInfo.InvariantCulture)));
                     tag.Add(new XElement(basicNs + "K_20", vat23Value.ToString(CultureInfo.InvariantCulture)));

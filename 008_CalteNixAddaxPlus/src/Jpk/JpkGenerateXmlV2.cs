@@ -124,7 +124,7 @@ namespace CalteNix.Addax.Plus.Jpk
                 decimal vatExemptNetValue = decimal.Zero;
                 
                 // Tax for each rate is the sum of gross minus net over that rate's positions.
-                // Zero-rated positions add only net.
+                // Exempt positions add only net.
                 foreach (var pos in doc.Positions)
                 {
                     if (pos.VatRate == VatRateTypes.Vat23Perc)
@@ -169,26 +169,26 @@ namespace CalteNix.Addax.Plus.Jpk
                                         new XElement(basicNs + "DataSprzedazy", doc.SaleTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture))
                                     );
 
-                // As in variant 3, a rate is written only when its net sum is positive. Zero or
-                // negative totals leave the fields out.
-                if (vatExemptNetValue > decimal.Zero)
+                // As in variant 3, a rate is written only when its net sum is not zero. Negative
+                // totals, as in a correction, are written as they are.
+                if (vatExemptNetValue != decimal.Zero)
                 {
                     tag.Add(new XElement(basicNs + "K_10", vatExemptNetValue.ToString(CultureInfo.InvariantCulture)));
                 }
 
-                if (vat5NetValue > decimal.Zero)
+                if (vat5NetValue != decimal.Zero)
                 {
                     tag.Add(new XElement(basicNs + "K_15", vat5NetValue.ToString(CultureInfo.InvariantCulture)));
                     tag.Add(new XElement(basicNs + "K_16", vat5Value.ToString(CultureInfo.InvariantCulture)));
                 }
 
-                if (vat8NetValue > decimal.Zero)
+                if (vat8NetValue != decimal.Zero)
                 {
                     tag.Add(new XElement(basicNs + "K_17", vat8NetValue.ToString(CultureInfo.InvariantCulture)));
                     tag.Add(new XElement(basicNs + "K_18", vat8Value.ToString(CultureInfo.InvariantCulture)));
                 }
 
-                if (vat23NetValue > decimal.Zero)
+                if (vat23NetValue != decimal.Zero)
                 {
                     tag.Add(new XElement(basicNs + "K_19", vat23NetValue.ToString(CultureInfo.InvariantCulture)));
                     tag.Add(new XElement(basicNs + "K_20", vat23Value.ToString(CultureInfo.InvariantCulture)));

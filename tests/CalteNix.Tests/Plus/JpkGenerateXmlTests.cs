@@ -114,6 +114,20 @@ namespace CalteNix.Tests.Plus
         }
 
         [Test]
+        public void CreateXml_CorrectionWithNegativeAmounts_WritesThemInItsRow()
+        {
+            var client = new Contractor { Name = "Ogród Sp. z o.o.", Nip = "1234567890" };
+            var correction = Doc("KOR/1/2024", new DateTime(2024, 3, 8), client, Position(-1, 100m, 123m, VatRateTypes.Vat23Perc));
+
+            var root = Create(new List<Document> { correction }, new List<Document>()).Root;
+
+            var row = root.Element(Ns + "SprzedazWiersz");
+            Assert.AreEqual(-100m, decimal.Parse(row.Element(Ns + "K_19").Value, System.Globalization.CultureInfo.InvariantCulture));
+            Assert.AreEqual(-23m, decimal.Parse(row.Element(Ns + "K_20").Value, System.Globalization.CultureInfo.InvariantCulture));
+            Assert.AreEqual(-23m, decimal.Parse(root.Element(Ns + "SprzedazCtrl").Element(Ns + "PodatekNalezny").Value, System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        [Test]
         public void CreateXml_NoDocuments_WritesEmptySalesControlAndNoPurchaseControl()
         {
             var root = Create(new List<Document>(), new List<Document>()).Root;
