@@ -78,6 +78,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
         private IPaymentService paymentService;
         private IList<Contractor> clientsList;
         private int visibileEntries;
+        private string lastSearch;
         private DocumentPosition selectedDocumentPosition;
         private DocumentPosition createdDocumentPosition;
         private OfferItem selectedOfferItem;
@@ -1511,7 +1512,7 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
                 InteractionHelper.ShowErrorMessage("Nie udało się zapisać dokumentu. Wysyłka e-mail została anulowana.");
                 return;
             }
-            if (string.IsNullOrWhiteSpace(CurrentEntity.ReceiverContractor.Email))
+            if (CurrentEntity.ReceiverContractor == null || string.IsNullOrWhiteSpace(CurrentEntity.ReceiverContractor.Email))
             {
                 if (InteractionHelper.ShowConfirmationQuestion(
                     "Kontrahent nie posiada wprowadzonego adresu e-mail. Czy oznaczyć dokument jako wysłany? Żaden e-mail nie zostanie wysłany przez program!",
@@ -1711,6 +1712,12 @@ namespace CalteNix.Addax.Documents.Views.ViewModels
 
         private bool ProductAdvancedFilterPredicate(string search, object item)
         {
+            // Each new search text starts its own count of shown suggestions.
+            if (search != lastSearch)
+            {
+                lastSearch = search;
+                visibileEntries = 0;
+            }
             if (visibileEntries < MaxCounter)
             {
                 var prod = (Product)item;
