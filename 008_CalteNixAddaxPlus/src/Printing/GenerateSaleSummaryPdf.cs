@@ -288,15 +288,15 @@ namespace CalteNix.Addax.Plus.Printing
 
             string filename = dlg.FileName;
 
-            // The existing file is removed before rendering, so a locked file is reported before
-            // any data is loaded. Only IOException is handled here.
+            // The existing file is removed before rendering, so a locked or read-only file is
+            // reported before any data is loaded.
             if (File.Exists(filename))
             {
                 try
                 {
                     File.Delete(filename);
                 }
-                catch (IOException)
+                catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
                 {
                     InteractionHelper.ShowErrorMessage("Nie można usunąć pliku. Sprawdź czy jest dostęp do pliku i czy nie jest on aktualnie używany.");
                     return;
@@ -326,7 +326,7 @@ namespace CalteNix.Addax.Plus.Printing
             {
                 pdfRenderer.PdfDocument.Save(filename);
             }
-            catch (IOException)
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
             {
                 InteractionHelper.ShowErrorMessage("Nie mogę uzyskać dostępu do pliku " + filename + ". Należy zamknąć aplikacje używające go lub umożliwić jego usunięcie.");
             }
