@@ -105,8 +105,7 @@ namespace CalteNix.Addax.Products.Views.ViewModels
                 var product = CreateProduct((DataRow) enumerator.Current);
                 if (product == null)
                 {
-                    InteractionHelper.ShowInformationMessage("Nie udało się utworzyć produktu na podstawie wiersza " + currentlyParsedRow + ": " + ((DataRow) enumerator.Current)[0] + " ; " +
-                                            ((DataRow) enumerator.Current)[1]);
+                    InteractionHelper.ShowInformationMessage("Nie udało się utworzyć produktu na podstawie wiersza " + currentlyParsedRow + ": " + string.Join(" ; ", ((DataRow) enumerator.Current).ItemArray.Take(2)));
                 }
                 currentlyParsedRow++;
             }
